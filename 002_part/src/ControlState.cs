@@ -1,0 +1,30 @@
+using UC=UnityEngine.Component;
+using UGO=UnityEngine.GameObject;
+using UMB=UnityEngine.MonoBehaviour;
+using UObj=UnityEngine.Object;
+using UTF=UnityEngine.Transform;
+
+using ST = System.Text;
+
+// < include >
+using System;
+using System.Timers;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Debug = UnityEngine.Debug;
+using Random = UnityEngine.Random;
+// </ include >
+[System.Serializable]
+public enum ControlState
+{
+	/// <summary>
+	/// The order sets each value, so reordering changes any serialized or compared number.
+	/// </summary>
+	WaitingForFirstTouch,
+	WaitingForSecondTouch,
+	MovingCharacter,
+	WaitingForMovement,
+	ZoomingCamera,
+	RotatingCamera,
+	WaitingForNoFingers
+};

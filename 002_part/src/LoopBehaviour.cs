@@ -1,0 +1,28 @@
+using UC=UnityEngine.Component;
+using UGO=UnityEngine.GameObject;
+using UMB=UnityEngine.MonoBehaviour;
+using UObj=UnityEngine.Object;
+using UTF=UnityEngine.Transform;
+
+using ST = System.Text;
+
+// < include >
+using System;
+using System.Timers;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Debug = UnityEngine.Debug;
+using Random = UnityEngine.Random;
+// </ include >
+[System.Serializable]
+enum LoopBehaviour
+{
+	/// <summary>
+	/// Both this and theLoopBehaviour declare the same four members, but they are separate types
+	/// and do not convert into each other.
+	/// </summary>
+	Loop,
+	PingPong,
+	OnceAndHold,
+	OnceAndChange
+};

@@ -1,0 +1,25 @@
+using UC=UnityEngine.Component;
+using UGO=UnityEngine.GameObject;
+using UMB=UnityEngine.MonoBehaviour;
+using UObj=UnityEngine.Object;
+using UTF=UnityEngine.Transform;
+
+using ST = System.Text;
+
+// < include >
+using System;
+using System.Timers;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Debug = UnityEngine.Debug;
+using Random = UnityEngine.Random;
+// </ include >
+[System.Serializable]
+public enum _animDirection
+{
+	/// <summary>
+	/// backwards is 0 and forwards is 2, leaving a gap at 1.
+	/// </summary>
+	backwards,
+	forwards = 2
+};

@@ -1,0 +1,32 @@
+using UC=UnityEngine.Component;
+using UGO=UnityEngine.GameObject;
+using UMB=UnityEngine.MonoBehaviour;
+using UObj=UnityEngine.Object;
+using UTF=UnityEngine.Transform;
+
+using ST = System.Text;
+
+// < include >
+using System;
+using System.Timers;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Debug = UnityEngine.Debug;
+using Random = UnityEngine.Random;
+// </ include >
+[System.Serializable]
+public enum anims
+{
+	/// <summary>
+	/// Each value comes from its position, so inserting an entry shifts every later number.
+	/// </summary>
+	Idle,
+	Run,
+	Stop,
+	Turn,
+	Crouch,
+	UnCrouch,
+	Jump,
+	Land,
+	Fall
+};

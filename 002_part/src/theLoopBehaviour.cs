@@ -1,0 +1,28 @@
+using UC=UnityEngine.Component;
+using UGO=UnityEngine.GameObject;
+using UMB=UnityEngine.MonoBehaviour;
+using UObj=UnityEngine.Object;
+using UTF=UnityEngine.Transform;
+
+using ST = System.Text;
+
+// < include >
+using System;
+using System.Timers;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Debug = UnityEngine.Debug;
+using Random = UnityEngine.Random;
+// </ include >
+[System.Serializable]
+enum theLoopBehaviour
+{
+	/// <summary>
+	/// This matches LoopBehaviour member for member but is a separate type, so values cannot be
+	/// assigned between them.
+	/// </summary>
+	Loop,
+	PingPong,
+	OnceAndHold,
+	OnceAndChange
+};
