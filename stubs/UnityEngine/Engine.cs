@@ -64,6 +64,9 @@ namespace UnityEngine
 				if (!c.destroyed && c.gameObject.activeInHierarchy) Activate(c);
 		}
 
+		/// <summary>Every object, active or not.</summary>
+		public static List<GameObject> AllObjects() { return objects.ToList(); }
+
 		public static int SceneIndex(string name) { return Scenes.FindIndex(s => s.Key == name); }
 
 		/// <summary>Loads a scene at once (the start of a run); in play Application.LoadLevel waits for the frame's end.</summary>
@@ -240,7 +243,7 @@ namespace UnityEngine
 		{
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 			{
-				Type t = a.GetTypes().FirstOrDefault(x => x.Name == name && typeof(Component).IsAssignableFrom(x));
+				Type t = a.GetTypes().FirstOrDefault(x => (x.Name == name || x.FullName == name) && typeof(Component).IsAssignableFrom(x));
 				if (t != null) return t;
 			}
 			if (required) throw new ArgumentException("Can't add component because class '" + name + "' doesn't exist!");

@@ -1,0 +1,25 @@
+// The start: does the host's part for the game's scripts. It builds a scene the way a scene file
+// would, plays the frame loop and feeds it the commands read from standard input, one a line.
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		if (args.Length == 0 || Scenes.Find(args[0]) < 0)
+		{
+			Console.Error.WriteLine("usage: example SCENE [--platform ios|android|gamestick|ouya] [--screen WxH] [--joystick NAME] [--prefs FILE] < commands");
+			Console.Error.WriteLine("scenes: " + string.Join(", ", Scenes.Names()));
+			return 2;
+		}
+		Options.Parse(args);
+		Scenes.Start(args[0]);
+		string line;
+		while ((line = Console.In.ReadLine()) != null)
+			if (!Commands.Run(line)) break;
+		return 0;
+	}
+}
