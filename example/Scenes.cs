@@ -44,6 +44,50 @@ public static partial class Scenes
 		return go;
 	}
 
+	/// <summary>A mesh renderer with a material of its own, in the given colour.</summary>
+	public static Renderer Look(this GameObject go, Color colour, string material = null)
+	{
+		var r = go.AddComponent<MeshRenderer>();
+		r.sharedMaterial = new Material((Shader)null) { color = colour, name = material ?? go.name };
+		return r;
+	}
+
+	public static Camera Cam(string name, Vector3 position, float orthographicSize = 0f, string tag = null, Transform parent = null)
+	{
+		Camera c = Obj(name, position, parent, tag).Add<Camera>();
+		c.orthographic = orthographicSize > 0f;
+		c.orthographicSize = orthographicSize;
+		return c;
+	}
+
+	/// <summary>The screen transition every scene of the falling-bird game has: four sliding panels,
+	/// the flash plane and the transition camera.</summary>
+	public static transitionsManager TransitionRig()
+	{
+		GameObject root = Obj("Transitions", new Vector3(0f, 0f, -50f));
+		Camera cam = Cam("transitionCam", new Vector3(0f, 0f, -10f), 5f, null, root.transform);
+		cam.depth = 10;
+		cam.gameObject.SetActive(false);
+		var t = root.Add<transitionsManager>(m => m.transitionCam = cam);
+		GameObject stink = Obj("stinkPlane", Vector3.zero, root.transform);
+		stink.Look(Color.black);
+		stink.SetActive(false);
+		GameObject flash = Obj("flashPlane", Vector3.zero, root.transform);
+		flash.Look(Color.white);
+		flash.SetActive(false);
+		t.transitions = new[] { stink.transform, flash.transform };
+		t.transitionPiece = new Transform[4];
+		t.transitionPieceTarget = new Transform[4];
+		float[] xs = { -12f, -6f, 6f, 12f };
+		for (int i = 0; i < 4; i++)
+		{
+			t.transitionPiece[i] = Obj("transitionPiece" + i, new Vector3(xs[i], 0f, 0f), root.transform).transform;
+			t.transitionPiece[i].gameObject.Look(Color.gray);
+			t.transitionPieceTarget[i] = Obj("transitionPieceTarget" + i, new Vector3(xs[i] / 4f, 0f, 0f), root.transform).transform;
+		}
+		return t;
+	}
+
 	public static T Add<T>(this GameObject go, Action<T> init = null) where T : Component
 	{
 		T c = go.AddComponent<T>();

@@ -50,7 +50,7 @@ namespace UnityEngine
 		internal override void DestroyNow()
 		{
 			if (destroyed) return;
-			if (this is Transform && !_gameObject.destroyed) { _gameObject.DestroyNow(); return; }
+			if (this is Transform && !_gameObject.dying) { _gameObject.DestroyNow(); return; }
 			if (this is Behaviour b && b.enabledRaw && _gameObject.activeInHierarchy && b.awoken) Engine.Call(this, "OnDisable");
 			Engine.Call(this, "OnDestroy");
 			destroyed = true;

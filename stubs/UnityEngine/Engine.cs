@@ -47,9 +47,8 @@ namespace UnityEngine
 			building = 0; pendingLevel = -1; fixedAccumulator = 0f;
 			Time.Reset(); Input.Reset(); PlayerPrefs.Load();
 			Application.loadedLevel = -1; Application.loadedLevelName = "";
-			ResetHooks();
+			Physics.Reset();
 		}
-		static partial void ResetHooks();
 
 		/// <summary>Runs a builder the way a scene file is loaded: fields are set before Awake runs.</summary>
 		public static void Build(Action builder)
@@ -237,6 +236,27 @@ namespace UnityEngine
 			if (!(c is Behaviour b) || c.destroyed) return;
 			if (!b.awoken) { b.awoken = true; Call(b, "Awake"); }
 			if (b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, "OnEnable");
+		}
+
+		/// <summary>What Unity's serializer gives a new script: empty arrays, lists and strings, and an
+		/// instance of each [Serializable] class, where its public or [SerializeField] fields hold null.</summary>
+		internal static void Deserialize(object o)
+		{
+			for (Type t = o.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					Type ft = f.FieldType;
+					if (f.GetValue(o) != null || f.IsNotSerialized || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
+					if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft == typeof(string)) f.SetValue(o, "");
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(ft));
+					else if (ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+					{
+						object inner = Activator.CreateInstance(ft);
+						Deserialize(inner);
+						f.SetValue(o, inner);
+					}
+				}
 		}
 
 		internal static Type FindType(string name, bool required = true)

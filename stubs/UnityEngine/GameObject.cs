@@ -10,7 +10,7 @@ namespace UnityEngine
 	public sealed partial class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool keepOnLoad;
+		internal bool keepOnLoad, dying;
 		public string tag = "Untagged";
 		public int layer;
 		public bool activeSelf { get; internal set; } = true;
@@ -58,6 +58,7 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			var c = (Component)Activator.CreateInstance(type, true);
+			if (c is MonoBehaviour) Engine.Deserialize(c);
 			AttachRaw(c);
 			if (activeInHierarchy) Engine.Activate(c);
 			return c;
@@ -131,7 +132,8 @@ namespace UnityEngine
 
 		internal override void DestroyNow()
 		{
-			if (destroyed) return;
+			if (destroyed || dying) return;
+			dying = true;
 			foreach (Transform child in transform.children.ToList()) child.gameObject.DestroyNow();
 			foreach (Component c in components.ToList()) c.DestroyNow();
 			transform.SetParentRaw(null);
