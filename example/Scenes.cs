@@ -29,10 +29,17 @@ public static partial class Scenes
 	{
 		Engine.Reset();
 		Engine.Scenes.Clear();
-		Engine.Scenes.AddRange(all);
+		foreach (var entry in all)
+		{
+			var s = entry;
+			Engine.Scenes.Add(new KeyValuePair<string, Action>(s.Key, () => { s.Value(); Extras(s.Key); }));
+		}
 		Options.Apply();
 		Engine.LoadScene(scene);
 	}
+
+	/// <summary>Objects that any scene may hold besides its own builder's (the remaining behaviours).</summary>
+	static partial void Extras(string scene);
 
 	// ---- the kit ----
 	public static GameObject Obj(string name, Vector3 position = default(Vector3), Transform parent = null, string tag = null)

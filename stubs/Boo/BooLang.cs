@@ -16,8 +16,9 @@ namespace Boo.Lang.Runtime
 {
     public static class RuntimeServices
     {
-        public static object op_Addition(string a, object b) { return (a ?? "") + (b == null ? "" : b.ToString()); }
-        public static object op_Addition(object a, string b) { return (a == null ? "" : a.ToString()) + (b ?? ""); }
+        public static string op_Addition(string a, object b) { return (a ?? "") + (b == null ? "" : b.ToString()); }
+        public static string op_Addition(object a, string b) { return (a == null ? "" : a.ToString()) + (b ?? ""); }
+        public static string op_Addition(string a, string b) { return (a ?? "") + (b ?? ""); }
     }
 }
 

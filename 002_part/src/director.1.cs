@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public partial class director
+{
+	public virtual void EndCurrentPowerup()
+	{
+	}
+}
