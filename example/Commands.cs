@@ -7,6 +7,8 @@
 //   tap-on OBJ        touch an object for one frame        click OBJ    click an object with the mouse
 //   gui TEXT          click the GUI button that shows TEXT
 //   show OBJ          print an object's state             quit          stop
+//   orient O          turn the device (Portrait, LandscapeLeft, ...)
+//   set OBJ C.M V     set member M of component C to V, as the Inspector does while playing
 using System;
 using System.Globalization;
 using System.Linq;
@@ -36,6 +38,8 @@ public static class Commands
 			case "click": Click(Find(arg)); break;
 			case "gui": Engine.ClickGUI(arg); break;
 			case "show": Show(Find(arg)); break;
+			case "orient": Input.deviceOrientation = (DeviceOrientation)Enum.Parse(typeof(DeviceOrientation), arg, true); break;
+			case "set": Set(arg.Split(' ')); break;
 			case "quit": Engine.Print("app", "quit"); return false;
 			default: Engine.Print("error", "unknown command: " + line); break;
 		}
@@ -83,6 +87,19 @@ public static class Commands
 		Engine.Step();
 	}
 
+	static void Set(string[] a)
+	{
+		GameObject go = Find(a[0]);
+		string[] cm = a[1].Split('.');
+		Component c = go == null ? null : go.GetComponent(cm[0]);
+		var f = c?.GetType().GetField(cm[1]);
+		var p = c?.GetType().GetProperty(cm[1]);
+		Type t = f?.FieldType ?? p?.PropertyType;
+		if (t == null) { Engine.Print("error", "no member " + a[1] + " on " + a[0]); return; }
+		object v = t.IsEnum ? Enum.Parse(t, a[2], true) : Convert.ChangeType(a[2], t, CultureInfo.InvariantCulture);
+		if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
+	}
+
 	public static void Show(GameObject go)
 	{
 		if (go == null) return;
@@ -90,10 +107,14 @@ public static class Commands
 		string s = go.name + (go.activeInHierarchy ? " active" : " inactive") + " pos " + t.position + " rot " + t.eulerAngles + " scale " + t.localScale;
 		Renderer r = go.renderer;
 		if (r != null && r.sharedMaterial != null) s += " colour " + r.sharedMaterial.color + " offset " + r.sharedMaterial.mainTextureOffset + (r.enabled ? "" : " hidden");
+		if (r != null && r.sharedMaterial != null && r.sharedMaterial.mainTexture != null) s += " texture " + r.sharedMaterial.mainTexture.name;
+		if (r != null && r.sharedMaterial != null && r.sharedMaterial.HasProperty("_TintColor")) s += " tint " + r.sharedMaterial.GetColor("_TintColor");
+		if (r is LineRenderer line) s += " " + Engine.Describe(line);
+		if (go.camera != null) s += (go.camera.orthographic ? " size " + go.camera.orthographicSize : " fov " + go.camera.fieldOfView) + (go.camera.enabled ? "" : " off");
 		TextMesh tm = go.GetComponent<TextMesh>();
 		if (tm != null) s += " text \"" + tm.text + "\"";
 		if (go.guiText != null) s += " text \"" + go.guiText.text + "\"";
-		if (go.guiTexture != null) s += " colour " + go.guiTexture.color + (go.guiTexture.enabled ? "" : " hidden");
+		if (go.guiTexture != null) s += " colour " + go.guiTexture.color + (go.guiTexture.texture != null ? " texture " + go.guiTexture.texture.name : "") + (go.guiTexture.enabled ? "" : " hidden");
 		Engine.Print("state", s);
 	}
 }

@@ -27,6 +27,12 @@ namespace UnityEngine
 					}
 				}
 		}
+
+		/// <summary>What a line renderer would draw (not Unity API: Unity 4 has no getters for these).</summary>
+		public static string Describe(LineRenderer line)
+		{
+			return "line " + line.positions.Length + " points, width " + line.startWidth + "-" + line.endWidth + ", colour " + line.startColor + "-" + line.endColor;
+		}
 	}
 
 	public class Renderer : Component

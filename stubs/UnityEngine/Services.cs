@@ -147,6 +147,30 @@ namespace UnityEngine
 		}
 		public static void OpenURL(string url) { Engine.Print("url", url); }
 		public static void Quit() { Engine.Print("app", "quit"); }
+		// Nothing is drawn, so the capture is a blank (black) PNG of the screen's size times superSize.
+		public static void CaptureScreenshot(string filename, int superSize = 0)
+		{
+			int k = Math.Max(superSize, 1), w = Screen.width * k, h = Screen.height * k;
+			var pixels = new MemoryStream();
+			using (var z = new System.IO.Compression.ZLibStream(pixels, System.IO.Compression.CompressionLevel.Fastest, true))
+				for (int y = 0, row = 1 + w; y < h; y++) z.Write(new byte[row], 0, row);
+			using (FileStream file = File.Create(filename))
+			{
+				file.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
+				PngChunk(file, "IHDR", BigEndian(w).Concat(BigEndian(h)).Concat(new byte[] { 8, 0, 0, 0, 0 }).ToArray());
+				PngChunk(file, "IDAT", pixels.ToArray());
+				PngChunk(file, "IEND", new byte[0]);
+			}
+			Engine.Print("screenshot", filename + " " + w + "x" + h);
+		}
+		static byte[] BigEndian(int v) { return new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v }; }
+		static void PngChunk(Stream s, string type, byte[] data)
+		{
+			byte[] body = System.Text.Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
+			uint crc = 0xFFFFFFFF;
+			foreach (byte b in body) { crc ^= b; for (int i = 0; i < 8; i++) crc = (crc >> 1) ^ (0xEDB88320u & (0u - (crc & 1u))); }
+			s.Write(BigEndian(data.Length), 0, 4); s.Write(body, 0, body.Length); s.Write(BigEndian((int)~crc), 0, 4);
+		}
 	}
 
 	public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
