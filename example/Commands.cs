@@ -39,7 +39,7 @@ public static class Commands
 			case "gui": Engine.ClickGUI(arg); break;
 			case "show": Show(Find(arg)); break;
 			case "orient": Input.deviceOrientation = (DeviceOrientation)Enum.Parse(typeof(DeviceOrientation), arg, true); break;
-			case "set": Set(arg.Split(' ')); break;
+			case "set": string[] w = arg.Split(' '); Set(string.Join(" ", w.Take(w.Length - 2)), w[w.Length - 2], w[w.Length - 1]); break;
 			case "quit": Engine.Print("app", "quit"); return false;
 			default: Engine.Print("error", "unknown command: " + line); break;
 		}
@@ -87,16 +87,16 @@ public static class Commands
 		Engine.Step();
 	}
 
-	static void Set(string[] a)
+	static void Set(string name, string member, string value)
 	{
-		GameObject go = Find(a[0]);
-		string[] cm = a[1].Split('.');
+		GameObject go = Find(name);
+		string[] cm = member.Split('.');
 		Component c = go == null ? null : go.GetComponent(cm[0]);
 		var f = c?.GetType().GetField(cm[1]);
 		var p = c?.GetType().GetProperty(cm[1]);
 		Type t = f?.FieldType ?? p?.PropertyType;
-		if (t == null) { Engine.Print("error", "no member " + a[1] + " on " + a[0]); return; }
-		object v = t.IsEnum ? Enum.Parse(t, a[2], true) : Convert.ChangeType(a[2], t, CultureInfo.InvariantCulture);
+		if (t == null) { Engine.Print("error", "no member " + member + " on " + name); return; }
+		object v = t.IsEnum ? Enum.Parse(t, value, true) : Convert.ChangeType(value, t, CultureInfo.InvariantCulture);
 		if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
 	}
 

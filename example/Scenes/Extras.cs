@@ -36,9 +36,10 @@ public static partial class Scenes
 		return c;
 	}
 
+	// The scene's main camera, or else one of the extras' own, set above them so that it does not see them.
 	static Camera MainCam(float x)
 	{
-		return Camera.main ?? Cam("Main Camera", new Vector3(x, 0f, -20f), 0f, "MainCamera");
+		return Camera.main ?? Cam("Main Camera", new Vector3(x, 100f, -20f), 0f, "MainCamera");
 	}
 
 	static AudioSource Sound(GameObject go, string clip, bool enabled = true)
@@ -156,6 +157,7 @@ public static partial class Scenes
 		GameObject crate = Obj("fallingCrate", new Vector3(x + 3f, 0f, 0f));
 		crate.Add<BoxCollider>();
 		crate.Add<Rigidbody>();
+		Obj("hazardFloor", new Vector3(x + 3f, -8f, 0f)).Add<BoxCollider>(b => b.size = new Vector3(4f, 1f, 4f));
 		GameObject zone = Obj("hazardZone", new Vector3(x + 3f, -6f, 0f));
 		zone.Add<BoxCollider>(b => { b.isTrigger = true; b.size = new Vector3(2f, 2f, 2f); });
 		zone.Add<TriggerAudioSource>(t => { t.triggerObject = crate; t.audioObject = alarm; });
