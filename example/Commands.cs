@@ -94,6 +94,7 @@ public static class Commands
 		if (tm != null) s += " text \"" + tm.text + "\"";
 		if (go.guiText != null) s += " text \"" + go.guiText.text + "\"";
 		if (go.guiTexture != null) s += " colour " + go.guiTexture.color + (go.guiTexture.enabled ? "" : " hidden");
+		if (go.camera != null) s += " fov " + go.camera.fieldOfView + (go.camera.enabled ? "" : " off");
 		Engine.Print("state", s);
 	}
 }
