@@ -6,6 +6,7 @@
 //   touch OBJ | untouch            put a finger on an object (through the camera that sees it) or lift it
 //   tap-on OBJ        touch an object for one frame        click OBJ    click an object with the mouse
 //   gui TEXT          click the GUI button that shows TEXT
+//   send OBJ MSG [V]  send a message (with a number or text) to an object, as the game's scripts do
 //   show OBJ          print an object's state             quit          stop
 using System;
 using System.Globalization;
@@ -35,6 +36,7 @@ public static class Commands
 			case "tap-on": Touch(Find(arg)); Engine.Step(); Input.TouchUp(); Input.Set("mouse 0", false); Engine.Step(); break;
 			case "click": Click(Find(arg)); break;
 			case "gui": Engine.ClickGUI(arg); break;
+			case "send": string[] m = arg.Split(new[] { ' ' }, 3); int n; Find(m[0])?.SendMessage(m[1], m.Length < 3 ? null : int.TryParse(m[2], out n) ? (object)n : m[2], SendMessageOptions.DontRequireReceiver); break;
 			case "show": Show(Find(arg)); break;
 			case "quit": Engine.Print("app", "quit"); return false;
 			default: Engine.Print("error", "unknown command: " + line); break;

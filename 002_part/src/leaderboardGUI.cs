@@ -30,6 +30,9 @@ public class leaderboardGUI : MonoBehaviour {
 	// Scrollbar info
 	public float hSbarValue;
 	
+	// Real time of the last OnGUI: the slide must move while timeScale is 0.
+	private float lastRealtime;
+	
 	public void Start () {
 		// 700 keeps the window below the view. It matches the closed target set in
 		// LeaderboardFireOff.
@@ -69,7 +72,8 @@ public class leaderboardGUI : MonoBehaviour {
 	public void OnGUI() {
 		
 		//Slide UI info into frame
-		posY_slideVal = Mathf.Lerp(posY_slideVal, posY_slideValTarget,5*Time.deltaTime);
+		posY_slideVal = Mathf.Lerp(posY_slideVal, posY_slideValTarget,5*(Time.realtimeSinceStartup - lastRealtime));
+		lastRealtime = Time.realtimeSinceStartup;
 		
 		
 		GUI.skin = MenuSkin;	

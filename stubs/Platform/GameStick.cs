@@ -71,84 +71,37 @@ namespace PlayJamUnity
 		public void __OnDownloadProgress(string name, int percent) { OnDownloadProgress?.Invoke(name, percent); }
 	}
 
-	/// <summary>Every JSON object in a response, depth first, as key to value text (strings without their quotes).</summary>
-	static class Rows
-	{
-		public static List<Dictionary<string, string>> Of(string json)
-		{
-			var rows = new List<Dictionary<string, string>>();
-			Walk(new JSONObject(json), rows);
-			return rows;
-		}
-		static void Walk(JSONObject o, List<Dictionary<string, string>> rows)
-		{
-			if (o.type == JSONObject.Type.OBJECT)
-				rows.Add(o.keys.Select((k, i) => new { k, v = o.list[i] }).Where(p => p.v.type != JSONObject.Type.OBJECT && p.v.type != JSONObject.Type.ARRAY)
-					.GroupBy(p => p.k).ToDictionary(g => g.Key, g => g.First().v.type == JSONObject.Type.STRING ? g.First().v.str : g.First().v.ToString()));
-			foreach (JSONObject child in o.list) Walk(child, rows);
-		}
-		public static string Get(this Dictionary<string, string> row, string key) { string v; return row.TryGetValue(key, out v) ? v : null; }
-		public static int Int(this Dictionary<string, string> row, string key) { int v; int.TryParse(row.Get(key), out v); return v; }
-	}
+	/// <summary>The SDK's answer types: each keeps the response text (JSON) it was made from.</summary>
+	public class LeaderboardData { public readonly string json; public LeaderboardData(string response) { json = response; } }
+	public class Achievements { public readonly string json; public Achievements(string response) { json = response; } }
+	public class GameSaveData { public readonly string json; public GameSaveData(string response) { json = response; } }
 
-	public class LeaderboardData
-	{
-		public class Entry { public int position; public string userPlayTag; public long score; }
-		public readonly string json;
-		public readonly List<Entry> entries;
-		public LeaderboardData(string response)
-		{
-			json = response;
-			entries = Rows.Of(response).Where(r => r.ContainsKey("userPlayTag"))
-				.Select(r => new Entry { position = r.Int("position"), userPlayTag = r.Get("userPlayTag"), score = long.TryParse(r.Get("score"), out long s) ? s : 0 }).ToList();
-		}
-	}
-
-	public class Achievements
-	{
-		public class Achievement { public int id; public string achievementName, description, fileUrl; public bool earned; }
-		public readonly string json;
-		public readonly List<Achievement> list;
-		public Achievements(string response)
-		{
-			json = response;
-			list = Rows.Of(response).Where(r => r.ContainsKey("achievementName"))
-				.Select(r => new Achievement { id = r.Int("id"), achievementName = r.Get("achievementName"), description = r.Get("description"), fileUrl = r.Get("fileUrl"), earned = r.Get("isCurrentUserOwner") == "1" }).ToList();
-		}
-	}
-
-	public class PurchaseResult { public bool success; public string message, action, itemId; }
+	public class PurchaseResult { public bool success; public string message, action; }
 
 	public class AppItems
 	{
-		public class Item { public string id, name, description, url, currency; public float cost; }
 		public readonly string json;
-		public readonly List<Item> items;
-		public AppItems(string response)
-		{
-			json = response;
-			items = Rows.Of(response).Where(r => r.ContainsKey("id"))
-				.Select(r => new Item { id = r.Get("id"), name = r.Get("name"), description = r.Get("description"), url = r.Get("url"), currency = r.Get("currency"), cost = float.TryParse(r.Get("cost"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float c) ? c : 0f }).ToList();
-		}
+		public AppItems(string response) { json = response; }
 		/// <summary>The answer to a purchase: whether it went through, its message and action (CLOSEPAYMENT or CANCELPAYMENT).</summary>
 		public PurchaseResult GetPurchaseResult()
 		{
-			var row = Rows.Of(json).FirstOrDefault(r => r.ContainsKey("success")) ?? new Dictionary<string, string>();
-			return new PurchaseResult { success = row.Get("success") == "true", message = row.Get("message"), action = row.Get("action"), itemId = items.Select(i => i.id).FirstOrDefault() };
+			var o = new JSONObject(json);
+			var result = new PurchaseResult();
+			for (int i = 0; o.type == JSONObject.Type.OBJECT && i < o.keys.Count; i++)
+			{
+				if (o.keys[i] == "success") result.success = o.list[i].b;
+				if (o.keys[i] == "message") result.message = o.list[i].str;
+				if (o.keys[i] == "action") result.action = o.list[i].str;
+			}
+			return result;
 		}
-	}
-
-	public class GameSaveData
-	{
-		public readonly string json, data;
-		public GameSaveData(string response) { json = response; data = Rows.Of(response).Select(r => r.Get("data")).FirstOrDefault(d => d != null); }
 	}
 
 	/// <summary>
 	/// The object requests go to (the SDK puts it on a GameObject named "GameStickServiceRequests"), as messages or
 	/// calls. Each answer goes at once to the matching callback of every ServiceResponseHandler in the scene. What it
-	/// is given (scores, achievements, purchases, saved state) is kept for the run. A purchase is not paid unless a
-	/// test has set PayNextPurchase.
+	/// is given (scores, achievements set complete, purchases) is kept for the run. It is a billing service: a purchase
+	/// is answered unpaid (cancelled) unless a test has set PayNextPurchase.
 	/// </summary>
 	public class GameStickServiceRequests : MonoBehaviour
 	{
@@ -158,14 +111,14 @@ namespace PlayJamUnity
 			new Item { id = 137, name = "Feathers x100", description = "100 feathers to spend", cost = 1.99 },
 			new Item { id = 138, name = "Feather Doubler", description = "Every feather counts twice, for good", cost = 2.99 },
 		};
-		const int achievementCount = 7;
+		// The game's achievements on the service: the ids it reports (1-7 medals, 8-11 branches passed in all).
+		const int achievementCount = 11;
 		static readonly List<KeyValuePair<string, long>> scores = new List<KeyValuePair<string, long>>();
 		static readonly HashSet<int> completed = new HashSet<int>();
 		static readonly List<int> purchased = new List<int>();
-		static string savedState;
 		static readonly JsonSerializerOptions relaxed = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
-		/// <summary>Set by a test: the next purchase is paid (then the flag goes back to false).</summary>
+		/// <summary>Set by a test only: the next purchase is paid (then the flag goes back to false).</summary>
 		public static bool PayNextPurchase;
 		/// <summary>The name scores are saved under.</summary>
 		public static string PlayerName = "Player";
@@ -184,28 +137,12 @@ namespace PlayJamUnity
 				catch (Exception e) { Debug.LogException(e); }
 			}
 		}
-		static void Tell(string method)
-		{
-			foreach (ServiceResponseHandler h in Object.FindObjectsOfType(typeof(ServiceResponseHandler))) h.SendMessage(method, SendMessageOptions.DontRequireReceiver);
-		}
 
-		static List<object> Board(int from, int count)
+		public void LeaderBoard_GetTop50()
 		{
-			return scores.OrderByDescending(s => s.Value).Select((s, i) => new { position = i + 1, userPlayTag = s.Key, score = s.Value })
-				.Skip(Math.Max(0, from - 1)).Take(count).Cast<object>().ToList();
-		}
-
-		public void TestJNI() { Request("TestJNI"); Answer(h => h.OnTestJNI("TestJNI")); }
-		public void Connect() { Request("Connect"); Answer(h => h.OnConnectSuccess(Json(new { success = true }))); }
-
-		public void LeaderBoard_GetTop50() { Request("LeaderBoard_GetTop50"); string r = Json(Board(1, 50)); Answer(h => h.LeaderBoard_GetTop50Success(r)); }
-		public void LeaderBoard_GetRange(int from) { Request("LeaderBoard_GetRange " + from); string r = Json(Board(from, 10)); Answer(h => h.LeaderBoard_GetRangeSuccess(r)); }
-		public void LeaderBoard_GetNearest()
-		{
-			Request("LeaderBoard_GetNearest");
-			int mine = scores.OrderByDescending(s => s.Value).ToList().FindIndex(s => s.Key == PlayerName) + 1;
-			string r = Json(mine > 0 ? Board(mine - 5, 11) : new List<object>());
-			Answer(h => h.LeaderBoard_GetNearestSuccess(r));
+			Request("LeaderBoard_GetTop50");
+			string r = Json(scores.OrderByDescending(s => s.Value).Take(50).Select((s, i) => new { position = i + 1, userPlayTag = s.Key, score = s.Value }));
+			Answer(h => h.LeaderBoard_GetTop50Success(r));
 		}
 		public void LeaderBoard_SaveScore(int score)
 		{
@@ -218,18 +155,19 @@ namespace PlayJamUnity
 		public void Achievement_GetAllAchievements()
 		{
 			Request("Achievement_GetAllAchievements");
-			string r = Json(Enumerable.Range(1, achievementCount).Select(i => new { id = i, achievementName = "Medal " + i, description = "Win medal " + i,
+			string r = Json(Enumerable.Range(1, achievementCount).Select(i => new { id = i, achievementName = "Achievement " + i, description = "Reported with id " + i,
 				isCurrentUserOwner = completed.Contains(i) ? 1 : 0, fileUrl = Art("achievement_" + i + ".png") }));
 			Answer(h => h.Achievement_GetAllAchievementsSuccess(r));
 		}
+		/// <summary>An id the service does not hold is refused: nothing is kept and no success is answered.</summary>
 		public void Achievement_SetAchievementComplete(int id)
 		{
+			if (id < 1 || id > achievementCount) { Request("Achievement_SetAchievementComplete " + id + ": no such achievement"); return; }
 			Request("Achievement_SetAchievementComplete " + id);
 			completed.Add(id);
 			string r = Json(new { success = true, id = id });
 			Answer(h => h.Achievement_SetAchievementCompleteSuccess(r));
 		}
-		public void Achievement_SetAchievementComplete(string id) { int n; if (int.TryParse(id, out n)) Achievement_SetAchievementComplete(n); else Request("Achievement_SetAchievementComplete " + id + ": no such achievement"); }
 
 		public void IAP_GetItemsForPurchase() { Request("IAP_GetItemsForPurchase"); string r = Json(shop.Select(Row)); Answer(h => h.InAppPurchase_GetItemsForPurchaseSuccess(r)); }
 		public void IAP_GetPreviouslyPurchasedItems()
@@ -237,13 +175,6 @@ namespace PlayJamUnity
 			Request("IAP_GetPreviouslyPurchasedItems");
 			string r = Json(purchased.Distinct().Select(id => Row(Find(id))));
 			Answer(h => h.InAppPurchase_GetPurchasedItemsSuccess(r));
-		}
-		public void IAP_GetPurchasedItemURL(int id)
-		{
-			Request("IAP_GetPurchasedItemURL " + id);
-			Item item = purchased.Contains(id) ? Find(id) : null;
-			string r = item == null ? Json(new { success = false, message = "Item " + id + " was not purchased" }) : Json(new[] { Row(item) });
-			Answer(h => h.InAppPurchase_GetPurchasedItemURLSuccess(r));
 		}
 		/// <summary>Takes a catalogue id (136..138) or, as the handler sends it, the item's index in the list.</summary>
 		public void IAP_PurchaseItem(int idOrIndex)
@@ -255,24 +186,9 @@ namespace PlayJamUnity
 			Request("IAP_PurchaseItem " + id + (item == null ? ": no such item" : pay ? ": paid" : ": not paid"));
 			if (item != null && pay) purchased.Add(item.id);
 			string r = item == null ? Json(new { success = false, message = "No such item: " + idOrIndex, action = "CANCELPAYMENT" })
-				: Json(new { success = true, message = pay ? "Payment complete" : "Payment cancelled", action = pay ? "CLOSEPAYMENT" : "CANCELPAYMENT", item = Row(item) });
+				: Json(new { success = true, message = pay ? "Payment complete" : "Payment cancelled", action = pay ? "CLOSEPAYMENT" : "CANCELPAYMENT" });
 			foreach (ServiceResponseHandler h in Object.FindObjectsOfType(typeof(ServiceResponseHandler))) h.SendMessage("IAP_PurchaseItem_productId", id, SendMessageOptions.DontRequireReceiver);
 			Answer(h => h.InAppPurchase_PurchaseItemSuccess(r));
 		}
-		public void IAP_PurchaseItem(string id) { int n; if (int.TryParse(id, out n)) IAP_PurchaseItem(n); else IAP_PurchaseItem(-1); }
-
-		public void Analytics_GameEvent(string name) { Request("Analytics_GameEvent " + name); string r = Json(new { success = true, gameEvent = name }); Answer(h => h.Analytics_GameEventSuccess(r)); }
-		public void Game_SaveState(string data) { Request("Game_SaveState " + data); savedState = data; string r = Json(new { success = true }); Answer(h => h.Game_SaveStateSuccess(r)); }
-		public void Game_LoadState() { Request("Game_LoadState"); string r = Json(new { success = true, data = savedState }); Answer(h => h.Game_LoadStateSuccess(r)); }
-
-		// What the game sends to its service object (tagged GameCenterManagerObj): opening a window asks for its data too.
-		public void OpenLeaderboard() { Tell("LeaderboardFireOn"); LeaderBoard_GetTop50(); }
-		public void OpenAchievements() { Tell("AllAchievementsFireOn"); Achievement_GetAllAchievements(); }
-		public void OpenIAPList() { Tell("IAP_ItemsForPurchaseFireOn"); IAP_GetItemsForPurchase(); }
-		public void GetItemsForPurchase() { IAP_GetItemsForPurchase(); }
-		public void GetPurchasedItems() { IAP_GetPreviouslyPurchasedItems(); }
-		public void ReportScore(int score) { LeaderBoard_SaveScore(score); }
-		public void ReportAchievement(int id) { if (id >= 1 && id <= achievementCount) Achievement_SetAchievementComplete(id); }
-		public void ResetAchievements() { Request("ResetAchievements"); completed.Clear(); }
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Android Google Play Services plugin (sign-in, leaderboards, achievements, toasts): a plain stand-in where connecting succeeds, what is reported is kept for the run and printed, and listeners hear of it at once.
+// Stand-in for the Android Google Play Services plugin (sign-in, leaderboards, achievements, toasts): a plain stand-in where connecting succeeds (on the next frame), what is reported is kept for the run and printed, and listeners hear of it at once.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -48,12 +48,19 @@ public class GooglePlayConnection : GooglePlayDispatcher
 		Engine.Print("googleplay", "start (clients " + clients + ")");
 		if (state != GPConnectionState.STATE_CONNECTED) connect();
 	}
+	// Connecting takes until the next frame, as the plugin's answer comes back later; then the listeners hear of it.
 	public void connect()
 	{
 		if (state == GPConnectionState.STATE_CONNECTED) return;
-		Engine.Print("googleplay", "connected");
-		state = GPConnectionState.STATE_CONNECTED;
-		dispatch("player_connected");
+		Engine.Print("googleplay", "connecting");
+		state = GPConnectionState.STATE_CONNECTING;
+		Engine.nextFrame.Add(() =>
+		{
+			if (state == GPConnectionState.STATE_CONNECTED) return;
+			Engine.Print("googleplay", "connected");
+			state = GPConnectionState.STATE_CONNECTED;
+			dispatch("player_connected");
+		});
 	}
 }
 

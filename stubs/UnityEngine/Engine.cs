@@ -20,6 +20,8 @@ namespace UnityEngine
 		static int building;
 		static int pendingLevel = -1;
 		static float fixedAccumulator;
+		/// <summary>Work a service stand-in finishes at the start of the next frame (an answer that comes later).</summary>
+		internal static readonly List<Action> nextFrame = new List<Action>();
 
 		/// <summary>The scenes in build order: name and the builder that makes its objects.</summary>
 		public static readonly List<KeyValuePair<string, Action>> Scenes = new List<KeyValuePair<string, Action>>();
@@ -43,7 +45,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToList()) go.DestroyNow();
-			objects.Clear(); destroyQueue.Clear(); delayedDestroys.Clear(); pendingActivation.Clear(); Printed.Clear();
+			objects.Clear(); destroyQueue.Clear(); delayedDestroys.Clear(); pendingActivation.Clear(); Printed.Clear(); nextFrame.Clear();
 			building = 0; pendingLevel = -1; fixedAccumulator = 0f;
 			Time.Reset(); Input.Reset(); PlayerPrefs.Load();
 			Application.loadedLevel = -1; Application.loadedLevelName = "";
@@ -94,6 +96,7 @@ namespace UnityEngine
 		{
 			Time.BeginFrame();
 			Input.BeginFrame();
+			foreach (Action a in nextFrame.ToList()) { nextFrame.Remove(a); a(); }
 			RunStarts();
 			fixedAccumulator += Time.deltaTime;
 			float dt = Time.deltaTime;

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's immediate-mode GUI (GUI, GUIUtility, GUIStyle, GUISkin, GUIContent): written for this project from how the game's scripts use them.
-// Nothing is drawn: the text of each label, box, button, text area and window title is printed once when it
+// Nothing is drawn: the text of each label, box, button, text area and window title (and a label image's name) is printed once when it
 // appears, and Engine.ClickGUI makes a button return true.
 using System;
 using System.Collections.Generic;
@@ -58,7 +58,7 @@ namespace UnityEngine
 		static string Text(GUIContent c) { return c == null ? null : !string.IsNullOrEmpty(c.text) ? c.text : c.image != null ? c.image.name : null; }
 
 		public static void Label(Rect position, string text) { Engine.DrawnGUI("label", text); }
-		public static void Label(Rect position, Texture image) { }
+		public static void Label(Rect position, Texture image) { if (image != null) Engine.DrawnGUI("image", image.name); }
 		public static void Label(Rect position, GUIContent content) { if (!string.IsNullOrEmpty(content?.text)) Engine.DrawnGUI("label", content.text); }
 		public static void Label(Rect position, string text, GUIStyle style) { Label(position, text); }
 		public static void Label(Rect position, Texture image, GUIStyle style) { }

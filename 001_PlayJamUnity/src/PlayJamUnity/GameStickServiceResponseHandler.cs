@@ -316,6 +316,12 @@ namespace PlayJamUnity
 				Rect windowRect = new Rect(0, 0 + IAP_ItemsForPurchase_posY_slideVal, 960, 540);
 				windowRect = GUI.Window(2, windowRect, IAP_ItemsForPurchase_DoMyWindow, IAP_ItemsForPurchase_windowHeader);
 			}
+			
+			if(myState == 7 || myState == 8) {
+				IAP_ItemsPurchased_posY_slideVal = Mathf.Lerp(IAP_ItemsPurchased_posY_slideVal, IAP_ItemsPurchased_posY_slideValTarget, 4f*deltaTime);
+				Rect windowRect = new Rect(0, 0 + IAP_ItemsPurchased_posY_slideVal, 960, 540);
+				windowRect = GUI.Window(3, windowRect, IAP_PreviouslyPurchasedItems_DoMyWindow, IAP_ItemsPurchased_windowHeader);
+			}
 		}
 		
 		private void DoMyWindow(int windowID) {
