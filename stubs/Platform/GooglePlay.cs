@@ -1,4 +1,4 @@
-// Stand-in for the Android Google Play Services plugin (sign-in, leaderboards, achievements, toasts): a plain stand-in where connecting succeeds (on the next frame), what is reported is kept for the run and printed, and listeners hear of it at once.
+// Stand-in for the Android Google Play Services plugin (sign-in, leaderboards, achievements, toasts): a plain stand-in where connecting succeeds (on the next frame), what is reported is kept for the run and printed, and listeners hear of each answer when it comes.
 using System;
 using System.Collections.Generic;
 using System.Linq;

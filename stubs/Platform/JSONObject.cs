@@ -1,6 +1,5 @@
 // Replacement for the JSONObject library (a small JSON tree): written for this project from how the game's scripts call it; System.Text.Json does the parsing.
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Text.Encodings.Web;
 using System.Text.Json;
@@ -16,11 +15,9 @@ public class JSONObject
 	public List<JSONObject> list = new List<JSONObject>();
 	public List<string> keys = new List<string>();
 	public string str;
-	public float n;
 	public bool b;
 	string number;
 
-	public JSONObject() { }
 	public JSONObject(string text)
 	{
 		if (string.IsNullOrWhiteSpace(text)) return;
@@ -42,7 +39,7 @@ public class JSONObject
 			foreach (JsonElement item in e.EnumerateArray()) list.Add(new JSONObject(item));
 			break;
 		case JsonValueKind.String: type = Type.STRING; str = e.GetString(); break;
-		case JsonValueKind.Number: type = Type.NUMBER; number = e.GetRawText(); n = (float)e.GetDouble(); break;
+		case JsonValueKind.Number: type = Type.NUMBER; number = e.GetRawText(); break;
 		case JsonValueKind.True: case JsonValueKind.False: type = Type.BOOL; b = e.GetBoolean(); break;
 		default: type = Type.NULL; break;
 		}
@@ -53,7 +50,7 @@ public class JSONObject
 		switch (type)
 		{
 		case Type.STRING: return JsonSerializer.Serialize(str, relaxed);
-		case Type.NUMBER: return number ?? n.ToString(CultureInfo.InvariantCulture);
+		case Type.NUMBER: return number;
 		case Type.BOOL: return b ? "true" : "false";
 		case Type.OBJECT: return "{" + string.Join(",", list.Select((v, i) => JsonSerializer.Serialize(keys[i], relaxed) + ":" + v)) + "}";
 		case Type.ARRAY: return "[" + string.Join(",", list) + "]";
