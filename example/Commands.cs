@@ -6,6 +6,7 @@
 //   touch OBJ | untouch            put a finger on an object (through the camera that sees it) or lift it
 //   tap-on OBJ        touch an object for one frame        click OBJ    click an object with the mouse
 //   gui TEXT          click the GUI button that shows TEXT
+//   send OBJ MSG [V]  send a message (with a number or text) to an object, as the game's scripts do
 //   show OBJ          print an object's state             quit          stop
 //   orient O          turn the device (Portrait, LandscapeLeft, ...)
 //   set OBJ C.M V     set member M of component C to V, as the Inspector does while playing
@@ -37,6 +38,7 @@ public static class Commands
 			case "tap-on": Touch(Find(arg)); Engine.Step(); Input.TouchUp(); Input.Set("mouse 0", false); Engine.Step(); break;
 			case "click": Click(Find(arg)); break;
 			case "gui": Engine.ClickGUI(arg); break;
+			case "send": string[] m = arg.Split(new[] { ' ' }, 3); int n; Find(m[0])?.SendMessage(m[1], m.Length < 3 ? null : int.TryParse(m[2], out n) ? (object)n : m[2], SendMessageOptions.DontRequireReceiver); break;
 			case "show": Show(Find(arg)); break;
 			case "orient": Input.deviceOrientation = (DeviceOrientation)Enum.Parse(typeof(DeviceOrientation), arg, true); break;
 			case "set": string[] w = arg.Split(' '); Set(string.Join(" ", w.Take(w.Length - 2)), w[w.Length - 2], w[w.Length - 1]); break;
