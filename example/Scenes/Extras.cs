@@ -179,6 +179,6 @@ public static partial class Scenes
 			a.mySprites = new Texture[] { Blank("hand0"), Blank("hand1"), Blank("hand2"), Blank("hand3") };
 			a.animArray = new[] { 0, 1, 2, 3 }; a.animSpeed = 0.2f; a.animTimer = 0.2f;
 		});
-		Obj("aimLine", new Vector3(x, 0f, 0f)).Add<lineColor>(l => l.lineMaterial = new Material((Shader)null) { name = "aimLine", color = Color.white });
+		Obj("knifeLine", new Vector3(x, 0f, 0f)).Add<lineColor>(l => l.lineMaterial = new Material((Shader)null) { name = "aimLine", color = Color.white });
 	}
 }

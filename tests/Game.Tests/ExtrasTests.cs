@@ -159,7 +159,7 @@ public class ExtrasTests
 
 		Play.Start("knife");
 		Engine.Step();
-		var line = Go("aimLine").GetComponent<LineRenderer>();
+		var line = Go("knifeLine").GetComponent<LineRenderer>();
 		Assert.Equal("aimLine", line.sharedMaterial.name);
 		Assert.Equal("line 2 points, width 0.5-0.5, colour " + Color.red + "-" + Color.red, Engine.Describe(line));
 	}
