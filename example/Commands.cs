@@ -4,7 +4,7 @@
 //   axis NAME V       set an axis (Horizontal, Vertical)
 //   type TEXT         type text (\b backspace, \n Return)
 //   touch OBJ | untouch            put a finger on an object (through the camera that sees it) or lift it
-//   tap-on OBJ        touch an object for one frame        click OBJ    click an object with the mouse
+//   tap-on OBJ        touch an object for one frame        click OBJ    move the mouse onto an object, click, move off
 //   gui TEXT          click the GUI button that shows TEXT
 //   show OBJ          print an object's state             quit          stop
 using System;
@@ -74,12 +74,14 @@ public static class Commands
 	{
 		if (go == null) return;
 		Input.mousePosition = ScreenPoint(go);
+		go.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
 		Input.Set("mouse 0", true);
 		go.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
 		Engine.Step();
 		Input.Set("mouse 0", false);
 		go.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
 		Engine.Step();
 	}
 

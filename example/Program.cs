@@ -9,9 +9,11 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
+		if (args.Length > 0 && args[0] == "scores-server") return ScoresServer(args.Length > 1 ? int.Parse(args[1]) : 8765);
 		if (args.Length == 0 || Scenes.Find(args[0]) < 0)
 		{
-			Console.Error.WriteLine("usage: example SCENE [--platform ios|android|gamestick|ouya] [--screen WxH] [--joystick NAME] [--prefs FILE] < commands");
+			Console.Error.WriteLine("usage: example SCENE [--platform ios|android|gamestick|ouya] [--screen WxH] [--joystick NAME] [--prefs FILE] [--scores URL] [--points N] < commands");
+			Console.Error.WriteLine("       example scores-server [PORT]   (the online scores server stand-in, until stopped)");
 			Console.Error.WriteLine("scenes: " + string.Join(", ", Scenes.Names()));
 			return 2;
 		}
@@ -20,6 +22,16 @@ public static class Program
 		string line;
 		while ((line = Console.In.ReadLine()) != null)
 			if (!Commands.Run(line)) break;
+		return 0;
+	}
+
+	static int ScoresServer(int port)
+	{
+		using (var server = new OnlineScoresServer(port))
+		{
+			Console.WriteLine("scores server: " + server.Url);
+			System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
+		}
 		return 0;
 	}
 }

@@ -72,6 +72,13 @@ public class OnlineHighscoresManager : MonoBehaviour {
 	public virtual void  SendHighscore (){
 		HighscoreCS.SendMessage ("STATICPostScore");
 	}
+	// LocalHighscoresManager sends Hide at the start and ShowHide from the Local/Online buttons.
+	public virtual void  Hide (){
+		hide = true;
+	}
+	public virtual void  ShowHide (){
+		hide = !hide;
+	}
 	public virtual void  OnGUI (){
 		GUI.skin = Skin;
 		if (hide) {

@@ -52,6 +52,14 @@ public class aq : MonoBehaviour
 		guiTexture.enabled = true;	
 	}
 
+	// LocalHighscoresManager sends FireOff to the Local/Online button it swaps out: hidden as
+	// before Fire, and Fire1 no longer presses it.
+	public virtual void FireOff ()
+	{
+		guiTexture.enabled = false;
+		canUseControls = false;
+	}
+
 	public virtual void OnComplete ()
 	{
 		iTween.MoveTo(gameObject, iTween.Hash("position", new Vector3(transform.position.x + 0, transform.position.y + 0, 

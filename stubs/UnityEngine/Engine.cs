@@ -234,7 +234,7 @@ namespace UnityEngine
 		{
 			if (building > 0) { pendingActivation.Add(c); return; }
 			if (!(c is Behaviour b) || c.destroyed) return;
-			if (!b.awoken) { b.awoken = true; Call(b, "Awake"); }
+			if (!b.awoken) { b.awoken = true; Call(b, "Main"); Call(b, "Awake"); } // Main: UnityScript's code outside functions, run on load
 			if (b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, "OnEnable");
 		}
 
