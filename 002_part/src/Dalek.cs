@@ -226,6 +226,19 @@ public class Dalek : MonoBehaviour
         //Destroy Self
         Destroy(gameObject);
     }
+    // The player inside the dalek's sight (a trigger child) sees it, and a grenade may drop at the player's x.
+    public  virtual void    OnTriggerEnter(Collider other)
+    {
+        if (other.CompareTag("Player")) visualContact.gameObject.SetActive(true);
+    }
+    public  virtual void    OnTriggerStay(Collider other)
+    {
+        if (other.CompareTag("Player")) DropGrenade(other.transform.position.x);
+    }
+    public  virtual void    OnTriggerExit(Collider other)
+    {
+        if (other.CompareTag("Player")) visualContact.gameObject.SetActive(false);
+    }
     /// <summary>
     /// Removes the dalek with no score or effects, unlike OnKilled.
     /// </summary>

@@ -52,6 +52,7 @@ public class Director : MonoBehaviour
 		STATICdoctorIsDead = false;
 		STATICdoctorHasDied = false;
 		STATICtimeRanOut = false;
+		PlatformerController.STATICusingSonicScrewdriver = false;
 		
 		StartCoroutine (StageBegin ());
 		if(gameoverBox) gameoverBox.gameObject.SetActive(false);

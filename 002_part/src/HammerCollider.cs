@@ -20,5 +20,10 @@ public class HammerCollider : MonoBehaviour {
 		
 	}
 
+	// A hit Dalek is killed; objects without OnKilled ignore it.
+	public virtual void OnTriggerEnter(Collider other){
+		other.gameObject.SendMessage("OnKilled", SendMessageOptions.DontRequireReceiver);
+	}
+
 	public virtual void Main(){}
 }

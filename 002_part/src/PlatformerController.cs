@@ -75,6 +75,7 @@ public class PlatformerController : MonoBehaviour
 		charQuad[0].renderer.material.mainTexture = charTexture[0];
 		INITinvincibleDurationTimer = invincibleDurationTimer;
 		INIThammerModeDurationTimer = hammerModeDurationTimer;
+		lives = STATIClives;
 		hammerCollider[0].gameObject.SetActive(false);
 		hammerCollider[1].gameObject.SetActive(false);
 		hammerCollider[2].gameObject.SetActive(false);
@@ -253,7 +254,7 @@ public class PlatformerController : MonoBehaviour
 		}
 	}
 
-	public virtual void OnDeathPlayer()
+	public virtual void OnDeath()
 	{
 		if (!invincible)
 		{
