@@ -159,9 +159,7 @@ public class guiButt_OptionsOpenClose : MonoBehaviour
     {
         {
             int index = 0;
-            // The loop stops at Length - 1, so the last button is never moved, and a one-item
-            // array moves nothing.
-            if (index < (buttons.Length - 1))
+            if (index < buttons.Length)
             {
                 do
                 {
@@ -177,7 +175,7 @@ public class guiButt_OptionsOpenClose : MonoBehaviour
                     )
                     ;
                     index++;
-                } while (index < (buttons.Length - 1));
+                } while (index < buttons.Length);
             }
         }
         canOpenOptionsLayer = false;
@@ -187,8 +185,7 @@ public class guiButt_OptionsOpenClose : MonoBehaviour
     {
         {
             int index = 0;
-            // Same bound as opening: the last button stays where it is.
-            if (index < (buttons.Length - 1))
+            if (index < buttons.Length)
             {
                 do
                 {
@@ -203,7 +200,7 @@ public class guiButt_OptionsOpenClose : MonoBehaviour
                     )
                     ;
                     index++;
-                } while (index < (buttons.Length - 1));
+                } while (index < buttons.Length);
             }
         }
         canOpenOptionsLayer = true;

@@ -19,6 +19,7 @@ public class iTweenFollowPath : MonoBehaviour {
 		// before the tween starts.
 		this.transform.position = path[0].transform.position;
 		
+		iTweenDelay = 0;
 		tween();
 	}
 	
@@ -31,7 +32,6 @@ public class iTweenFollowPath : MonoBehaviour {
 	
 	public void  tween (){
 
-		iTweenDelay = 0;
 		// When the path finishes, iTween calls "complete", which either restarts the tween or
 		// destroys the object.
 		iTween.MoveTo(this.gameObject, iTween.Hash("path", path, "time" , iTweenTime, "delay" , iTweenDelay, "orienttopath" , iTweenOrient,"looktime" , iTweenLooktime, "easetype" , "easeInOutSine", "oncomplete", "complete"));

@@ -95,6 +95,9 @@ public class iTween : MonoBehaviour
 	{
 		var a = new Dictionary<string, object>();
 		if (hash != null) foreach (DictionaryEntry e in hash) a[e.Key.ToString().ToLowerInvariant()] = e.Value;
+		// As iTween does, a tween the same in every argument as one already on the object is not added again.
+		foreach (iTween old in target.GetComponents<iTween>())
+			if (!old.stopped && old.type == type && old.method == method && old.SameArgs(a)) return;
 		foreach (iTween old in target.GetComponents<iTween>())
 			if (!old.stopped && old.ConflictsWith(kind, type, a)) old.Kill();
 		iTween tw = target.AddComponent<iTween>();
@@ -128,6 +131,13 @@ public class iTween : MonoBehaviour
 		if (type != newType || newKind == Kind.Shake) return false;
 		if (newKind == Kind.Value) return Equals(Arg("onupdate"), newArgs.ContainsKey("onupdate") ? newArgs["onupdate"] : null);
 		return !((kind == Kind.MoveAdd || kind == Kind.RotateAdd) && (newKind == Kind.MoveAdd || newKind == Kind.RotateAdd));
+	}
+
+	bool SameArgs(Dictionary<string, object> other)
+	{
+		if (other.Count != args.Count) return false;
+		foreach (var e in other) if (!args.ContainsKey(e.Key) || !Equals(args[e.Key], e.Value)) return false;
+		return true;
 	}
 
 	bool IsOfType(string t)
@@ -396,6 +406,8 @@ public class iTween : MonoBehaviour
 			break;
 		case Kind.Path:
 			SetPosition(PathPoint(p));
+			// "orienttopath": faces a point a little further along the path.
+			if (Flag("orienttopath")) { Vector3 ahead = PathPoint(curve(Mathf.Min(1f, x + 0.05f))); transform.LookAt(isLocal && transform.parent != null ? transform.parent.TransformPoint(ahead) : ahead); }
 			break;
 		case Kind.MoveAdd:
 			transform.Translate(amount * (p - lastP), space);
