@@ -89,7 +89,7 @@ public static class Commands
 		Transform t = go.transform;
 		string s = go.name + (go.activeInHierarchy ? " active" : " inactive") + " pos " + t.position + " rot " + t.eulerAngles + " scale " + t.localScale;
 		Renderer r = go.renderer;
-		if (r != null && r.sharedMaterial != null) s += " colour " + r.sharedMaterial.color + " offset " + r.sharedMaterial.mainTextureOffset + (r.enabled ? "" : " hidden");
+		if (r != null && r.sharedMaterial != null) s += " colour " + r.sharedMaterial.color + " offset " + r.sharedMaterial.mainTextureOffset + (r.sharedMaterial.mainTexture != null ? " texture " + r.sharedMaterial.mainTexture.name : "") + (r.enabled ? "" : " hidden");
 		TextMesh tm = go.GetComponent<TextMesh>();
 		if (tm != null) s += " text \"" + tm.text + "\"";
 		if (go.guiText != null) s += " text \"" + go.guiText.text + "\"";
