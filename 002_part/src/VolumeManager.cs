@@ -4,8 +4,7 @@ using UnityEngine;
 [Serializable]
 public class VolumeManager : MonoBehaviour
 {
-    [NonSerialized]
-    public static float MasterMusicVolume = 1f;
+    public static float MasterMusicVolume { get { return GameDirectorScript.MasterMusicVolume; } set { GameDirectorScript.MasterMusicVolume = value; } }
 
     public bool PPVol;
 

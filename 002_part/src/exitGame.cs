@@ -89,7 +89,7 @@ public class exitGame : MonoBehaviour
 		
 	public virtual void  PauseGame (){
 		myState = 1;
-		pauseState = true;
+		pauseState = gameplayDirector.STATICgamePaused = true;
 		
 		// Saved in statics, so they are shared by every exitGame instance.
 		_savedTimeScale = Time.timeScale;
@@ -107,7 +107,7 @@ public class exitGame : MonoBehaviour
 
 		myState = 2;
 
-		pauseState = false;
+		pauseState = gameplayDirector.STATICgamePaused = false;
 
 		posY_slideValTarget = -220f;
 	}

@@ -109,7 +109,7 @@ public class gameStickManager : MonoBehaviour
 			playerObj = GameObject.FindWithTag("Player");
 			if (playerObj) {
 				// Receiver is optional, so a player without SetGameAreaWidth raises no error.
-				playerObj.SendMessage("SetGameAreaWidth", 6f, SendMessageOptions.DontRequireReceiver);
+				playerObj.SendMessage("SetGameAreaWidth", 6, SendMessageOptions.DontRequireReceiver);
 
 				if (playerObj.GetComponent<Rigidbody>()) playerObj.rigidbody.drag = playerDrag;
 			}

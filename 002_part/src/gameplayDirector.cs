@@ -887,7 +887,7 @@ public class gameplayDirector : MonoBehaviour
 	
 	public	void			IAP_PurchasedNonconsumableIAP			(string theId)
 	{
-		FallingBird_ScoreManager.use.pp_PurchasedIAP(theId);
+		FallingBird_ScoreManager.use.pp_PurchasedIAP("IAP_Id_" + theId);
 	}
 	
 	/// <summary>

@@ -93,12 +93,12 @@ public class pauseButton : MonoBehaviour {
 		_savedAudioVolume = AudioListener.volume;
 		AudioListener.pause = true;
 		AudioListener.volume = (float) 0;
-		pauseState = true;
+		pauseState = gameplayDirector.STATICgamePaused = true;
 		Time.timeScale = (float) 0;
 	}
 	public virtual void UnpauseGame() {
 		myState = 2;
-		pauseState = false;
+		pauseState = gameplayDirector.STATICgamePaused = false;
 		posY_slideValTarget = -220;
 	}
 	public virtual IEnumerator ExitGame() {
