@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Obstacle row that jumps ahead by moveY once it falls within boundsTop of the player, counting
+/// Obstacle row that jumps ahead by moveY once it is boundsTop above the player, counting
 /// rows in steps of 10 and showing its parts only once the score nears its number.
 /// </summary>
 public class branchesMover : MonoBehaviour
@@ -254,7 +254,7 @@ public class branchesMover : MonoBehaviour
 
 
 		// test to see if there is room to move us downwards
-		if (transform.position.y <= (playerChar.transform.position.y + boundsTop))
+		if (transform.position.y >= (playerChar.transform.position.y + boundsTop))
 		{
 			// move the branch
 			transform.position = new Vector3 (transform.position.x,

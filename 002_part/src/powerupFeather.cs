@@ -127,7 +127,7 @@ public class powerupFeather : MonoBehaviour
 		
 		
 		// test to see if there is room to move us downwards
-		if (transform.position.y <= (playerChar.transform.position.y + boundsTop))
+		if (transform.position.y >= (playerChar.transform.position.y + boundsTop))
 		{
 			// move the branch
 			transform.position = new Vector3 (transform.position.x,

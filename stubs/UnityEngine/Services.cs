@@ -193,8 +193,9 @@ namespace UnityEngine
 		}
 		static void Set(string key, object value)
 		{
+			bool same = values.TryGetValue(key, out object old) && Equals(old, value);
 			values[key] = value;
-			Engine.Print("prefs", key + " = " + Convert.ToString(value, CultureInfo.InvariantCulture));
+			if (!same) Engine.Print("prefs", key + " = " + Convert.ToString(value, CultureInfo.InvariantCulture));
 			Save();
 		}
 		public static void SetInt(string key, int value) { Set(key, value); }
