@@ -24,9 +24,10 @@ public static partial class Scenes
 	public static IEnumerable<string> Names() { return all.Select(s => s.Key); }
 	public static int Find(string name) { return all.FindIndex(s => s.Key == name); }
 
-	/// <summary>Resets the engine, registers the scenes, applies the options and loads the first scene.</summary>
+	/// <summary>Applies the options (the prefs file first, so the reset loads it), resets the engine, registers the scenes and loads the first scene.</summary>
 	public static void Start(string scene)
 	{
+		Options.Apply();
 		Engine.Reset();
 		Engine.Scenes.Clear();
 		foreach (var entry in all)
@@ -34,7 +35,6 @@ public static partial class Scenes
 			var s = entry;
 			Engine.Scenes.Add(new KeyValuePair<string, Action>(s.Key, () => { s.Value(); Extras(s.Key); }));
 		}
-		Options.Apply();
 		Engine.LoadScene(scene);
 	}
 

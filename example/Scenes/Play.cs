@@ -32,7 +32,7 @@ public static partial class Scenes
 		GameObject glow = Obj(name + "Glow", Vector3.zero, b.transform);
 		glow.Look(Color.yellow);
 		T c = b.Add<T>();
-		if (c is guiJoyButtTapper t) { t.buttCam = cam.gameObject; t.buttonGlow = glow; t.sounds = Clips("buttonClick"); }
+		if (c is guiJoyButtTapper t) { t.buttCam = cam.gameObject; t.buttonGlow = glow; t.buttDelay = 0.2f; t.sounds = Clips("buttonClick"); }
 		if (c is guiJoyButtRepeater r) { r.buttCam = cam.gameObject; r.buttonGlow = glow; }
 		if (c is guiJoyButtLeverSwitch l) { l.buttonGlow = glow; l.graphics = new Texture[] { Tex(name + "Off"), Tex(name + "On") }; }
 		return b;
@@ -216,7 +216,7 @@ public static partial class Scenes
 		string[] cont = { "GuiButtContinueYes", "GuiButtContinueNo", "GuiButtContinueBuy" };
 		for (int i = 0; i < 3; i++)
 		{
-			GameObject b = TouchButton<guiJoyButtTapper>(cont[i].Substring(6), cont[i], new Vector3(-2f + 2f * i, 0f, 0f), continuePanel.transform, gui);
+			GameObject b = TouchButton<guiJoyButtTapper>(cont[i].Substring(7), cont[i], new Vector3(-2f + 2f * i, 0f, 0f), continuePanel.transform, gui);
 			int id = i + 1;
 			b.Add<guiButtonSelectedChecker>(c => { c.buttId = id; c.graphics = new Texture[] { Tex("continueOff"), Tex("continueOn") }; });
 		}
@@ -227,7 +227,7 @@ public static partial class Scenes
 		string[] tags = { "GuiButtRetry", "GuiButtScores", "GuiButtRate", "GuiButtAwards", "GuiButtHome", "GuiButtLike" };
 		var resultButtons = new GameObject[tags.Length];
 		for (int i = 0; i < tags.Length; i++)
-			resultButtons[i] = TouchButton<guiJoyButtTapper>(tags[i].Substring(6), tags[i], new Vector3(-3.75f + 1.5f * i, -2f, 0f), results, gui);
+			resultButtons[i] = TouchButton<guiJoyButtTapper>(tags[i].Substring(7), tags[i], new Vector3(-3.75f + 1.5f * i, -2f, 0f), results, gui);
 		GameObject continueBuyAd = Obj("continueFader", Vector3.zero, g);
 		GameObject share = TouchButton<guiJoyButtTapper>("everyplayShare", "GuiButtEveryplayShare", new Vector3(2f, 2f, 0f), results, gui);
 		share.Add<IsEveryplaySupported>();
