@@ -179,6 +179,7 @@ public class PlayTests
 		Play.Seconds(2);
 		Assert.Equal(level, Application.loadedLevel);
 		Assert.Equal(quits, Play.Printed("app: quit"));
+		Assert.Equal(quits, gameplayDirector.STATICgamePaused);
 		Assert.Equal(quits ? 0f : 1f, Time.timeScale);
 	}
 
