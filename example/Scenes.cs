@@ -12,7 +12,7 @@ public static partial class Scenes
 		new KeyValuePair<string, Action>("boot", Boot),
 		new KeyValuePair<string, Action>("splash", Splash),
 		new KeyValuePair<string, Action>("title", Title),
-		new KeyValuePair<string, Action>("play", Play),
+		new KeyValuePair<string, Action>("Gameplay Endless", Play),
 		new KeyValuePair<string, Action>("arena", Arena),
 		new KeyValuePair<string, Action>("platformer", Platformer),
 		new KeyValuePair<string, Action>("knife", Knife),

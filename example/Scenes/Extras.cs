@@ -13,7 +13,7 @@ public static partial class Scenes
 		switch (scene)
 		{
 			case "title": TitleExtras(1000f); break;
-			case "play": PlayExtras(2000f); break;
+			case "Gameplay Endless": PlayExtras(2000f); break;
 			case "arena": ArenaExtras(3000f); break;
 			case "platformer": PlatformerExtras(4000f); break;
 			case "knife": KnifeExtras(5000f); break;

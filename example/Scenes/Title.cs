@@ -122,7 +122,7 @@ public static partial class Scenes
 
 		birdy.Add<titlescreenLittleBirdy>(t =>
 		{
-			t.spriteQuadObj = birdSprite; t.skippyCatObj = cat; t.gamelogoObj = logo; t.nextLevel = "play";
+			t.spriteQuadObj = birdSprite; t.skippyCatObj = cat; t.gamelogoObj = logo; t.nextLevel = "Gameplay Endless";
 			t.particleSystems = particles; t.guiButts = holders; t.guiButt = new GameObject[4]; t.touchButt = new bool[4];
 			t.sounds = Clips("birdChirp", "birdFlap1", "birdFlap2", "birdFlap3", "birdWhoosh");
 		});

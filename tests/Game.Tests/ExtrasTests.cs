@@ -65,9 +65,9 @@ public class ExtrasTests
 
 	[Theory]
 	[InlineData("title", "titleSprite", true)]
-	[InlineData("play", "clouds", true)]
+	[InlineData("Gameplay Endless", "clouds", true)]
 	[InlineData("platformer", "conveyor", true)]
-	[InlineData("play", "shotPlayerQuad", false)]
+	[InlineData("Gameplay Endless", "shotPlayerQuad", false)]
 	[InlineData("knife", "handQuad", false)]
 	public void SpritesAndTexturesAnimateWhileVisible(string scene, string name, bool onlyWhileVisible)
 	{
@@ -119,7 +119,7 @@ public class ExtrasTests
 		Play.Seconds(0.5f);
 		Assert.Equal(Quaternion.identity, Go("spinningSign").transform.rotation);
 
-		Play.Start("play");
+		Play.Start("Gameplay Endless");
 		Transform feather = Go("feather").transform, follower = Go("featherFollower").transform;
 		Play.Seconds(1f);
 		Assert.True(Go("featherSpinner").transform.eulerAngles.z > 80f);
@@ -130,7 +130,7 @@ public class ExtrasTests
 
 	[Theory]
 	[InlineData("title", "sound: titleJingle", 1.4f)]
-	[InlineData("play", "sound: windGust", 0.9f)]
+	[InlineData("Gameplay Endless", "sound: windGust", 0.9f)]
 	[InlineData("platformer", "sound: alarm", 0.5f)]
 	public void SoundsPlayAfterTheirDelayOrOnEntry(string scene, string sound, float notBefore)
 	{
@@ -153,7 +153,7 @@ public class ExtrasTests
 		Engine.Step();
 		Assert.Equal(Color.magenta, Go("titleGlow").renderer.sharedMaterial.color);
 
-		Play.Start("play");
+		Play.Start("Gameplay Endless");
 		Engine.Step();
 		Assert.Equal(new Color(1f, 0.5f, 0f, 1f), Go("shotExhaust").renderer.sharedMaterial.GetColor("_TintColor"));
 
@@ -167,7 +167,7 @@ public class ExtrasTests
 	[Fact]
 	public void HierarchyHelpersPlaceAndParentOnce()
 	{
-		Play.Start("play");
+		Play.Start("Gameplay Endless");
 		Transform spinner = Go("featherSpinner").transform, loose = Go("looseFeather").transform;
 		Engine.Step();
 		Assert.Equal(new Vector3(2002f, 4f, 0f), Go("startFeather").transform.position);
@@ -184,7 +184,7 @@ public class ExtrasTests
 	[Fact]
 	public void TheScreenshotHidesCapturesAndRestoresAfterFiveSeconds()
 	{
-		Play.Start("play", "ios", 480, 320);
+		Play.Start("Gameplay Endless", "ios", 480, 320);
 		Engine.Step();
 		var tool = Go("screenshotTool").GetComponent<screenshot>();
 		Commands.Run("set screenshotTool screenshot.takeScreenshot true");

@@ -30,7 +30,7 @@ public class PlayTests
 		DayOrNightManager.static_isDay = DayOrNightManager.static_theTime_isDay = true;
 		AudioListener.pause = false;
 		AudioListener.volume = 1f;
-		Play.Start("play", platform);
+		Play.Start("Gameplay Endless", platform);
 		if (feathers >= 0) { PlayerPrefs.SetInt("HighScore", 0); PlayerPrefs.SetInt("FeathersCollected", feathers); }
 		var receiver = GameObject.FindWithTag("GameCenterManagerObj").AddComponent<Receiver>();
 		Play.Seconds(1);
@@ -290,10 +290,23 @@ public class PlayTests
 		Assert.False(FallingBird_ScoreManager.static_featherDoubler);
 		gameplayDirector.use.PlayerHasPurchasedIAP("138");
 		Assert.Equal(1, PlayerPrefs.GetInt("IAP_Id_138"));
-		Application.LoadLevel("play");
+		Application.LoadLevel("Gameplay Endless");
 		Engine.Step(2);
 		Assert.True(FallingBird_ScoreManager.static_featherDoubler);
 		FallingBird_ScoreManager.STATICaddFeatherPoints(1);
 		Assert.Equal(2, FallingBird_ScoreManager.static_feathersCollected);
+	}
+
+	[Fact]
+	public void EscapeAsksQuitToMenuAndNoResumes()
+	{
+		Begin();
+		for (int i = 0; i < 5 && Time.timeScale > 0f; i++) Commands.Run("tap escape");
+		Assert.Equal(0f, Time.timeScale);
+		Engine.Step();
+		Assert.True(Play.Printed("box 'Quit to Menu?'"));
+		Engine.ClickGUI("No");
+		Engine.Step(2);
+		Assert.Equal(1f, Time.timeScale);
 	}
 }

@@ -54,7 +54,7 @@ public class TitleTests
 		Assert.Equal("cat1", Find("catSprite").renderer.sharedMaterial.mainTexture.name);
 		Assert.Equal("title", Application.loadedLevelName);
 		Play.Seconds(3f);
-		Assert.Equal("play", Application.loadedLevelName);
+		Assert.Equal("Gameplay Endless", Application.loadedLevelName);
 		Assert.Equal(1, Count("sound: birdWhoosh"));
 	}
 
