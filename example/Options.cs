@@ -8,6 +8,7 @@ public static class Options
 	public static string PrefsFile = "playerprefs.txt";
 	public static int ScreenWidth = 960, ScreenHeight = 640;
 	public static string[] Joysticks = new string[0];
+	public static int? Seed;
 
 	public static bool IsGameStick { get { return Platform == "gamestick"; } }
 	public static bool IsOUYA { get { return Platform == "ouya"; } }
@@ -25,6 +26,7 @@ public static class Options
 				case "--screen": string[] wh = v.Split('x'); ScreenWidth = int.Parse(wh[0]); ScreenHeight = int.Parse(wh[1]); break;
 				case "--joystick": Joysticks = v.Split(','); break;
 				case "--prefs": PrefsFile = v == "none" ? null : v; break;
+				case "--seed": Seed = int.Parse(v); break;
 				default: throw new ArgumentException("unknown option " + args[i]);
 			}
 		}
@@ -37,5 +39,6 @@ public static class Options
 		Screen.width = ScreenWidth; Screen.height = ScreenHeight;
 		Application.platform = IsIOS ? RuntimePlatform.IPhonePlayer : RuntimePlatform.Android;
 		Input.joystickNames = Joysticks;
+		if (Seed.HasValue) UnityEngine.Random.seed = Seed.Value;
 	}
 }

@@ -97,7 +97,7 @@ public partial class director : MonoBehaviour {
 		var tempFloat = startPos.x + offPos.x;
 		tempVec.x = tempFloat;
 		powerupHUDContainer.position = tempVec;
-		// The teleporter cylinder starts hidden, and nothing in this class shows it again.
+		// The teleporter cylinder starts hidden; ActivatePowerup04 shows it.
 		powerupTeleporterCylinder.gameObject.SetActive(false);
 		
 		yield return new WaitForSeconds(1.0f);
@@ -234,9 +234,8 @@ public partial class director : MonoBehaviour {
 	
 	//manage the current powerup, powerupType 1 is freeze right now:
 	public new virtual void ManageActivePowerups () {
-		// powerupIsActive is set here only by ActivatePowerup01 and ActivatePowerup03, and nothing
-		// shown in this class clears it. This block keeps running after the timer reaches zero, so
-		// the else branch below fires its tween again on every frame.
+		// powerupIsActive is set by the ActivatePowerup methods and cleared by EndCurrentPowerup, so
+		// the else branch below fires its tween once when the timer reaches zero.
 		if(!powerupIsActive) return;
 		if(powerupType == 1) { //freeze
 			if(powerupLifeTime > 0) {
@@ -310,7 +309,7 @@ public partial class director : MonoBehaviour {
 		// the slow-down runs.
 		STATICenemySpeed = 0.1f;
 		// powerupLifeTimes[0] holds the slow-down duration and [2] holds the repel duration. The
-		// array needs at least three entries.
+		// array needs four entries ([1] shield, [3] teleporter).
 		powerupLifeTime = powerupLifeTimes[0];
 		powerupType = 1;
 		powerupIsActive = true;
