@@ -11,6 +11,7 @@ public static class Options
 	/// <summary>The online scores server the Highscore client is pointed at (--scores URL); the final score a mini-game left (--points N).</summary>
 	public static string ScoresServer;
 	public static int Points = -1;
+	public static int? Seed;
 
 	public static bool IsGameStick { get { return Platform == "gamestick"; } }
 	public static bool IsOUYA { get { return Platform == "ouya"; } }
@@ -30,6 +31,7 @@ public static class Options
 				case "--prefs": PrefsFile = v == "none" ? null : v; break;
 				case "--scores": ScoresServer = v; break;
 				case "--points": Points = int.Parse(v); break;
+				case "--seed": Seed = int.Parse(v); break;
 				default: throw new ArgumentException("unknown option " + args[i]);
 			}
 		}
@@ -43,5 +45,6 @@ public static class Options
 		Application.platform = IsIOS ? RuntimePlatform.IPhonePlayer : RuntimePlatform.Android;
 		Input.joystickNames = Joysticks;
 		if (Points >= 0) ScoreManager.STATICpointsTotal = Points;
+		if (Seed.HasValue) UnityEngine.Random.seed = Seed.Value;
 	}
 }
