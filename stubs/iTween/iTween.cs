@@ -52,22 +52,14 @@ public class iTween : MonoBehaviour
 	}
 
 	public static void MoveTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Move, "move", "to"); }
-	public static void MoveTo(GameObject target, Vector3 position, float time) { MoveTo(target, Hash("position", position, "time", time)); }
 	public static void MoveFrom(GameObject target, Hashtable args) { Launch(target, args, Kind.MoveFrom, "move", "from"); }
-	public static void MoveFrom(GameObject target, Vector3 position, float time) { MoveFrom(target, Hash("position", position, "time", time)); }
 	public static void MoveAdd(GameObject target, Hashtable args) { Launch(target, args, Kind.MoveAdd, "move", "add"); }
-	public static void MoveAdd(GameObject target, Vector3 amount, float time) { MoveAdd(target, Hash("amount", amount, "time", time)); }
 	public static void RotateTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Rotate, "rotate", "to"); }
-	public static void RotateTo(GameObject target, Vector3 rotation, float time) { RotateTo(target, Hash("rotation", rotation, "time", time)); }
 	public static void RotateAdd(GameObject target, Hashtable args) { Launch(target, args, Kind.RotateAdd, "rotate", "add"); }
-	public static void RotateAdd(GameObject target, Vector3 amount, float time) { RotateAdd(target, Hash("amount", amount, "time", time)); }
 	public static void ScaleTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Scale, "scale", "to"); }
-	public static void ScaleTo(GameObject target, Vector3 scale, float time) { ScaleTo(target, Hash("scale", scale, "time", time)); }
 	public static void FadeTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Fade, "color", "to"); }
-	public static void FadeTo(GameObject target, float alpha, float time) { FadeTo(target, Hash("alpha", alpha, "time", time)); }
 	public static void ValueTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Value, "value", "to"); }
 	public static void ShakePosition(GameObject target, Hashtable args) { Launch(target, args, Kind.Shake, "shake", "position"); }
-	public static void ShakePosition(GameObject target, Vector3 amount, float time) { ShakePosition(target, Hash("amount", amount, "time", time)); }
 
 	public static void DrawPath(Vector3[] path) { }
 	public static void DrawPath(Vector3[] path, Color color) { }
