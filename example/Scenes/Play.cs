@@ -51,8 +51,10 @@ public static partial class Scenes
 		Obj("textPopupShadow", new Vector3(0.1f, -0.1f, 0.1f), popup.transform).Add<TextMesh>();
 		popup.Add<scorePopups>(p => { p.onTime = 0.3f; p.offTime = 0.3f; p.onDurationTime = 1.5f; });
 
-		// The director first, so its Start (use, the continue set-up) runs before the player's.
-		GameObject directorObj = Obj("gameplayDirector");
+		// The services object first, as in the title and splash, so Game Center is made before the score manager
+		// reports to it; then the director, so its Start (use, the continue set-up) runs before the player's.
+		PlatformServices();
+		GameObject directorObj = Obj("_gameplayDirector");
 		gameplayDirector director = directorObj.Add<gameplayDirector>(d =>
 		{
 			d.guiButts = new Transform[16];
@@ -116,6 +118,9 @@ public static partial class Scenes
 			p.animArray_OnDeath = new[] { 3, 4, 8, 9 };
 			p.sounds = Clips("crash", "crunch1", "crunch2", "wilhelm", "swoosh");
 			p.characterSounds = Clips("squawk1", "squawk2", "squawk3", "deathCry");
+			p.prefabExplosion = Obj("explosion", Vector3.zero, prefabs.transform).transform;
+			p.prefabExplosion.gameObject.Add<ParticleSystem>();
+			p.prefabToSpawn = player.transform; // the bird's own prefab: OnDamage puts a fresh bird in the hurt one's place
 		});
 		player.Add<StayIn2DPlane>();
 		shadow.Add<ShadowScale>(s => s.ObjectCastingShadow = player.transform);
@@ -163,6 +168,14 @@ public static partial class Scenes
 			trigger.Box(new Vector3(3f, 1f, 4f), true);
 			trigger.Add<scoreTrigger>();
 			feather.Add<powerupFeather>(p => { p.moveY = 100; p.boundsTop = 25; p.medalObj = look; p.myParticleSystem = burst; p.sounds = Clips("featherGet"); });
+		}
+		// Two collectibles between the rows, one above y -100 (a tenth of the sideways range) and one below (all of it).
+		foreach (float y in new[] { -15f, -95f })
+		{
+			GameObject c = Obj("collectible", new Vector3(0f, y, 0f), branches.transform);
+			c.Look(Color.magenta);
+			c.Box(new Vector3(1.5f, 1.5f, 4f), true);
+			c.Add<generalCollectibleSelfMover>();
 		}
 		branches.Add<OffsetTrackingY>(o => o.target = player.transform);
 
@@ -325,7 +338,6 @@ public static partial class Scenes
 		director.goCounterObj = goCounter; director.textPopup = popup.transform; director.txtPopupGameover = popup.transform; director.menuMusicObj = menuMusic;
 
 		TransitionRig();
-		PlatformServices();
 		prefabs.SetActive(false);
 	}
 }

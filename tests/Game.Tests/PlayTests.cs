@@ -19,9 +19,9 @@ public class PlayTests
 
 	// Seed 4 lays the rows out so that the bird, nudged right and back, passes two rows and a feather
 	// and then hits the third row's rocks.
-	static Receiver Begin(string platform = "ios", int feathers = -1)
+	static Receiver Begin(string platform = "ios", int feathers = -1, int seed = 4)
 	{
-		Random.seed = 4;
+		Random.seed = seed;
 		gameplayDirector.static_canShowGameAdsDelay = 15f;
 		gameplayDirector.static_ContinueWhereLeftOff = false;
 		gameplayDirector.STATICgamePaused = false;
@@ -68,6 +68,22 @@ public class PlayTests
 		Assert.False(PlayerCharacter.use.canDie);
 		Until(() => GameObject.FindWithTag("Player") == null);
 		Assert.True(GameObject.FindWithTag("Player") == null);
+	}
+
+	// Seed 2 leaves the first collectible in the nudged bird's path; with seed 4 the bird passes beside it.
+	[Theory]
+	[InlineData(2, true)]
+	[InlineData(4, false)]
+	public void TheCollectibleHurtsTheBirdThatTouchesIt(int seed, bool hit)
+	{
+		Begin(seed: seed);
+		float y = GameObject.Find("collectible").transform.position.y;
+		Nudge();
+		Until(() => PlayerCharacter.mPlayerPosY < y - 2f);
+		Assert.Equal(hit, GameObject.Find("Player") == null);
+		Assert.Equal(hit, GameObject.Find("explosion(Clone)") != null);
+		Assert.NotNull(GameObject.FindWithTag("Player"));
+		Assert.False(gameplayDirector.static_playerHasDied);
 	}
 
 	[Fact]

@@ -37,6 +37,17 @@ public class ServicesTests
 		Assert.Empty(GameCenter.Achievements);
 	}
 
+	// A reset made on the settings page reaches Game Center when the play scene starts.
+	[Fact]
+	public void GameCenterTakesTheSettingsResetInThePlayScene()
+	{
+		FallingBird_ScoreManager.static_ResetPlayerPrefs = true;
+		Play.Start("Gameplay Endless", "ios");
+		Engine.Step();
+		Assert.True(Play.Printed("gamecenter: achievements reset"));
+		Assert.False(Play.Printed("exception"));
+	}
+
 	[Fact]
 	public void GooglePlayConnectsGreetsThePlayerAndTakesReports()
 	{
@@ -118,30 +129,20 @@ public class ServicesTests
 		Commands.Run("tap Fire1");
 	}
 
-	[Fact]
-	public void AnUnpaidPurchaseGrantsNothing()
+	// The shop is opened in the play scene, whose director the handler finds by name and hands a paid purchase to.
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void OnlyAPaidPurchaseIsSavedAndAddsTheFeathersInThePlayScene(bool paid)
 	{
-		StartGameStick();
-		BuyTheSecondItem();
-		Assert.True(Play.Printed("IAP item 137 purchase cancelled"));
-		Assert.False(PlayerPrefs.HasKey("IAP_Id_137"));
-	}
-
-	[Fact]
-	public void APaidPurchaseIsSavedAndAddsTheFeathers()
-	{
-		StartGameStick();
-		Engine.Build(() => Scenes.Obj("_gameplayDirector").Add<gameplayDirector>(d => { d.guiButts = new Transform[16]; d.enabled = false; }));
-		GameObject scores = new GameObject("scores");
-		scores.SetActive(false);
-		FallingBird_ScoreManager.use = scores.AddComponent<FallingBird_ScoreManager>();
-		FallingBird_ScoreManager.static_feathersCollected = 3;
+		Play.Start("Gameplay Endless", "gamestick");
 		Engine.Step();
-		GameStickServiceRequests.PayNextPurchase = true;
+		GameStickServiceRequests.PayNextPurchase = paid;
 		BuyTheSecondItem();
-		Assert.Equal(1, PlayerPrefs.GetInt("IAP_Id_137"));
-		Assert.Equal(103, FallingBird_ScoreManager.static_feathersCollected);
-		Assert.Equal(103, PlayerPrefs.GetInt("FeathersCollected"));
+		Assert.Equal(!paid, Play.Printed("IAP item 137 purchase cancelled"));
+		Assert.Equal(paid, PlayerPrefs.HasKey("IAP_Id_137"));
+		Assert.Equal(paid ? 100 : 0, FallingBird_ScoreManager.static_feathersCollected);
+		Assert.Equal(paid ? 100 : 0, PlayerPrefs.GetInt("FeathersCollected"));
 	}
 
 	[Fact]
