@@ -19,20 +19,22 @@ using Random = UnityEngine.Random;
 public class getDataFrom : UMB
 {
 	/// <summary>
-	/// This holds a name as text and is never read by the code shown.
+	/// The static to show, named as Class.STATICfield.
 	/// </summary>
 	public string fromWhere = "PlayerControls.STATICknifeCount";
+	System.Reflection.FieldInfo field;
 	/// <summary>
-	/// Start and Update return at once, so this component has no effect at runtime.
+	/// Finds the static that fromWhere names; Update writes its value into this object's text each frame.
 	/// </summary>
 	public virtual void Start()
 	{
-		return;
+		int dot = fromWhere.LastIndexOf('.');
+		field = Type.GetType(fromWhere.Substring(0, dot)).GetField(fromWhere.Substring(dot + 1));
 	}
 
 	public virtual void Update()
 	{
-		return;
+		GetComponent<TextMesh>().text = "" + field.GetValue(null);
 	}
 	public virtual void Main(){}
 }

@@ -38,7 +38,7 @@ public static partial class Scenes
 		breach.Look(new Color(1f, 0.3f, 0f, 0.4f));
 		breach.Add<CapsuleCollider>(c => c.isTrigger = true);
 		breach.Add<AudioSource>(a => { a.clip = ArenaClip("breachHum"); a.loop = true; a.playOnAwake = false; });
-		breach.Add<breachCollider>(b => { b.scorePopup = scorePopup; b.messagee = ball; b.message = "ResetBreachSize"; });
+		breachCollider field = breach.Add<breachCollider>(b => b.scorePopup = scorePopup);
 		GameObject ring = ArenaRing("teleportRing", ball.transform, 0f, scorePopup, teleportFx);
 		GameObject teleporter = ArenaRing("teleporterCylinder", ball.transform, 8f, scorePopup, teleportFx);
 		GameObject ventLight = Obj("ventLight", Vector3.zero, ball.transform);
@@ -82,6 +82,13 @@ public static partial class Scenes
 		hud.Look(Color.black);
 		GameObject icon = Obj("powerupIcon", Vector3.zero, hud.transform);
 		icon.Look(Color.white);
+		// The HUD readouts: each shows the static its getDataFrom names.
+		HudText("hudPowerupName", "director.STATICpowerupName", new Vector3(1f, 0f, 0f), hud.transform);
+		HudText("hudPowerupSeconds", "director.STATICpowerupLifeTime", new Vector3(2f, 0f, 0f), hud.transform);
+		HudText("hudClock", "CountdownTimer.STATICTimeLeft", new Vector3(-6f, 11f, 6f));
+		HudText("hudEnemiesNeeded", "director.STATICstringEnemiesNeeded", new Vector3(-3f, 11f, 6f));
+		HudText("hudPoints", "ScoreManager.STATICpointsToShow", new Vector3(3f, 11f, 6f));
+		HudText("hudPointsSaved", "ScoreManager.STATICpointsSavedToShow", new Vector3(6f, 11f, 6f));
 		GameObject clock = Obj("CountdownTimer", new Vector3(-6f, 10f, 6f), null, "countdownTimer");
 		clock.Look(Color.white);
 		clock.Add<CountdownTimer>(c =>
@@ -99,6 +106,8 @@ public static partial class Scenes
 		timebonus.AddComponent<MeshRenderer>();
 
 		GameObject dir = Obj("Director", Vector3.zero, null, "Director");
+		// An enemy that touches the breach field ends the game.
+		field.messagee = dir; field.message = "GameOver";
 		GameObject scoreManager = Obj("ScoreManager");
 		scoreManager.Add<ScoreManager>(s =>
 		{
@@ -123,6 +132,14 @@ public static partial class Scenes
 			d.powerupTeleporterParticles = new[] { ArenaFx("teleporterFx", prefabs.transform) };
 			d.powerupTeleporterCylinder = teleporter.transform;
 		});
+	}
+
+	/// <summary>A HUD text that shows the static named by fromWhere.</summary>
+	static void HudText(string name, string fromWhere, Vector3 position, Transform parent = null)
+	{
+		GameObject go = Obj(name, position, parent);
+		go.Add<TextMesh>();
+		go.Add<getDataFrom>(g => g.fromWhere = fromWhere);
 	}
 
 	static AudioClip ArenaClip(string name) { return AudioClip.Create(name, 44100, 1, 44100, false, false); }

@@ -55,6 +55,8 @@ public static partial class Scenes
 			p.aimDelay = new[] { 0.5f, 1f }; p.RotY = 40f;
 		});
 
+		HudText("hudKnives", "PlayerControls.STATICknifeCount", new Vector3(-4f, 3f, 0f));
+
 		GameObject score = Obj("ScoreManager");
 		Font[] fonts = { new Font("bonusFont"), new Font("bonusFontSmall") };
 		Material[] mats = { new Material((Shader)null) { name = "bonusFont" }, new Material((Shader)null) { name = "bonusFontSmall" } };

@@ -278,16 +278,19 @@ namespace UnityEngine
 				{
 					if (Ignored(o, x)) continue;
 					Bounds ob = o.bounds, xb = x.bounds;
-					Vector3 push = Vector3.zero;
-					float best = float.MaxValue;
-					for (int i = 0; i < 3; i++)
+					var pushes = new List<Vector3>();
+					for (int i = 0; i < 3 && pushes != null; i++)
 					{
 						float up = xb.max[i] - ob.min[i], down = ob.max[i] - xb.min[i];
-						if (up <= Eps || down <= Eps) { best = -1f; break; }
-						if (up < best) { best = up; push = Vector3.zero; push[i] = up; }
-						if (down < best) { best = down; push = Vector3.zero; push[i] = -down; }
+						if (up <= Eps || down <= Eps) { pushes = null; break; }
+						Vector3 p = Vector3.zero; p[i] = up; pushes.Add(p);
+						p = Vector3.zero; p[i] = -down; pushes.Add(p);
 					}
-					if (best < 0f) continue;
+					if (pushes == null) continue;
+					// The shortest push that does not leave the box inside another collider; the shortest if none is free.
+					pushes = pushes.OrderBy(p => p.magnitude).ToList();
+					Vector3 push = pushes.FirstOrDefault(p => !others.Any(y => y != x && !Ignored(o, y) && Inside(new Bounds(ob.center + p, ob.size), y.bounds)));
+					if (push == Vector3.zero) push = pushes[0];
 					t.position += push;
 					hits.Add(new Contact { own = o, other = x, normal = push.normalized, point = xb.ClosestPoint(o.bounds.center) });
 				}
@@ -383,6 +386,13 @@ namespace UnityEngine
 				if (!inside.Contains(p) && p.Item1.live && p.Item2.live) TellBoth(p, "OnTriggerExit");
 
 			ignored.RemoveWhere(p => p.Item1.destroyed || p.Item2.destroyed);
+		}
+
+		static bool Inside(Bounds a, Bounds b)
+		{
+			for (int i = 0; i < 3; i++)
+				if (a.max[i] <= b.min[i] + Eps || a.min[i] >= b.max[i] - Eps) return false;
+			return true;
 		}
 
 		static bool Touching(Bounds a, Bounds b)

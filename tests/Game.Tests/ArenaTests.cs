@@ -48,11 +48,26 @@ public class ArenaTests
 		Assert.True(Ball.breachSize == 0f);
 		Play.Seconds(2f);
 		Assert.True(Ball.breachSize > 0f);
-		Play.Seconds(15f);
+		Play.Seconds(11f);
 		enemyroller[] enemies = Object.FindObjectsOfType<enemyroller>();
 		Assert.Equal(10, director.STATICenemyCountMax);
 		Assert.InRange(enemies.Length, 6, 10);
 		Assert.True(enemies.Count(e => (e.transform.position - e.startPos).magnitude > 1f) > enemies.Length / 2);
+	}
+
+	// A spawn on an enemy that stands at the spawn point pushes one of them along the floor, not into it.
+	[Fact]
+	public void AnEnemySpawnedOnAnotherLeavesBothOnTheFloor()
+	{
+		StartArena();
+		Transform first = Place("enemyRed", GameObject.Find("spawnPoint0").transform.position).transform.GetChild(0);
+		Play.Seconds(0.5f);
+		Place("enemyGreen", new Vector3(first.position.x, 0.6f, first.position.z));
+		for (int frame = 0; frame < 60; frame++)
+		{
+			Engine.Step();
+			Assert.All(Object.FindObjectsOfType<enemyroller>(), e => Assert.InRange(e.transform.position.y, 0.4f, 0.7f));
+		}
 	}
 
 	[Fact]
@@ -96,16 +111,19 @@ public class ArenaTests
 	}
 
 	[Fact]
-	public void AnEnemyTouchingTheFieldShakesTheCameraAndCollapsesTheField()
+	public void AnEnemyTouchingTheFieldShakesTheCameraAndEndsTheGame()
 	{
 		StartArena();
 		Play.Seconds(5f);
-		Assert.True(Ball.breachSize > 2.5f);
 		Place("enemyBlue", Ball.transform.position + new Vector3(1.2f, 0f, 0f));
 		Engine.Step(3);
-		Assert.True(Ball.breachSize < 0.1f);
 		Assert.NotNull(Camera.main.GetComponent<iTween>());
+		Assert.False(director.canControl);
 		Assert.Equal(0, ScoreManager.STATICpointsAllTotal);
+		Play.Seconds(2.5f);
+		Assert.True(Play.Printed("text: txtPopupGameover(Clone): Game Over!"));
+		Play.Seconds(6f);
+		Assert.Equal("HighscoreScreen", Application.loadedLevelName);
 	}
 
 	[Theory]
@@ -153,6 +171,22 @@ public class ArenaTests
 		Assert.True(Play.Printed("Time Out!") && Play.Printed("sound: tock"));
 		Play.Seconds(6f);
 		Assert.Equal("HighscoreScreen", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void TheHudShowsTheClockThePowerupTheQuotaAndThePoints()
+	{
+		StartArena();
+		System.Func<string, string> text = name => GameObject.Find(name).GetComponent<TextMesh>().text;
+		Play.Seconds(1.5f);
+		Assert.Equal("1:58", text("hudClock"));
+		Assert.Equal("Need:03", text("hudEnemiesNeeded"));
+		Object.FindObjectOfType<director>().SendMessage("ActivatePowerup02");
+		Play.Seconds(1f);
+		Assert.Equal("Shield", text("hudPowerupName"));
+		Assert.Equal("7.0secs", text("hudPowerupSeconds"));
+		Assert.Equal(ScoreManager.STATICpointsToShow, text("hudPoints"));
+		Assert.Equal("000", text("hudPointsSaved"));
 	}
 
 	[Theory]

@@ -98,7 +98,7 @@ public class KnifeTests
 	}
 
 	[Fact]
-	public void AMissSticksInTheWallAndTheApprenticeDeflects()
+	public void AMissSticksInTheWallTheApprenticeDeflectsAndTheHudCountsTheKnivesLeft()
 	{
 		Begin();
 		Throw(0f, -20f);
@@ -112,6 +112,7 @@ public class KnifeTests
 		Assert.True(Play.Printed("sound: ricochet"));
 		Assert.Equal(0, ScoreManager.STATICpointsTotal);
 		Assert.False(Play.Printed("scorePopup"));
+		Assert.Equal("8", GameObject.Find("hudKnives").GetComponent<TextMesh>().text);
 	}
 
 	[Fact]
