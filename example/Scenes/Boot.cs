@@ -15,8 +15,11 @@ public static partial class Scenes
 		});
 		GameObject managers = Obj("Managers");
 		managers.Add<ScreenManager>();
-		managers.Add<MOGAdetectorJs>();
 		managers.Add<DontDestroyDK>();
+		// The controller detector watches for the whole game, so its holder is kept across loads.
+		GameObject controllers = Obj("Controllers");
+		controllers.Add<DontDestroy>();
+		Obj("MOGAdetector", Vector3.zero, controllers.transform).Add<MOGAdetectorJs>();
 	}
 
 	public static void Splash()

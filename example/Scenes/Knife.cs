@@ -56,6 +56,8 @@ public static partial class Scenes
 		});
 
 		HudText("hudKnives", "PlayerControls.STATICknifeCount", new Vector3(-4f, 3f, 0f));
+		// The act ends by itself after two minutes, as the arena's clock does, and the score goes to the highscore screen.
+		Obj("sceneNext").Add<SceneNext_logic>(n => { n.nextStageToLoad = "HighscoreScreen"; n.myDelay = 120f; });
 
 		GameObject score = Obj("ScoreManager");
 		Font[] fonts = { new Font("bonusFont"), new Font("bonusFontSmall") };

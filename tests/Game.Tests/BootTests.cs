@@ -67,12 +67,13 @@ public class BootTests
 	}
 
 	[Fact]
-	public void SceneNextLoadsItsNamedSceneAfterItsDelay()
+	public void TheKnifeActMovesOnToTheHighscoreScreenAfterItsDelay()
 	{
-		Play.Start("splash");
-		Engine.Build(() => Scenes.Obj("next").Add<SceneNext_logic>(n => { n.nextStageToLoad = "boot"; n.myDelay = 0.2f; }));
-		Play.Seconds(0.3f);
-		Assert.Equal("boot", Application.loadedLevelName);
+		Play.Start("knife");
+		Play.Seconds(119f);
+		Assert.Equal("knife", Application.loadedLevelName);
+		Play.Seconds(1.1f);
+		Assert.Equal("HighscoreScreen", Application.loadedLevelName);
 	}
 
 	[Theory]
@@ -123,19 +124,11 @@ public class BootTests
 	public void KeptObjectsSurviveTheLoadWithTheirChildren()
 	{
 		Play.Start("boot");
-		GameObject kept = null, child = null, gone = null;
-		Engine.Build(() =>
-		{
-			kept = Scenes.Obj("kept");
-			kept.Add<DontDestroy>();
-			child = Scenes.Obj("child", Vector3.one, kept.transform);
-			gone = Scenes.Obj("gone");
-		});
 		Play.Seconds(1.1f);
 		Assert.Equal("splash", Application.loadedLevelName);
-		Assert.True(kept != null && child != null);
-		Assert.True(gone == null);
+		Assert.Same(GameObject.Find("Controllers").transform, GameObject.Find("MOGAdetector").transform.parent);
 		Assert.NotNull(GameObject.Find("Managers"));
+		Assert.Null(GameObject.Find("initialLoader"));
 	}
 
 	public class Solo : SingletonMonoBehaviour<Solo> { }
@@ -144,29 +137,42 @@ public class BootTests
 	public void SingletonMonoBehaviourKeepsTheFirstAndTestCreatesOne()
 	{
 		Play.Start("boot");
-		GameObject first = new GameObject("first"), second = new GameObject("second");
-		Solo a = first.AddComponent<Solo>();
+		GameObject idle = new GameObject("idle");
+		idle.SetActive(false);
+		idle.AddComponent<Solo>().Test();
+		Solo made = Solo.Instance;
+		Assert.Equal(typeof(Solo).FullName, made.name);
+		GameObject second = new GameObject("second");
 		second.AddComponent<Solo>();
 		Engine.Step();
-		Assert.Same(a, Solo.Instance);
+		Assert.Same(made, Solo.Instance);
 		Assert.True(second == null);
 	}
 
-	[Serializable] public class Saved { public int score; public string name; }
 	public class Plain { public int score; public string name; }
 
 	[Fact]
-	public void PlayerPrefsSerializerSavesAndLoads()
+	public void PlayerPrefsSerializerNeedsTheSurrogateForAPlainClass()
 	{
 		Play.Start("boot");
-		PlayerPrefsSerializer.Save("save", new Saved { score = 7, name = "ann" });
-		Assert.Equal("ann", PlayerPrefsSerializer.Load<Saved>("save").name);
-		Assert.Null(PlayerPrefsSerializer.Load<Saved>("missing"));
+		PlayerPrefsSerializer.bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter(); // as a fresh start has it
 		Assert.Equal(5, PlayerPrefsSerializer.Decode<int>(PlayerPrefsSerializer.Encode(5)));
 		Assert.ThrowsAny<Exception>(() => PlayerPrefsSerializer.Encode(new Plain()));
 		PlayerPrefsSerializer.handleNonSerializable = true;
 		Plain back = PlayerPrefsSerializer.Decode<Plain>(PlayerPrefsSerializer.Encode(new Plain { score = 3, name = "bo" }));
 		Assert.Equal(3, back.score);
 		Assert.Equal("bo", back.name);
+	}
+
+	[Fact]
+	public void TheLibraryExampleLoadsWhatItSavedAndKeepsTheFirstKeeper()
+	{
+		Play.Start("boot");
+		Library.Run("note", "hi");
+		Assert.True(Play.Printed("library: loaded note: 'hi' (2 letters)"));
+		Assert.True(Play.Printed("library: loaded notePlain, not [Serializable]: 'hi'"));
+		Assert.True(Play.Printed("library: loaded noteNever, never saved: null, the default"));
+		Assert.True(Play.Printed("library: keeper1 kept, keeper2 destroyed"));
+		Assert.True(Play.Printed("library: Singleton<Counter>: instance 1, again 1"));
 	}
 }
