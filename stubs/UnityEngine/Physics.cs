@@ -278,15 +278,14 @@ namespace UnityEngine
 				{
 					if (Ignored(o, x)) continue;
 					Bounds ob = o.bounds, xb = x.bounds;
+					if (!Inside(ob, xb)) continue;
 					var pushes = new List<Vector3>();
-					for (int i = 0; i < 3 && pushes != null; i++)
+					for (int i = 0; i < 3; i++)
 					{
-						float up = xb.max[i] - ob.min[i], down = ob.max[i] - xb.min[i];
-						if (up <= Eps || down <= Eps) { pushes = null; break; }
-						Vector3 p = Vector3.zero; p[i] = up; pushes.Add(p);
-						p = Vector3.zero; p[i] = -down; pushes.Add(p);
+						Vector3 up = Vector3.zero, down = Vector3.zero;
+						up[i] = xb.max[i] - ob.min[i]; down[i] = xb.min[i] - ob.max[i];
+						pushes.Add(up); pushes.Add(down);
 					}
-					if (pushes == null) continue;
 					// The shortest push that does not leave the box inside another collider; the shortest if none is free.
 					pushes = pushes.OrderBy(p => p.magnitude).ToList();
 					Vector3 push = pushes.FirstOrDefault(p => !others.Any(y => y != x && !Ignored(o, y) && Inside(new Bounds(ob.center + p, ob.size), y.bounds)));
