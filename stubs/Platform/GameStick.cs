@@ -119,7 +119,7 @@ namespace PlayJamUnity
 		static readonly JsonSerializerOptions relaxed = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
 		/// <summary>Set by a test only: the next purchase is paid (then the flag goes back to false).</summary>
-		public static bool PayNextPurchase;
+		internal static bool PayNextPurchase;
 		/// <summary>The name scores are saved under.</summary>
 		public static string PlayerName = "Player";
 
