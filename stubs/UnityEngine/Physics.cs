@@ -286,9 +286,10 @@ namespace UnityEngine
 						up[i] = xb.max[i] - ob.min[i]; down[i] = xb.min[i] - ob.max[i];
 						pushes.Add(up); pushes.Add(down);
 					}
-					// The shortest push that does not leave the box inside another collider; the shortest if none is free.
+					// The shortest push that does not leave the box inside a collider without a Rigidbody (a moving one is
+					// pushed out in turn); the shortest if none is free.
 					pushes = pushes.OrderBy(p => p.magnitude).ToList();
-					Vector3 push = pushes.FirstOrDefault(p => !others.Any(y => y != x && !Ignored(o, y) && Inside(new Bounds(ob.center + p, ob.size), y.bounds)));
+					Vector3 push = pushes.FirstOrDefault(p => !others.Any(y => y != x && !Ignored(o, y) && y.attachedRigidbody == null && Inside(new Bounds(ob.center + p, ob.size), y.bounds)));
 					if (push == Vector3.zero) push = pushes[0];
 					t.position += push;
 					hits.Add(new Contact { own = o, other = x, normal = push.normalized, point = xb.ClosestPoint(o.bounds.center) });

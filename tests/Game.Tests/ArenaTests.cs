@@ -70,6 +70,22 @@ public class ArenaTests
 		}
 	}
 
+	// An enemy the ball comes to rest on is never pushed down through the floor under it.
+	[Fact]
+	public void AnEnemyUnderTheBallStaysOnTheFloorThroughAGameOfJumps()
+	{
+		StartArena(true);
+		for (int jump = 0; jump < 3; jump++)
+		{
+			for (int frame = 0; frame < 246; frame++)
+			{
+				Engine.Step();
+				Assert.All(Object.FindObjectsOfType<enemyroller>(), e => Assert.InRange(e.transform.position.y, 0.3f, 0.7f));
+			}
+			Commands.Run("tap Fire1");
+		}
+	}
+
 	[Fact]
 	public void LandingShowsTheRingWhichCapturesByColourScoresAddsSecondsAndCountsTheChain()
 	{
