@@ -109,21 +109,16 @@ namespace UnityEngine
 
 		float invMass { get { return 1f / Mathf.Max(mass, 1e-7f); } }
 
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+		// Force and Impulse are divided by the mass; Force and Acceleration act over the step, the others at once.
+		void Add(ref Vector3 overStep, ref Vector3 atOnce, Vector3 v, ForceMode mode)
 		{
-			if (mode == ForceMode.Force) acceleration += force * invMass;
-			else if (mode == ForceMode.Acceleration) acceleration += force;
-			else if (mode == ForceMode.Impulse) velocityChange += force * invMass;
-			else velocityChange += force;
+			if (mode == ForceMode.Force || mode == ForceMode.Impulse) v *= invMass;
+			if (mode == ForceMode.Force || mode == ForceMode.Acceleration) overStep += v;
+			else atOnce += v;
 		}
+		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { Add(ref acceleration, ref velocityChange, force, mode); }
 		public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
-		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
-		{
-			if (mode == ForceMode.Force) angularAcceleration += torque * invMass;
-			else if (mode == ForceMode.Acceleration) angularAcceleration += torque;
-			else if (mode == ForceMode.Impulse) angularVelocityChange += torque * invMass;
-			else angularVelocityChange += torque;
-		}
+		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { Add(ref angularAcceleration, ref angularVelocityChange, torque, mode); }
 		public void AddTorque(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddTorque(new Vector3(x, y, z), mode); }
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force)
 		{

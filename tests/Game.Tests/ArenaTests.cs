@@ -63,11 +63,7 @@ public class ArenaTests
 		Transform first = Place("enemyRed", GameObject.Find("spawnPoint0").transform.position).transform.GetChild(0);
 		Play.Seconds(0.5f);
 		Place("enemyGreen", new Vector3(first.position.x, 0.6f, first.position.z));
-		for (int frame = 0; frame < 60; frame++)
-		{
-			Engine.Step();
-			Assert.All(Object.FindObjectsOfType<enemyroller>(), e => Assert.InRange(e.transform.position.y, 0.4f, 0.7f));
-		}
+		StepWithEveryEnemyOnTheFloor(60);
 	}
 
 	// An enemy the ball comes to rest on is never pushed down through the floor under it.
@@ -77,12 +73,17 @@ public class ArenaTests
 		StartArena(true);
 		for (int jump = 0; jump < 3; jump++)
 		{
-			for (int frame = 0; frame < 246; frame++)
-			{
-				Engine.Step();
-				Assert.All(Object.FindObjectsOfType<enemyroller>(), e => Assert.InRange(e.transform.position.y, 0.3f, 0.7f));
-			}
+			StepWithEveryEnemyOnTheFloor(246);
 			Commands.Run("tap Fire1");
+		}
+	}
+
+	static void StepWithEveryEnemyOnTheFloor(int frames)
+	{
+		for (int frame = 0; frame < frames; frame++)
+		{
+			Engine.Step();
+			Assert.All(Object.FindObjectsOfType<enemyroller>(), e => Assert.InRange(e.transform.position.y, 0.4f, 0.7f));
 		}
 	}
 
