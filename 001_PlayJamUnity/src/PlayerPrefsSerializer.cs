@@ -13,6 +13,11 @@ public class PlayerPrefsSerializer
     {
         set
         {
+            if (!value)
+            {
+                bf.SurrogateSelector = null;
+                return;
+            }
             bf.SurrogateSelector = new System.Runtime.Serialization.SurrogateSelector();
             bf.SurrogateSelector.ChainSelector(new CloningExtension.NonSerialiazableTypeSurrogateSelector());
         }

@@ -99,6 +99,22 @@ public class ServicesTests
 		Assert.Equal(1f, AudioListener.volume);
 	}
 
+	// A window opened while the game is already paused closes again and lets the next window open.
+	[Fact]
+	public void AWindowOpenedWhilePausedClosesAndTheNextOpens()
+	{
+		StartGameStick();
+		Time.timeScale = 0f;
+		Send("OpenLeaderboard");
+		Play.Seconds(1.6f);
+		Commands.Run("tap Fire2");
+		Play.Seconds(1.2f);
+		Assert.Equal(0, Handler.myState);
+		Assert.Equal(0f, Time.timeScale);
+		Send("OpenAchievements");
+		Assert.Equal(3, Handler.myState);
+	}
+
 	[Fact]
 	public void GameStickAchievementsShowEarnedMarksAndIcons()
 	{

@@ -192,7 +192,7 @@ namespace PlayJamUnity
 				
 			} else if (myState == 2) {
 				if(leaderboard_posY_slideVal > 690f) {
-					if ( Time.timeScale < _savedTimeScale ) {
+					if ( Time.timeScale <= _savedTimeScale ) {
 						AudioListener.pause = false;
 						AudioListener.volume = _savedAudioVolume;
 						Time.timeScale = _savedTimeScale;
@@ -211,7 +211,7 @@ namespace PlayJamUnity
 				
 			} else if (myState == 4) {
 				if(allAchievements_posY_slideVal > 690f) {
-					if ( Time.timeScale < _savedTimeScale ) {
+					if ( Time.timeScale <= _savedTimeScale ) {
 						AudioListener.pause = false;
 						AudioListener.volume = _savedAudioVolume;
 						Time.timeScale = _savedTimeScale;
@@ -239,7 +239,7 @@ namespace PlayJamUnity
 		
 			} else if (myState == 6) {
 				if(IAP_ItemsForPurchase_posY_slideVal > 690f) {
-					if ( Time.timeScale < _savedTimeScale ) {
+					if ( Time.timeScale <= _savedTimeScale ) {
 						AudioListener.pause = false;
 						AudioListener.volume = _savedAudioVolume;
 						Time.timeScale = _savedTimeScale;
@@ -258,7 +258,7 @@ namespace PlayJamUnity
 				
 			} else if (myState == 8) {
 				if(IAP_ItemsPurchased_posY_slideVal > 690f) {
-					if ( Time.timeScale < _savedTimeScale ) {
+					if ( Time.timeScale <= _savedTimeScale ) {
 						AudioListener.pause = false;
 						AudioListener.volume = _savedAudioVolume;
 						Time.timeScale = _savedTimeScale;
@@ -590,6 +590,9 @@ namespace PlayJamUnity
 			}
 			
 			for(int i = 0; i < myAchievementsIconURL.Count; i++) {
+				if (www != null) {
+					www.Dispose ();
+				}
 				www = new WWW (myAchievementsIconURL[i]);
 				yield return www;
 				if(!showingAllAchievements) {	// Need to break this loop if we close the window, because if Object has been destroyed, the WWW Im/Text will fail..
@@ -599,7 +602,10 @@ namespace PlayJamUnity
 		    		www.LoadImageIntoTexture (myAchievementsIcon [i]);
 				}
 			}
-		    www.Dispose ();
+			if (www != null) {
+				www.Dispose ();
+				www = null;
+			}
 		}
 		
 		
@@ -796,6 +802,7 @@ namespace PlayJamUnity
 			myState = 7;
 			showingIAP_ItemsPurchased = true;
 			_savedTimeScale = Time.timeScale;
+			_savedFixedDeltaTime = Time.fixedDeltaTime;
 			_savedAudioVolume = AudioListener.volume;
 			AudioListener.pause = true;
 			AudioListener.volume = 0;
@@ -1002,6 +1009,10 @@ namespace PlayJamUnity
 		public override void LeaderBoard_GetTop50Success(string response)
 		{
 			PlayJamServices.events.__OnLeaderBoardGetTop50Success(new LeaderboardData(response));
+			
+			leaderboardNames.Clear();
+			leaderboardScores.Clear();
+			leaderboardPositions.Clear();
 			
 			string theString = response;
 			var jsonData = new JSONObject(theString);
