@@ -627,8 +627,8 @@ public class PlatformerController : MonoBehaviour
 
 	public virtual void Update()
 	{
-		// Control is recomputed from the Director flags every frame. A stage that has ended
-		// overrides one that has begun.
+		// Control is recomputed from the Director flags every frame. A stage that has ended, or
+		// the sonic screwdriver in use, overrides one that has begun.
 		STATICisGrounded = isGrounded;
 		usingSonicScrewdriver = STATICusingSonicScrewdriver;
 		if (!Director.STATICstageHasBegun)
@@ -639,7 +639,7 @@ public class PlatformerController : MonoBehaviour
 		{
 			canControl = true;
 		}
-		if (Director.STATICstageHasEnded)
+		if (Director.STATICstageHasEnded || usingSonicScrewdriver)
 		{
 			canControl = false;
 		}
@@ -744,8 +744,8 @@ public class PlatformerController : MonoBehaviour
 
 	public virtual void UseSonicScrewdriver()
 	{
-		// Shows the tool and turns to face y 270, then runs gravity and jump so the player still
-		// falls during use.
+		// Shows the tool and turns to face y 270. Update still runs gravity and jump, so the
+		// player still falls during use.
 		sonicScrewdriver.gameObject.SetActive(true);
 		charQuad[0].renderer.material.mainTexture = charTexture[16];
 		charQuad[1].renderer.material.mainTexture = charQuad[0].renderer.material.mainTexture;
@@ -753,8 +753,6 @@ public class PlatformerController : MonoBehaviour
 		Vector3 angles = transform.localEulerAngles;
 		angles.y = y;
 		transform.localEulerAngles = angles;
-		ApplyGravity();
-		ApplyJumping();
 	}
 
 	public virtual void OnControllerColliderHit(ControllerColliderHit hit)

@@ -49,6 +49,18 @@ public class PlatformerTests
 		Assert.True(p.isGrounded);
 	}
 
+	// The sonic screwdriver in use takes the player's control away while the stage runs.
+	[Fact]
+	public void WhileTheSonicScrewdriverIsInUseThePlayerCannotWalk()
+	{
+		Stage();
+		PlatformerController.STATICusingSonicScrewdriver = true;
+		Input.SetAxis("Horizontal", 1f);
+		Play.Seconds(0.5f);
+		Input.SetAxis("Horizontal", 0f);
+		Assert.Equal(0f, player.transform.position.x, 1);
+	}
+
 	[Fact]
 	public void WalkingIntoTheCratePushesIt()
 	{
