@@ -35,7 +35,9 @@ public class pickupRivet : MonoBehaviour
 			AudioSource.PlayClipAtPoint(sounds[0], transform.position, 0.7f);
 			if (keyRivet)
 			{
-				// A key rivet stays in the scene 3 s before it is destroyed.
+				// A key rivet stays in the scene 3 s before it is destroyed, its trigger off so it
+				// is not collected again.
+				collider.enabled = false;
 				yield return new WaitForSeconds(3f);
 			}
 			UnityEngine.Object.Destroy(gameObject);

@@ -121,6 +121,13 @@ public class PlatformerTests
 		Assert.True(zone.enabled);
 		Put(19f, 1f);
 		Assert.Equal(9, Director.STATICrivetCount);
+		// Leaving and re-entering the key rivet during its wait does not collect it again.
+		Put(17f, 1f);
+		Engine.Step();
+		int score = ScoreManager.STATICpointsTotal;
+		Put(19f, 1f);
+		Engine.Step();
+		Assert.Equal(score, ScoreManager.STATICpointsTotal);
 		Put(24f, 1f);
 		Play.Seconds(1f);
 		Assert.True(Director.STATICstageHasEnded);
