@@ -34,6 +34,7 @@ public class Director_EndZone : MonoBehaviour {
 		if (other.transform.CompareTag ("Player")) {
 			// Leaving the zone cancels a pending stage end.
 			Director.STATICstageEnd = false;
+			standingInEndZone = false;
 			hasEnteredEndZone = false; }
 	}
 	
@@ -57,7 +58,8 @@ public class Director_EndZone : MonoBehaviour {
 			// Short wait before signalling the Director.
 			yield return new WaitForSeconds (0.25f) ;									//stop a spam restart
 
-			Director.STATICstageEnd = true;						//stop the timer clock
+			// A player who left during the wait has cancelled it.
+			if(standingInEndZone && hasEnteredEndZone) Director.STATICstageEnd = true;						//stop the timer clock
 			
 		}
 		

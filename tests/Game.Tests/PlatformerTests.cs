@@ -146,6 +146,12 @@ public class PlatformerTests
 		Stage(begin: false);
 		GameObject.Find("Director").GetComponent<Director>().isRivetStage = false;
 		Play.Seconds(6.1f);
+		// Leaving the exit within a quarter second of standing in it does not end the stage.
+		Put(24f, 1f);
+		Play.Seconds(0.1f);
+		Put(15f, 1f);
+		Play.Seconds(0.5f);
+		Assert.False(Director.STATICstageHasEnded);
 		Put(24f, 6f);
 		Play.Seconds(0.2f);
 		Assert.False(Director.STATICstageEnd);
