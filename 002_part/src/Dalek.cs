@@ -172,7 +172,7 @@ public class Dalek : MonoBehaviour
                 return;
         }
 
-        Instantiate(laserBullet, transform.position, laserGun.transform.rotation);
+        Instantiate(laserBullet, laserGun.position, laserGun.transform.rotation);
     }
     public  virtual void    ChangeDirection()
     {
@@ -208,6 +208,13 @@ public class Dalek : MonoBehaviour
     }
     public  virtual void    OnKilled()
     {
+        // Two hammer heads can hit in the same step; the dalek dies, and scores, only once.
+        if (collider.enabled == false)
+        {
+            return;
+        }
+        collider.enabled = false;
+
         //Add points to the score..
         ScoreManager.STATICaddPoints(500);
 

@@ -182,6 +182,18 @@ public class PlatformerTests
 		Assert.False(p.hammerCollider[2].gameObject.activeSelf);
 	}
 
+	// Two hammer heads that hit a Dalek in the same step score its kill once.
+	[Fact]
+	public void TheHammerUnderADalekKillsItOnce()
+	{
+		Stage();
+		Put(8f, 1f);
+		Engine.Step();
+		Put(GameObject.Find("Dalek").transform.position.x, 1f);
+		Play.Seconds(0.1f);
+		Assert.Single(Engine.Printed, l => l.Contains("scorePopup(Clone): 500"));
+	}
+
 	[Fact]
 	public void TheDeathZoneCostsALifeWithInvincibilityAndARespawn()
 	{
