@@ -49,6 +49,18 @@ public class PlatformerTests
 		Assert.True(p.isGrounded);
 	}
 
+	// The sonic screwdriver in use takes the player's control away while the stage runs.
+	[Fact]
+	public void WhileTheSonicScrewdriverIsInUseThePlayerCannotWalk()
+	{
+		Stage();
+		PlatformerController.STATICusingSonicScrewdriver = true;
+		Input.SetAxis("Horizontal", 1f);
+		Play.Seconds(0.5f);
+		Input.SetAxis("Horizontal", 0f);
+		Assert.Equal(0f, player.transform.position.x, 1);
+	}
+
 	[Fact]
 	public void WalkingIntoTheCratePushesIt()
 	{
@@ -109,6 +121,13 @@ public class PlatformerTests
 		Assert.True(zone.enabled);
 		Put(19f, 1f);
 		Assert.Equal(9, Director.STATICrivetCount);
+		// Leaving and re-entering the key rivet during its wait does not collect it again.
+		Put(17f, 1f);
+		Engine.Step();
+		int score = ScoreManager.STATICpointsTotal;
+		Put(19f, 1f);
+		Engine.Step();
+		Assert.Equal(score, ScoreManager.STATICpointsTotal);
 		Put(24f, 1f);
 		Play.Seconds(1f);
 		Assert.True(Director.STATICstageHasEnded);
@@ -127,6 +146,12 @@ public class PlatformerTests
 		Stage(begin: false);
 		GameObject.Find("Director").GetComponent<Director>().isRivetStage = false;
 		Play.Seconds(6.1f);
+		// Leaving the exit within a quarter second of standing in it does not end the stage.
+		Put(24f, 1f);
+		Play.Seconds(0.1f);
+		Put(15f, 1f);
+		Play.Seconds(0.5f);
+		Assert.False(Director.STATICstageHasEnded);
 		Put(24f, 6f);
 		Play.Seconds(0.2f);
 		Assert.False(Director.STATICstageEnd);
@@ -155,6 +180,18 @@ public class PlatformerTests
 		Play.Seconds(5f);
 		Assert.False(PlatformerController.STATIChammerMode);
 		Assert.False(p.hammerCollider[2].gameObject.activeSelf);
+	}
+
+	// Two hammer heads that hit a Dalek in the same step score its kill once.
+	[Fact]
+	public void TheHammerUnderADalekKillsItOnce()
+	{
+		Stage();
+		Put(8f, 1f);
+		Engine.Step();
+		Put(GameObject.Find("Dalek").transform.position.x, 1f);
+		Play.Seconds(0.1f);
+		Assert.Single(Engine.Printed, l => l.Contains("scorePopup(Clone): 500"));
 	}
 
 	[Fact]
