@@ -648,11 +648,12 @@ public class PlatformerController : MonoBehaviour
 			jump.lastButtonTime = Time.time;
 		}
 		UpdateSmoothedMovementDirection();
-		if (!climbingLadder)
+		// While the screwdriver is in use, UseSonicScrewdriver runs gravity and jumping instead.
+		if (!climbingLadder && !usingSonicScrewdriver)
 		{
 			ApplyGravity();
 		}
-		if (!climbingLadder)
+		if (!climbingLadder && !usingSonicScrewdriver)
 		{
 			ApplyJumping();
 		}
@@ -744,8 +745,8 @@ public class PlatformerController : MonoBehaviour
 
 	public virtual void UseSonicScrewdriver()
 	{
-		// Shows the tool and turns to face y 270. Update still runs gravity and jump, so the
-		// player still falls during use.
+		// Shows the tool and turns to face y 270, then runs gravity and jump so the player still
+		// falls during use.
 		sonicScrewdriver.gameObject.SetActive(true);
 		charQuad[0].renderer.material.mainTexture = charTexture[16];
 		charQuad[1].renderer.material.mainTexture = charQuad[0].renderer.material.mainTexture;
@@ -753,6 +754,8 @@ public class PlatformerController : MonoBehaviour
 		Vector3 angles = transform.localEulerAngles;
 		angles.y = y;
 		transform.localEulerAngles = angles;
+		ApplyGravity();
+		ApplyJumping();
 	}
 
 	public virtual void OnControllerColliderHit(ControllerColliderHit hit)
