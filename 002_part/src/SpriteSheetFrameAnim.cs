@@ -58,7 +58,7 @@ public class SpriteSheetFrameAnim : MonoBehaviour
 			//Reposition if we go over the frame (handles backwards animations as well)
 			if(frame > framesWide * framesHigh - 1 || frame < 0){
 				// Running past either end hands over to state 1, which waits loopDelay and then
-				// restarts.
+				// restarts if loop is set.
 				myState ++; //Go to reset frame loop delay
 			}else{
 				if(frame < 0)frame = framesWide * framesHigh - 1;
@@ -85,7 +85,7 @@ public class SpriteSheetFrameAnim : MonoBehaviour
 			//Check if we should reset the animation
 			if(loopDelay > 0){
 				loopDelay -= 1 * Time.deltaTime;
-			}else{
+			}else if(loop){
 				// Restarts at the end that matches the play direction.
 				if(animDirection == _animDirection.forwards)
 					frame = 0;

@@ -95,6 +95,18 @@ public class ExtrasTests
 		Assert.InRange(anim.frame, 0, 1);
 	}
 
+	// With loop off, the sheet stops after its last frame instead of starting again.
+	[Fact]
+	public void TheSpriteSheetStopsAtItsEndWhenNotLooping()
+	{
+		Play.Start("title");
+		Commands.Run("set titleSprite SpriteSheetFrameAnim.loop false");
+		Play.Seconds(1.7f);
+		var anim = Go("titleSprite").GetComponent<SpriteSheetFrameAnim>();
+		Assert.Equal(1, anim.myState);
+		Assert.Equal(8, anim.frame);
+	}
+
 	[Fact]
 	public void MarkersFollowTheMouseAndFacingTurnsToItsTarget()
 	{
