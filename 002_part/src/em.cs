@@ -151,7 +151,7 @@ public class em : MonoBehaviour
 	
 	/// <summary>
 	/// Without autoEnd the object snaps back to its on-from position, ready to fire again. With
-	/// autoKill the whole GameObject is destroyed.
+	/// autoKill the whole GameObject is destroyed, just after the complete sound when it has one.
 	/// </summary>
 	public virtual void Complete ()
 	{
@@ -166,6 +166,6 @@ public class em : MonoBehaviour
 		
 		//if the things assigned to delete
 		if (autoKill)
-			Destroy(gameObject);
+			Destroy(gameObject, (sounds != null && sounds[2]) ? soundDelay[2] + 0.01f : 0f);
 	}
 }

@@ -202,6 +202,20 @@ public class TitleTests
 		Assert.True(console ? row.transform.localPosition.x > 60f : row.transform.localPosition.y < -40f);
 	}
 
+	// An em set to end and kill itself still plays its complete sound before the row is gone.
+	[Fact]
+	public void EmWithAutoKillPlaysItsCompleteSoundBeforeTheRowIsDestroyed()
+	{
+		Title("gamestick");
+		em m = Find("titleButtons").GetComponent<em>();
+		m.autoEnd = m.autoKill = true;
+		m.sounds[2] = AudioClip.Create("rowGone", 4410, 1, 44100, false, false);
+		m.soundDelay[2] = 0.2f;
+		Play.Seconds(2.5f);
+		Assert.Equal(1, Count("sound: rowGone"));
+		Assert.Null(GameObject.Find("titleButtons"));
+	}
+
 	[Fact]
 	public void UIAnimationsRunByThemselves()
 	{
