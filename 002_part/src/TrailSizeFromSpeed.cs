@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class trailSizeFromSpeed : MonoBehaviour 
+public class TrailSizeFromSpeed : MonoBehaviour 
 {
 	public TrailRenderer myTrail;
 	public float myStartWidth;

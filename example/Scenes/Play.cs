@@ -107,7 +107,7 @@ public static partial class Scenes
 		for (int i = 0; i < 4; i++) { particles[i] = Obj(pnames[i], Vector3.zero, player.transform).transform; particles[i].gameObject.Add<ParticleSystem>(); }
 		GameObject trail = Obj("birdTrail", Vector3.zero, player.transform);
 		trail.Add<TrailRenderer>(t => { t.sharedMaterial = Mat("trail", Color.white); t.startWidth = 0.6f; t.endWidth = 0.1f; });
-		trail.Add<trailSizeFromSpeed>();
+		trail.Add<TrailSizeFromSpeed>();
 		player.Add<PlayerCharacter>(p =>
 		{
 			p.spriteQuadObj = sprite; p.fgCamera = fg.gameObject; p.particleSystems = particles; p.speedStreaksObj = streaks;
