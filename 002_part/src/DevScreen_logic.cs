@@ -31,7 +31,8 @@ public class DevScreen_logic : MonoBehaviour {
 	public virtual void Update (){
 
 		if(myDelay <= 0){
-			StartCoroutine(LoadNextLevel());
+			if(!faded) StartCoroutine(LoadNextLevel());
+			faded = true;
 		}else{
 			myDelay -= 1* Time.deltaTime;
 		}
