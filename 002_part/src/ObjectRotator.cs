@@ -13,9 +13,9 @@ public class ObjectRotator : MonoBehaviour {
 
 	public virtual void Awake (){
 		//initial value:
-		myStartRotX = transform.rotation.x;
-		myStartRotY = transform.rotation.y;
-		myStartRotZ = transform.rotation.z;
+		myStartRotX = transform.eulerAngles.x;
+		myStartRotY = transform.eulerAngles.y;
+		myStartRotZ = transform.eulerAngles.z;
 	}
 
 	
