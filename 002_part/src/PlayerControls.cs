@@ -108,6 +108,8 @@ public class PlayerControls : MonoBehaviour
 		yield return new WaitForSeconds(2f);
 		if (playMode == 0)
 		{
+			// The aim swing may have restarted during the wait; mode 1 turns the hand by clicks.
+			iTween.Stop(base.gameObject, "RotateAdd");
 			iTween.RotateTo(cameraPivotObj.gameObject, new Hash {
 				{ "y", (object)180 },
 				{ "time", (object)tweenTime },
