@@ -285,9 +285,7 @@ public partial class director : MonoBehaviour {
 		} else {
 			STATICpowerupLifeTime = "--";
 			STATICpowerupName = "-.-";
-			// The y target uses offPos.z, not offPos.y, so changing offPos.z moves the hidden bar
-			// on two axes.
-			FireTo(powerupHUDContainer.gameObject, startPos.x+offPos.x,startPos.y+offPos.z,startPos.z+offPos.z, 1.0f, 0.5f);
+			FireTo(powerupHUDContainer.gameObject, startPos.x+offPos.x,startPos.y+offPos.y,startPos.z+offPos.z, 1.0f, 0.5f);
 		}
 	}
 
