@@ -139,6 +139,7 @@ public class guiButt_OptionsOpenClose : MonoBehaviour
                         {
                             buttDelay = 1f;
                             ButtonPressed();
+                            break;
                         }
                     }
                 }

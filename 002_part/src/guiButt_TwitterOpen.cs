@@ -39,6 +39,7 @@ public class guiButt_TwitterOpen : MonoBehaviour {
 								// link only once.
 								buttDelay = 1;
 								ButtonPressed();
+								break;
 							}
 						}
 					}
