@@ -141,7 +141,8 @@ public class titlescreenLittleBirdy : MonoBehaviour
 		if(canPress){
 			if(touchButt[0]){
 				canPress = false;
-				canPressDelay = 1.0f;
+				// The cooldown outlasts the 4.2 s sequence below, so it runs once before the level loads.
+				canPressDelay = 5.0f;
 				
 				if(guiButts[0]) guiButts[0].gameObject.transform.parent.gameObject.SendMessage("TweenOff",SendMessageOptions.DontRequireReceiver);
 				gamelogoObj.SendMessage("TweenOff",SendMessageOptions.DontRequireReceiver);
