@@ -22,6 +22,7 @@ public class OffsetTrackingZX : MonoBehaviour
 
 	void FixedUpdate()
 	{
+		if (!target) return;
 		var new_x = Mathf.SmoothDamp(thisTransform.position.x, target.position.x - myOffsetPos.x, ref velocity.x, smoothTime);
 		thisTransform.position = new Vector3(new_x, thisTransform.position.y, thisTransform.position.z);
 		// velocity.y stores the z-axis speed, since only x and z are smoothed; y stays at its
