@@ -108,14 +108,14 @@ public class GameDirectorScript : MonoBehaviour
     }
 
     /// <summary>
-    /// The loop stops one short of the array end, so the last object returned is never checked for
-    /// primaryInstance. An object that finds no primary claims the role itself.
+    /// Every object returned is checked for primaryInstance, wherever the search puts the primary.
+    /// An object that finds no primary claims the role itself.
     /// </summary>
     public void TestForDuplicates()
     {
         bool primaryFound = false;
         GameDirectorScript[] mygds = FindObjectsOfType(typeof(GameDirectorScript)) as GameDirectorScript[];
-        for (int i = 0; i < mygds.Length - 1; i++)
+        for (int i = 0; i < mygds.Length; i++)
         {
             if (mygds[i].primaryInstance) primaryFound = true;
         }
@@ -166,9 +166,8 @@ public class GameDirectorScript : MonoBehaviour
                     nextFlash = Time.time + flashRate;
                 }
             }
-            // GetButton reports held state, not the press moment, so holding a fire button keeps
-            // triggering the selected answer.
-            if (Input.GetKeyDown("enter") || Input.GetKeyDown("return") || Input.GetKeyDown("space") || Input.GetButton("Fire1") || Input.GetButton("Fire2") || Input.GetButton("Fire3") || Input.GetButton("Boost"))
+            // A fire button answers on its press, so one held since before the pause does not.
+            if (Input.GetKeyDown("enter") || Input.GetKeyDown("return") || Input.GetKeyDown("space") || Input.GetButtonDown("Fire1") || Input.GetButtonDown("Fire2") || Input.GetButtonDown("Fire3") || Input.GetButtonDown("Boost"))
             {
                 if (selectorState == 0) answerNo();
                 else if (selectorState == 1) answerYes();
@@ -233,7 +232,7 @@ public class GameDirectorScript : MonoBehaviour
                     nextFlash = myTimer + flashRate;
                 }
             }
-            if (Input.GetKeyDown("enter") || Input.GetKeyDown("return") || Input.GetKeyDown("space") || Input.GetButton("Fire1") || Input.GetButton("Fire2") || Input.GetButton("Fire3") || Input.GetButton("Boost"))
+            if (Input.GetKeyDown("enter") || Input.GetKeyDown("return") || Input.GetKeyDown("space") || Input.GetButtonDown("Fire1") || Input.GetButtonDown("Fire2") || Input.GetButtonDown("Fire3") || Input.GetButtonDown("Boost"))
             {
                 if (selectorState == 0) answerNo();
                 else if (selectorState == 1) answerYes();
@@ -258,13 +257,15 @@ public class GameDirectorScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Both answers only unpause and restore timeScale; they differ only in the sound played.
+    /// Both answers unpause and restore timeScale; Yes then loads the menu, the scene one index
+    /// before this one in the build order, as the results' Home button does.
     /// </summary>
     public void answerYes()
     {
         gamePaused = false;
         AudioSource.PlayClipAtPoint(sounds[1], transform.position, 0.5f * sfxVolume * MasterMusicVolume);
         Time.timeScale = 1;
+        Application.LoadLevel(Application.loadedLevel - 1);
     }
 
     public void answerNo()

@@ -53,9 +53,8 @@ public class OnlineHighscoresManager : MonoBehaviour {
 		playerNamePull = new string[playerEntries.Length - 1];
 		playerScorePull = new int[playerEntries.Length - 1];
 		playerUniqueIdPull = new string[playerEntries.Length - 1];
-		// Exactly eleven lines are read. The text must hold at least eleven entries, each with
-		// four fields and a numeric position and score.
-		for (int i = 0; i < 11; i++) {
+		// Every entry is read, each with four fields and a numeric position and score.
+		for (int i = 0; i < playerEntries.Length - 1; i++) {
 			playerData = playerEntries[i].Split ("|"[0]);
 			playerPosPull[i] = System.Convert.ToInt32 (playerData[0]);
 			playerNamePull[i] = playerData[1];

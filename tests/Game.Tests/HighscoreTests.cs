@@ -146,6 +146,18 @@ public class HighscoreTests : IDisposable
 		}
 	}
 
+	// A fetched table of fewer than eleven entries fills the columns with those entries, read once.
+	[Fact]
+	public void AShortFetchedTableShowsItsEntries()
+	{
+		Play.Start("HighscoreScreen");
+		Highscore.STATICScore = "1|Ann|500|a\n2|Bo|300|b\n";
+		Highscore.STATICdatabaseRetrieved = true;
+		Engine.Step();
+		Assert.Equal("Ann\nBo\n", Text("onlineName"));
+		Assert.False(Highscore.STATICdatabaseRetrieved);
+	}
+
 	[Fact]
 	public void WhileTheTableLoadsTheOnlineWindowTitleCycles()
 	{

@@ -24,7 +24,7 @@ public class PlayTests
 		Random.seed = seed;
 		gameplayDirector.static_canShowGameAdsDelay = 15f;
 		gameplayDirector.static_ContinueWhereLeftOff = false;
-		gameplayDirector.STATICgamePaused = false;
+		gameplayDirector.STATICgamePaused = GameDirectorScript.gamePaused = false;
 		FallingBird_ScoreManager.static_featherDoubler = false;
 		gameplayDirector.wantedGuiButton = 1;
 		DayOrNightManager.static_isDay = DayOrNightManager.static_theTime_isDay = true;
@@ -313,16 +313,32 @@ public class PlayTests
 		Assert.Equal(2, FallingBird_ScoreManager.static_feathersCollected);
 	}
 
-	[Fact]
-	public void EscapeAsksQuitToMenuAndNoResumes()
+	// Yes on the quit prompt loads the title, No resumes the play.
+	[Theory]
+	[InlineData("No", 3)]
+	[InlineData("Yes", 2)]
+	public void EscapeAsksQuitToMenuYesLoadsTheTitleAndNoResumes(string answer, int level)
 	{
 		Begin();
 		for (int i = 0; i < 5 && Time.timeScale > 0f; i++) Commands.Run("tap escape");
 		Assert.Equal(0f, Time.timeScale);
 		Engine.Step();
 		Assert.True(Play.Printed("box 'Quit to Menu?'"));
-		Engine.ClickGUI("No");
+		Engine.ClickGUI(answer);
 		Engine.Step(2);
 		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(level, Application.loadedLevel);
+	}
+
+	// Holding Fire1 while pausing with escape leaves the quit prompt open.
+	[Fact]
+	public void AHeldFireButtonDoesNotAnswerTheQuitPrompt()
+	{
+		Begin();
+		Input.Set("Fire1", true);
+		for (int i = 0; i < 5 && Time.timeScale > 0f; i++) Commands.Run("tap escape");
+		Engine.Step(3);
+		Assert.True(GameDirectorScript.gamePaused);
+		Assert.Equal(3, Application.loadedLevel);
 	}
 }
