@@ -128,7 +128,7 @@ public class EveryplayManager : MonoBehaviour
 				yield return new WaitForSeconds(2.0f);
 				gameplayDirector.use.ShowBannerAd();
 			}
-			if(touchButt[2]){
+			if(canPress && touchButt[2]){
 				canPress = false;
 				canPressDelay = 0.5f;
 				gameObject.SendMessage("ButtHit", SendMessageOptions.DontRequireReceiver);

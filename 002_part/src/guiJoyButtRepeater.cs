@@ -42,8 +42,8 @@ public class guiJoyButtRepeater : MonoBehaviour {
 		//this stops ANY JOY BUTTON ACTION UNTIL THIS SCRIPT GIVES THE THUMBS UP
 		if(!canStartUpdateLoop)
 			return;
-		// buttDelay starts at 0, so the button stays released every frame until a touch renews the
-		// countdown.
+		// buttDelay starts at 0, so the button stays released every frame until a touch (or, in the
+		// editor, a click) renews the countdown.
 		if(buttDelay <= 0)
 			ButtonReleased();
 		else
@@ -181,8 +181,10 @@ public class guiJoyButtRepeater : MonoBehaviour {
 	/// Mouse clicks act only in the editor.
 	/// </summary>
 	public virtual void OnMouseDown (){
-		if(Application.isEditor)
+		if(Application.isEditor){
 			ButtonPressed();
+			buttDelay = 0.2f;
+		}
 	}
 
 	public virtual void ButtonReleased (){
