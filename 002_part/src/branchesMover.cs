@@ -174,7 +174,10 @@ public class branchesMover : MonoBehaviour
 	{
 		// Only rows whose number equals a table entry keep a medal; every other row hides it. The
 		// texture array is sized 4 in code, so the inspector must hold 7 entries before the last
-		// three matches.
+		// three matches. A row without a medal object has nothing to set or hide.
+		if(medalObj == null)
+			return;
+
 		if(branchNumber == medalAwardValue[0])
 			medalObj.renderer.material.mainTexture = medalTexture[0];
 

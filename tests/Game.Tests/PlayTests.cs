@@ -70,6 +70,16 @@ public class PlayTests
 		Assert.True(GameObject.FindWithTag("Player") == null);
 	}
 
+	// A row without a medal whose number is on the medal table wakes without an exception.
+	[Fact]
+	public void ARowWithoutAMedalNumberedAsAMedalRowWakes()
+	{
+		Begin();
+		Commands.Run("set branch1 branchesMover.branchNumber 10");
+		Object.Instantiate(GameObject.Find("branch1"));
+		Assert.False(Play.Printed("exception"));
+	}
+
 	// Seed 2 leaves the first collectible in the nudged bird's path; with seed 4 the bird passes beside it.
 	[Theory]
 	[InlineData(2, true)]
