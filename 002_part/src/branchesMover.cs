@@ -147,26 +147,26 @@ public class branchesMover : MonoBehaviour
 				GameCenterManagerObj.SendMessage("ReportAchievement", 0, SendMessageOptions.DontRequireReceiver);
 
 
-			// The first true test wins, so any number of 10 or more reports only achievement 1 and
-			// the later branches are reached only by smaller numbers.
-			if(branchNumber > medalAwardValue[0]-1)
-				GameCenterManagerObj.SendMessage("ReportAchievement", 1, SendMessageOptions.DontRequireReceiver);
-			
-			else if(branchNumber > medalAwardValue[1]-1)
-				GameCenterManagerObj.SendMessage("ReportAchievement", 2, SendMessageOptions.DontRequireReceiver);
-			
-			else if(branchNumber > medalAwardValue[2]-1)
-				GameCenterManagerObj.SendMessage("ReportAchievement", 3, SendMessageOptions.DontRequireReceiver);
-			else if(branchNumber > medalAwardValue[3]-1)
-				GameCenterManagerObj.SendMessage("ReportAchievement", 4, SendMessageOptions.DontRequireReceiver);
-			
-			else if(branchNumber > medalAwardValue[4]-1)
-				GameCenterManagerObj.SendMessage("ReportAchievement", 5, SendMessageOptions.DontRequireReceiver);
+			// The first true test wins, so the highest threshold is tested first and only the
+			// highest achievement reached is reported, e.g. row 30 reports achievement 2.
+			if(branchNumber > medalAwardValue[6]-1)
+				GameCenterManagerObj.SendMessage("ReportAchievement", 7, SendMessageOptions.DontRequireReceiver);
 			
 			else if(branchNumber > medalAwardValue[5]-1)
 				GameCenterManagerObj.SendMessage("ReportAchievement", 6, SendMessageOptions.DontRequireReceiver);
-			else if(branchNumber > medalAwardValue[6]-1)
-				GameCenterManagerObj.SendMessage("ReportAchievement", 7, SendMessageOptions.DontRequireReceiver);
+			
+			else if(branchNumber > medalAwardValue[4]-1)
+				GameCenterManagerObj.SendMessage("ReportAchievement", 5, SendMessageOptions.DontRequireReceiver);
+			else if(branchNumber > medalAwardValue[3]-1)
+				GameCenterManagerObj.SendMessage("ReportAchievement", 4, SendMessageOptions.DontRequireReceiver);
+			
+			else if(branchNumber > medalAwardValue[2]-1)
+				GameCenterManagerObj.SendMessage("ReportAchievement", 3, SendMessageOptions.DontRequireReceiver);
+			
+			else if(branchNumber > medalAwardValue[1]-1)
+				GameCenterManagerObj.SendMessage("ReportAchievement", 2, SendMessageOptions.DontRequireReceiver);
+			else if(branchNumber > medalAwardValue[0]-1)
+				GameCenterManagerObj.SendMessage("ReportAchievement", 1, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 

@@ -101,6 +101,8 @@ public class PlayTests
 	{
 		Receiver r = Begin();
 		FallingBird_ScoreManager.STATICpointsTotal = 28;
+		// A row numbered 30 reports achievement 2 when passed, not achievement 1.
+		Commands.Run("set branch1 branchesMover.branchNumber 30");
 		Nudge();
 		Until(() => gameplayDirector.static_playerHasDied);
 		Play.Seconds(5);
@@ -108,7 +110,7 @@ public class PlayTests
 		Play.Seconds(8);
 		Assert.True(Play.Printed("text: resultsScore: 30"));
 		Assert.Equal(30, PlayerPrefs.GetInt("HighScore"));
-		Assert.Equal(new[] { "achievement 2", "achievement 1", "score 30" }, r.got);
+		Assert.Equal(new[] { "achievement 2", "achievement 2", "achievement 1", "score 30" }, r.got);
 		Assert.Equal("medal1", GameObject.Find("resultsMedal").renderer.sharedMaterial.mainTexture.name);
 		Assert.True(GameObject.Find("newBestTag").activeSelf);
 	}
