@@ -237,9 +237,9 @@ public class FallingBird_ScoreManager : MonoBehaviour
 			pointsTotalStatic = STATICpointsTotal;
 			if (pointsToShow < pointsTotal)
 			{
-				// The cast truncates, so the step is nonzero only when scoreCountSpeed * deltaTime
-				// reaches 1. At 100 and 0.016 s that gives 1 point per frame.
-				pointsToShow += (int)(scoreCountSpeed * Time.deltaTime);
+				// The cast truncates, so a frame shorter than 1 / scoreCountSpeed would add nothing;
+				// the step is kept at 1 or more. At 100 and 0.016 s that gives 1 point per frame.
+				pointsToShow += Mathf.Max(1, (int)(scoreCountSpeed * Time.deltaTime));
 			}
 			// Clamps an overshoot so the shown score never passes the real total.
 			if (pointsToShow > pointsTotal)

@@ -70,6 +70,22 @@ public class PlayTests
 		Assert.True(GameObject.FindWithTag("Player") == null);
 	}
 
+	// At 120 frames a second the score shown still counts up to each row passed.
+	[Fact]
+	public void TheShownScoreRisesAboveAHundredFramesASecond()
+	{
+		Begin();
+		Engine.FrameTime = 1f / 120f;
+		try
+		{
+			Nudge();
+			Until(() => FallingBird_ScoreManager.STATICpointsTotal > 0);
+			Engine.Step(2);
+			Assert.True(Play.Printed("text: hudScore: 01"));
+		}
+		finally { Engine.FrameTime = 1f / 60f; }
+	}
+
 	// A row without a medal whose number is on the medal table wakes without an exception.
 	[Fact]
 	public void ARowWithoutAMedalNumberedAsAMedalRowWakes()
