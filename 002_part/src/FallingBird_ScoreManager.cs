@@ -418,12 +418,12 @@ public class FallingBird_ScoreManager : MonoBehaviour
 		pp_SaveFeathers();
 		if (highscore < pointsTotal)
 		{
-			highscore = pointsToShow;
+			highscore = pointsTotal;
 			((TextMesh)((Component)highscoreObject).GetComponent(typeof(TextMesh))).text = ((TextMesh)((Component)scoreObject).GetComponent(typeof(TextMesh))).text;
 			highscoreNewBestTagObject.SetActive(true);
 			canSaveNewHighScore = true;
 		}
-		if ((highscore == pointsToShow && canSaveNewHighScore) ? true : false)
+		if ((highscore == pointsTotal && canSaveNewHighScore) ? true : false)
 		{
 			PlayerPrefsStageEndSave();
 			canSaveNewHighScore = false;
