@@ -250,6 +250,9 @@ public class branchesMover : MonoBehaviour
 			
 			if (Application.isEditor == false)
 				GameCenterManagerObj = GameObject.FindWithTag ("GameCenterManagerObj");
+
+			if (playerChar == null)
+				return;
 		}
 
 
