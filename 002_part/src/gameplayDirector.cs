@@ -779,7 +779,7 @@ public class gameplayDirector : MonoBehaviour
 		
 		if (skippyCatObj == null)
 			skippyCatObj = GameObject.Find("SkippyCat");
-		else
+		if (skippyCatObj != null)
 		{
 			skippyCatObj.SendMessage("StopTracking", SendMessageOptions.DontRequireReceiver);
 			skippyCatObj.SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
