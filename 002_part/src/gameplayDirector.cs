@@ -1143,7 +1143,7 @@ public class gameplayDirector : MonoBehaviour
 		
 		yield return new WaitForSeconds(1);
 		
-		TextPopup2("-Stage " + stageNumber + "-" +"\n" + "You need " + enemiesNeeded + " of each colour"
+		TextPopup2("-Stage " + stageNumber + "-" +"\n" + "You need " + STATICenemiesNeeded + " of each colour"
 		           , new Vector3(
 		                             0,
 		                             -2,
