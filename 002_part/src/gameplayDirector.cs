@@ -779,7 +779,7 @@ public class gameplayDirector : MonoBehaviour
 		
 		if (skippyCatObj == null)
 			skippyCatObj = GameObject.Find("SkippyCat");
-		else
+		if (skippyCatObj != null)
 		{
 			skippyCatObj.SendMessage("StopTracking", SendMessageOptions.DontRequireReceiver);
 			skippyCatObj.SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
@@ -1143,7 +1143,7 @@ public class gameplayDirector : MonoBehaviour
 		
 		yield return new WaitForSeconds(1);
 		
-		TextPopup2("-Stage " + stageNumber + "-" +"\n" + "You need " + enemiesNeeded + " of each colour"
+		TextPopup2("-Stage " + stageNumber + "-" +"\n" + "You need " + STATICenemiesNeeded + " of each colour"
 		           , new Vector3(
 		                             0,
 		                             -2,

@@ -70,6 +70,32 @@ public class PlayTests
 		Assert.True(GameObject.FindWithTag("Player") == null);
 	}
 
+	// At 120 frames a second the score shown still counts up to each row passed.
+	[Fact]
+	public void TheShownScoreRisesAboveAHundredFramesASecond()
+	{
+		Begin();
+		Engine.FrameTime = 1f / 120f;
+		try
+		{
+			Nudge();
+			Until(() => FallingBird_ScoreManager.STATICpointsTotal > 0);
+			Engine.Step(2);
+			Assert.True(Play.Printed("text: hudScore: 01"));
+		}
+		finally { Engine.FrameTime = 1f / 60f; }
+	}
+
+	// A row without a medal whose number is on the medal table wakes without an exception.
+	[Fact]
+	public void ARowWithoutAMedalNumberedAsAMedalRowWakes()
+	{
+		Begin();
+		Commands.Run("set branch1 branchesMover.branchNumber 10");
+		Object.Instantiate(GameObject.Find("branch1"));
+		Assert.False(Play.Printed("exception"));
+	}
+
 	// Seed 2 leaves the first collectible in the nudged bird's path; with seed 4 the bird passes beside it.
 	[Theory]
 	[InlineData(2, true)]
@@ -91,6 +117,8 @@ public class PlayTests
 	{
 		Receiver r = Begin();
 		FallingBird_ScoreManager.STATICpointsTotal = 28;
+		// A row numbered 30 reports achievement 2 when passed, not achievement 1.
+		Commands.Run("set branch1 branchesMover.branchNumber 30");
 		Nudge();
 		Until(() => gameplayDirector.static_playerHasDied);
 		Play.Seconds(5);
@@ -98,7 +126,7 @@ public class PlayTests
 		Play.Seconds(8);
 		Assert.True(Play.Printed("text: resultsScore: 30"));
 		Assert.Equal(30, PlayerPrefs.GetInt("HighScore"));
-		Assert.Equal(new[] { "achievement 2", "achievement 1", "score 30" }, r.got);
+		Assert.Equal(new[] { "achievement 2", "achievement 2", "achievement 1", "score 30" }, r.got);
 		Assert.Equal("medal1", GameObject.Find("resultsMedal").renderer.sharedMaterial.mainTexture.name);
 		Assert.True(GameObject.Find("newBestTag").activeSelf);
 	}
