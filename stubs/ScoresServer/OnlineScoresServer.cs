@@ -2,7 +2,7 @@
 // server on this machine (127.0.0.1) that keeps the posted scores in memory and answers the table.
 //   GET /post?name=N&id=I&score=S   keeps the posted score
 //   GET /table                      the best eleven, one "pos|name|score|id" line each; free places
-//                                   are answered as empty lines ("pos||0|"), as the client reads eleven
+//                                   are answered as empty lines ("pos||0|"), so the table always has eleven places
 using System;
 using System.Collections.Generic;
 using System.Linq;
