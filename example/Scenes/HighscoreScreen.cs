@@ -1,6 +1,6 @@
 // "HighscoreScreen": the local table (three TextMesh columns) with name entry, the online table
 // (OnlineHighscoresManager's columns and window, fed by the Highscore client on HighscoreCS), the
-// OK / Online / Local buttons (aq), and the info panel (CreditsSlideOnOff) with its button.
+// OK / Online / Local buttons (guiButt_SlideInSendMessage), and the info panel (CreditsSlideOnOff) with its button.
 using UnityEngine;
 
 public static partial class Scenes
@@ -26,9 +26,9 @@ public static partial class Scenes
 
 		GameObject manager = Obj("LocalHighscoresManager");
 		PressToStart nextLevel = StartButton("nextLevelLoader", new Vector3(0f, -4f, 0f), "pressToStart", "pressToStart", false);
-		aq ok = SlideButton("buttOK", new Vector3(0.5f, 0.1f, 0f), nextLevel.gameObject, "ButtonPressed", "GUIbutton-OK");
-		aq online = SlideButton("buttONLINE", new Vector3(0.8f, 0.1f, 0f), manager, "SwitchScoreBoards", "GUIbutton-ONLINE");
-		aq local = SlideButton("buttLOCAL", new Vector3(0.2f, 0.1f, 0f), manager, "SwitchScoreBoards", "GUIbutton-LOCAL");
+		guiButt_SlideInSendMessage ok = SlideButton("buttOK", new Vector3(0.5f, 0.1f, 0f), nextLevel.gameObject, "ButtonPressed", "GUIbutton-OK");
+		guiButt_SlideInSendMessage online = SlideButton("buttONLINE", new Vector3(0.8f, 0.1f, 0f), manager, "SwitchScoreBoards", "GUIbutton-ONLINE");
+		guiButt_SlideInSendMessage local = SlideButton("buttLOCAL", new Vector3(0.2f, 0.1f, 0f), manager, "SwitchScoreBoards", "GUIbutton-LOCAL");
 		manager.Add<LocalHighscoresManager>(m =>
 		{
 			m.onlineHighscoresManager = tableOnline.transform;

@@ -1,5 +1,5 @@
 // "_Instructions": five panes slide in one after another; then the press-to-start button is fired.
-// A skip button (aq) slides in on its own and starts the game at once.
+// A skip button (guiButt_SlideInSendMessage) slides in on its own and starts the game at once.
 using UnityEngine;
 
 public static partial class Scenes

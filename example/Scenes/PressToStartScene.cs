@@ -1,4 +1,4 @@
-// The mini-games' front screen: the press-to-start button springs in, and an instructions button (am).
+// The mini-games' front screen: the press-to-start button springs in, and an instructions button (guiButt_InstructionsOpen).
 using UnityEngine;
 
 public static partial class Scenes
@@ -7,7 +7,7 @@ public static partial class Scenes
 	{
 		Cam("Main Camera", new Vector3(0f, 0f, -10f), 5f, "MainCamera");
 		StartButton("pressToStart", new Vector3(0f, -2f, 0f), "arena", "_Instructions", true);
-		FrontButton("instructionsButton", new Vector3(0.9f, 0.1f, 0f)).Add<am>(b =>
+		FrontButton("instructionsButton", new Vector3(0.9f, 0.1f, 0f)).Add<guiButt_InstructionsOpen>(b =>
 		{
 			FrontButtonLooks(b.gameObject, t => b.normalTexture = t, t => b.hoverTexture = t, t => b.pressedTexture = t);
 			b.sounds = new[] { FrontClip("buttonHover"), FrontClip("buttonPress") };
@@ -46,11 +46,11 @@ public static partial class Scenes
 		pressed(new Texture2D(4, 4) { name = go.name + "Pressed" });
 	}
 
-	/// <summary>An aq button: hidden until Fire slides it in, then a click or Fire1 sends message to messagee.</summary>
-	public static aq SlideButton(string name, Vector3 position, GameObject messagee, string message, string tag = null, bool autofire = false)
+	/// <summary>A guiButt_SlideInSendMessage button: hidden until Fire slides it in, then a click or Fire1 sends message to messagee.</summary>
+	public static guiButt_SlideInSendMessage SlideButton(string name, Vector3 position, GameObject messagee, string message, string tag = null, bool autofire = false)
 	{
 		GameObject go = FrontButton(name, position, tag);
-		return go.Add<aq>(b =>
+		return go.Add<guiButt_SlideInSendMessage>(b =>
 		{
 			FrontButtonLooks(go, t => b.normalTexture = t, t => b.hoverTexture = t, t => b.pressedTexture = t);
 			b.moveFromPos = new Vector3(0f, -1f, 0f);

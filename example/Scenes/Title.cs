@@ -85,7 +85,7 @@ public static partial class Scenes
 			m.iTweenMoveOriginalPos = new Vector3(0f, 15f, 0f); m.iTweenMoveOnFromPos = new Vector3(0f, 60f, 0f); m.iTweenMoveOffToPos = new Vector3(0f, 60f, 0f);
 			m.iTweenOnTime = 1f; m.iTweenOnDelay = 0.5f; m.iTweenOffTime = 0.5f; m.iTweenOffDelay = 0f; m.autoStart = true;
 		});
-		logo.Add<bc>();
+		logo.Add<StoredDelay>();
 		Obj("logoSign", new Vector3(0.3f, -0.4f, -0.1f), logo.transform).Add<iTweenAngleSway>(s => { s.RotZ = 10f; s.TweenTime = 1.5f; }).gameObject.Look(Color.red);
 		GameObject sparkleRig = Obj("logoSparkleRig", Vector3.zero, page0);
 		Transform[] sparklePath = Path(sparkleRig.transform, new Vector3(-20f, 21f, -1f), new Vector3(0f, 23f, -1f), new Vector3(20f, 21f, -1f));
@@ -97,7 +97,7 @@ public static partial class Scenes
 			m.iTweenMoveOriginalPos = new Vector3(0f, -20f, 0f); m.iTweenMoveOnFromPos = new Vector3(0f, -60f, 0f); m.iTweenMoveOffToPos = new Vector3(0f, -60f, 0f);
 			m.iTweenOnTime = 1f; m.iTweenOnDelay = 0.5f; m.iTweenOffTime = 0.5f; m.iTweenOffDelay = 0f; m.autoStart = true;
 		});
-		row.Add<em>(m =>
+		row.Add<iTweenMoveOnOffConsoleOnly>(m =>
 		{
 			m.iTweenMoveOriginalPos = new Vector3(0f, -20f, 0f); m.iTweenMoveOnFromPos = new Vector3(-120f, -20f, 0f); m.iTweenMoveOffToPos = new Vector3(120f, -20f, 0f);
 			m.iTweenOnTime = 1f; m.iTweenOnDelay = 0.5f; m.iTweenOffTime = 0.5f; m.iTweenOffDelay = 0f; m.autoStart = true;
@@ -115,7 +115,7 @@ public static partial class Scenes
 			b.Add<thisIsActive>();
 			b.Add<guiJoyButtTapper>(t => { t.buttCam = guiCam; t.buttonGlow = glow; t.sounds = Clips("buttonTap"); });
 			b.Add<guiButtonSelectedChecker>(c => { c.buttId = id; c.graphics = new Texture[] { Tex(buttNames[i] + "Off"), Tex(buttNames[i] + "Chosen") }; });
-			b.Add<ft>(f => f.newColours = new[] { new Color(1f, 0.6f, 0.1f), new Color(0.2f, 0.5f, 1f) });
+			b.Add<setRendererMaterialThemeColor>(f => f.newColours = new[] { new Color(1f, 0.6f, 0.1f), new Color(0.2f, 0.5f, 1f) });
 		}
 		Button("buttSettings", new Vector3(40f, -26f, 0f), page0, "GuiButtSettings", Color.gray).Add<guiButt_SettingsOpen>(s => s.sounds = Clips("click"));
 		Button("buttLike", new Vector3(40f, 24f, 0f), page0, "GuiButtLike", Color.blue).Add<guiButt_OpenSocialMediaSite>(s => { s.buttTag = "GuiButtLike"; s.sounds = Clips("click"); });

@@ -187,7 +187,7 @@ public class TitleTests
 		GameObject row = Find("titleButtons");
 		Engine.Step(2);
 		bool console = platform == "gamestick";
-		Assert.Equal(console, row.GetComponent<em>() != null);
+		Assert.Equal(console, row.GetComponent<iTweenMoveOnOffConsoleOnly>() != null);
 		Assert.Equal(!console, row.GetComponent<iTweenMoveOnOffManual>() != null);
 		Assert.Equal(console ? -120f : 0f, row.transform.localPosition.x, 1);
 		Play.Seconds(1.6f);
@@ -202,12 +202,12 @@ public class TitleTests
 		Assert.True(console ? row.transform.localPosition.x > 60f : row.transform.localPosition.y < -40f);
 	}
 
-	// An em set to end and kill itself still plays its complete sound before the row is gone.
+	// An iTweenMoveOnOffConsoleOnly set to end and kill itself still plays its complete sound before the row is gone.
 	[Fact]
 	public void EmWithAutoKillPlaysItsCompleteSoundBeforeTheRowIsDestroyed()
 	{
 		Title("gamestick");
-		em m = Find("titleButtons").GetComponent<em>();
+		iTweenMoveOnOffConsoleOnly m = Find("titleButtons").GetComponent<iTweenMoveOnOffConsoleOnly>();
 		m.autoEnd = m.autoKill = true;
 		m.sounds[2] = AudioClip.Create("rowGone", 4410, 1, 44100, false, false);
 		m.soundDelay[2] = 0.2f;

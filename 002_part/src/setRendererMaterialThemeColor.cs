@@ -2,7 +2,7 @@ using UnityEngine;
 
 ///can only SET one material colour at a time!
 [System.Serializable]
-public class ft : MonoBehaviour {
+public class setRendererMaterialThemeColor : MonoBehaviour {
 	///which theme is vowned or selected?
 	///which theme is equip(pped)?
 	public int touchButtsThemeSelected = 0;

@@ -6,7 +6,7 @@ using System.Collections;
 /// hovered and 2 is pressed.
 /// </summary>
 [System.Serializable]
-public class am : MonoBehaviour
+public class guiButt_InstructionsOpen : MonoBehaviour
 {
 	public Texture normalTexture;
 	public Texture hoverTexture;

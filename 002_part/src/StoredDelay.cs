@@ -5,7 +5,7 @@ using UnityEngine;
 /// Stores the inspector delay at start. Update does nothing with it.
 /// </summary>
 [Serializable]
-public class bc : MonoBehaviour
+public class StoredDelay : MonoBehaviour
 {
 	public float delay = 4f;
 	private float INITdelay;

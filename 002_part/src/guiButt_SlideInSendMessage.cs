@@ -5,7 +5,7 @@ using UnityEngine;
 /// or on a Fire1 release.
 /// </summary>
 [System.Serializable]
-public class aq : MonoBehaviour
+public class guiButt_SlideInSendMessage : MonoBehaviour
 {
 	public Vector3 moveFromPos;
 	public Texture normalTexture;

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 [System.Serializable]
-public class em : MonoBehaviour 
+public class iTweenMoveOnOffConsoleOnly : MonoBehaviour 
 {
 	public Vector3 iTweenMoveOriginalPos = Vector3.zero;
 	public Vector3 iTweenMoveOnFromPos = Vector3.zero;
