@@ -1014,8 +1014,7 @@ namespace PlayJamUnity
 			leaderboardScores.Clear();
 			leaderboardPositions.Clear();
 			
-			string theString = response;
-			var jsonData = new JSONObject(theString);
+			var jsonData = new JSONObject(response);
 			
 			ReadLeaderboardData(jsonData);
 		}
@@ -1048,8 +1047,7 @@ namespace PlayJamUnity
 			PlayJamServices.events.__OnAchievementGetAllAchievementsSuccess(new Achievements(response));
 			myAchievements_ClearLists();
 			
-			string theString = response;
-			var jsonData = new JSONObject(theString);
+			var jsonData = new JSONObject(response);
 			
 			ReadAchievementData(jsonData);
 			StartCoroutine (LoadAchievementIcons ());
