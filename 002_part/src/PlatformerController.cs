@@ -294,11 +294,11 @@ public class PlatformerController : MonoBehaviour
 		}
 		if (controller.isGrounded)
 		{
-			float f = movement.speedSmoothing * Time.deltaTime;
+			float smoothing = movement.speedSmoothing * Time.deltaTime;
 			// Clamps stick magnitude to 1, so speed eases toward at most walkSpeed.
-			float num = Mathf.Min(Mathf.Abs(axis), 1f);
-			num *= movement.walkSpeed;
-			movement.speed = Mathf.Lerp(movement.speed, num, f);
+			float targetSpeed = Mathf.Min(Mathf.Abs(axis), 1f);
+			targetSpeed *= movement.walkSpeed;
+			movement.speed = Mathf.Lerp(movement.speed, targetSpeed, smoothing);
 			movement.hangTime = 0;
 			if (movement.isMoving)
 			{
@@ -412,10 +412,10 @@ public class PlatformerController : MonoBehaviour
 
 	public virtual void ApplyGravity()
 	{
-		bool button = Input.GetButton("Jump");
+		bool jumpHeld = Input.GetButton("Jump");
 		if (!canControl)
 		{
-			button = false;
+			jumpHeld = false;
 		}
 		if (jump.jumping && !jump.reachedApex && !(movement.verticalSpeed > 0))
 		{
@@ -424,7 +424,7 @@ public class PlatformerController : MonoBehaviour
 		}
 		// While rising with Jump held, gravity is skipped until the player is extraHeight above
 		// the take-off point or hits a ceiling, so holding the button gives a higher jump.
-		if (!(jump.jumping && movement.verticalSpeed > 0 && button && transform.position.y < jump.lastStartHeight + jump.extraHeight && !IsTouchingCeiling()))
+		if (!(jump.jumping && movement.verticalSpeed > 0 && jumpHeld && transform.position.y < jump.lastStartHeight + jump.extraHeight && !IsTouchingCeiling()))
 		{
 			if (controller.isGrounded)
 			{
@@ -482,8 +482,8 @@ public class PlatformerController : MonoBehaviour
 		{
 			return;
 		}
-		float axisRaw = Input.GetAxisRaw("Vertical");
-		float axisRaw2 = Input.GetAxisRaw("Horizontal");
+		float vertical = Input.GetAxisRaw("Vertical");
+		float horizontal = Input.GetAxisRaw("Horizontal");
 		// Leaving the ladder body at the top or bottom trigger ends the climb.
 		if (onLadderTop && !onLadder)
 		{
@@ -493,7 +493,7 @@ public class PlatformerController : MonoBehaviour
 		{
 			climbingLadder = false;
 		}
-		if (axisRaw != 0)
+		if (vertical != 0)
 		{
 			climbingLadder = true;
 		}
@@ -504,28 +504,28 @@ public class PlatformerController : MonoBehaviour
 			{
 				if (onLadder)
 				{
-					if (!(axisRaw <= 0))
+					if (!(vertical <= 0))
 					{
 						// Climbing moves the transform directly. Update passes zero motion to Move
 						// while climbing, so gravity and speed play no part here.
-						float num = transform.position.y + ladderClimbSpeed * Time.deltaTime;
+						float newY = transform.position.y + ladderClimbSpeed * Time.deltaTime;
 						Vector3 position = transform.position;
-						position.y = num;
+						position.y = newY;
 						transform.position = position;
 					}
 				}
-				else if (!(axisRaw <= 0))
+				else if (!(vertical <= 0))
 				{
 					climbingLadder = false;
 				}
 			}
 			else if (onLadder || onLadderBottom)
 			{
-				if (!(axisRaw <= 0))
+				if (!(vertical <= 0))
 				{
-					float num = transform.position.y + ladderClimbSpeed * Time.deltaTime;
+					float newY = transform.position.y + ladderClimbSpeed * Time.deltaTime;
 					Vector3 position = transform.position;
-					position.y = num;
+					position.y = newY;
 					transform.position = position;
 				}
 			}
@@ -533,46 +533,46 @@ public class PlatformerController : MonoBehaviour
 			{
 				if (onLadder)
 				{
-					if (!(axisRaw >= 0))
+					if (!(vertical >= 0))
 					{
-						float num = transform.position.y - ladderClimbSpeed * Time.deltaTime;
+						float newY = transform.position.y - ladderClimbSpeed * Time.deltaTime;
 						Vector3 position = transform.position;
-						position.y = num;
+						position.y = newY;
 						transform.position = position;
 					}
 				}
-				else if (!(axisRaw >= 0))
+				else if (!(vertical >= 0))
 				{
 					climbingLadder = false;
 				}
 			}
 			else if (onLadder || onLadderTop)
 			{
-				if (!(axisRaw >= 0))
+				if (!(vertical >= 0))
 				{
-					float num = transform.position.y - ladderClimbSpeed * Time.deltaTime;
+					float newY = transform.position.y - ladderClimbSpeed * Time.deltaTime;
 					Vector3 position = transform.position;
-					position.y = num;
+					position.y = newY;
 					transform.position = position;
 				}
 			}
 			charQuad[0].renderer.material.mainTexture = charTexture[4 + animFrame_Climbing];
-			if (axisRaw != 0)
+			if (vertical != 0)
 			{
 				if (!(transform.position.x >= STATICladderPosX))
 				{
 					// Eases x toward the ladder at 3 times the gap per second. For example, a 0.5
 					// gap starts moving at 1.5 units/s.
-					float num = transform.position.x + (STATICladderPosX - transform.position.x) * 3f * Time.deltaTime;
+					float newX = transform.position.x + (STATICladderPosX - transform.position.x) * 3f * Time.deltaTime;
 					Vector3 position = transform.position;
-					position.x = num;
+					position.x = newX;
 					transform.position = position;
 				}
 				if (!(transform.position.x <= STATICladderPosX))
 				{
-					float num = transform.position.x - (transform.position.x - STATICladderPosX) * 3f * Time.deltaTime;
+					float newX = transform.position.x - (transform.position.x - STATICladderPosX) * 3f * Time.deltaTime;
 					Vector3 position = transform.position;
-					position.x = num;
+					position.x = newX;
 					transform.position = position;
 				}
 				if (!(animTimer <= 0))
@@ -597,19 +597,19 @@ public class PlatformerController : MonoBehaviour
 			}
 			if (onLadderBottom)
 			{
-				if (!(axisRaw2 <= 0))
+				if (!(horizontal <= 0))
 				{
 					// At the bottom trigger, sideways input moves the player at a fixed 6 units/s.
-					float num = transform.position.x + 6f * Time.deltaTime;
+					float newX = transform.position.x + 6f * Time.deltaTime;
 					Vector3 position = transform.position;
-					position.x = num;
+					position.x = newX;
 					transform.position = position;
 				}
-				if (!(axisRaw2 >= 0))
+				if (!(horizontal >= 0))
 				{
-					float num = transform.position.x - 6f * Time.deltaTime;
+					float newX = transform.position.x - 6f * Time.deltaTime;
 					Vector3 position = transform.position;
-					position.x = num;
+					position.x = newX;
 					transform.position = position;
 				}
 			}
@@ -618,7 +618,7 @@ public class PlatformerController : MonoBehaviour
 		if (controller.isGrounded)
 		{
 			climbingLadder = false;
-			if (axisRaw != 0)
+			if (vertical != 0)
 			{
 				climbingLadder = true;
 			}
@@ -657,16 +657,16 @@ public class PlatformerController : MonoBehaviour
 		{
 			ApplyJumping();
 		}
-		Vector3 lhs;
-		Vector3 rhs;
+		Vector3 platformPoint;
+		Vector3 platformMove;
 		if (activePlatform != null)
 		{
 			// Moves the player by however far the platform moved since last frame, and keeps that
 			// movement as a velocity for jumping off.
-			lhs = activePlatform.TransformPoint(activeLocalPlatformPoint);
-			rhs = lhs - activeGlobalPlatformPoint;
-			transform.position = transform.position + rhs;
-			lastPlatformVelocity = (lhs - activeGlobalPlatformPoint) / Time.deltaTime;
+			platformPoint = activePlatform.TransformPoint(activeLocalPlatformPoint);
+			platformMove = platformPoint - activeGlobalPlatformPoint;
+			transform.position = transform.position + platformMove;
+			lastPlatformVelocity = (platformPoint - activeGlobalPlatformPoint) / Time.deltaTime;
 		}
 		else
 		{
@@ -701,10 +701,10 @@ public class PlatformerController : MonoBehaviour
 			{
 				jump.jumping = false;
 				SendMessage("DidLand", SendMessageOptions.DontRequireReceiver);
-				Vector3 vector = movement.direction * 0 + movement.inAirVelocity;
-				if (!(vector.sqrMagnitude <= 0.01f))
+				Vector3 landingDirection = movement.direction * 0 + movement.inAirVelocity;
+				if (!(landingDirection.sqrMagnitude <= 0.01f))
 				{
-					movement.direction = vector.normalized;
+					movement.direction = landingDirection.normalized;
 				}
 			}
 		}
