@@ -750,9 +750,8 @@ public class PlatformerController : MonoBehaviour
 		sonicScrewdriver.gameObject.SetActive(true);
 		charQuad[0].renderer.material.mainTexture = charTexture[16];
 		charQuad[1].renderer.material.mainTexture = charQuad[0].renderer.material.mainTexture;
-		float y = 270f;
 		Vector3 angles = transform.localEulerAngles;
-		angles.y = y;
+		angles.y = 270f;
 		transform.localEulerAngles = angles;
 		ApplyGravity();
 		ApplyJumping();
