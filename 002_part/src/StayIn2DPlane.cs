@@ -9,10 +9,9 @@ public class StayIn2DPlane : MonoBehaviour {
 	/// Resets z to 0 on every physics step so physics moves never leave the plane.
 	/// </summary>
 	public virtual void FixedUpdate(){
-		int finalVal = 0;
-		Vector3 vect3Temp = transform.position;
-		vect3Temp.z = finalVal;
-		transform.position = vect3Temp;
+		Vector3 position = transform.position;
+		position.z = 0;
+		transform.position = position;
 	}
 
 	public virtual void Main(){}
