@@ -118,9 +118,9 @@ public class CameraMan : MonoBehaviour
             {
                 // Eases toward the target's height minus the offset over about smoothTime seconds,
                 // with velocity.y carrying the damping state between steps.
-                float num = Mathf.SmoothDamp(thisTransform.position.y, this.target.position.y - myOffsetPos.y, ref velocity.y, smoothTime);
+                float newY = Mathf.SmoothDamp(thisTransform.position.y, this.target.position.y - myOffsetPos.y, ref velocity.y, smoothTime);
                 Vector3 position = thisTransform.position;
-                position.y = num;
+                position.y = newY;
                 thisTransform.position = position;
             }
             // Once the player dies the state leaves 0, so following stops for good until
