@@ -121,10 +121,10 @@ public class Dalek : MonoBehaviour
             // while invincible.
             if (PlatformerController.STATICinvincible == true)
             {
-                if ((Object)gameObject.GetComponent(typeof(BoxCollider)))
+                if (gameObject.GetComponent(typeof(BoxCollider)))
                     Physics.IgnoreCollision((CharacterController)player.gameObject.GetComponent(typeof(CharacterController)),(BoxCollider) gameObject.GetComponent(typeof(BoxCollider)), true);
             }
-            else if ((Object)gameObject.GetComponent(typeof(BoxCollider)))
+            else if (gameObject.GetComponent(typeof(BoxCollider)))
                 Physics.IgnoreCollision((CharacterController)player.gameObject.GetComponent(typeof(CharacterController)),(BoxCollider) gameObject.GetComponent(typeof(BoxCollider)), false);
         }
     }
@@ -222,7 +222,7 @@ public class Dalek : MonoBehaviour
         Transform popup = (Transform)Instantiate(scorePopup, new Vector3(transform.position.x, transform.position.y + 1, 
                                                     transform.position.z), Quaternion.identity);
         // The popup prefab must carry a TextMesh, or setting the text throws.
-        TextMesh p = (TextMesh)popup.gameObject.GetComponent(typeof(TextMesh)) as TextMesh;
+        TextMesh p = (TextMesh)popup.gameObject.GetComponent(typeof(TextMesh));
         p.text = "500";
 
         //Spawn Effects
