@@ -222,8 +222,8 @@ public class Dalek : MonoBehaviour
         Transform popup = (Transform)Instantiate(scorePopup, new Vector3(transform.position.x, transform.position.y + 1, 
                                                     transform.position.z), Quaternion.identity);
         // The popup prefab must carry a TextMesh, or setting the text throws.
-        TextMesh p = (TextMesh)popup.gameObject.GetComponent(typeof(TextMesh));
-        p.text = "500";
+        TextMesh popupText = (TextMesh)popup.gameObject.GetComponent(typeof(TextMesh));
+        popupText.text = "500";
 
         //Spawn Effects
         Instantiate(spawnGlow, transform.position, Quaternion.identity);    
