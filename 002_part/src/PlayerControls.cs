@@ -83,9 +83,9 @@ public class PlayerControls : MonoBehaviour
 	{
 		// These read raw quaternion components, not Euler angles, so the stored values are not
 		// degrees.
-		myStartRotX = (float)transform.rotation.x;
-		myStartRotY = (float)transform.rotation.y;
-		myStartRotZ = (float)transform.rotation.z;
+		myStartRotX = transform.rotation.x;
+		myStartRotY = transform.rotation.y;
+		myStartRotZ = transform.rotation.z;
 		playMode = 0;
 	}
 
@@ -224,7 +224,7 @@ public class PlayerControls : MonoBehaviour
 		if (canThrowKnife)
 		{
 			camCloseup.enabled = true;
-			if ((bool)drumRollObj)
+			if (drumRollObj)
 			{
 				UnityEngine.Object.Destroy(drumRollObj.gameObject);
 			}
@@ -338,7 +338,7 @@ public class PlayerControls : MonoBehaviour
 		if (myState > 5 && canThrowKnife)
 		{
 			camCloseup.enabled = true;
-			if ((bool)drumRollObj)
+			if (drumRollObj)
 			{
 				UnityEngine.Object.Destroy(drumRollObj.gameObject);
 			}
