@@ -97,7 +97,7 @@ public class PlayerControls : MonoBehaviour
 
 	public virtual void cameraFOVChange()
 	{
-		iTween.ValueTo(base.gameObject, iTween.Hash(new object[]{ "time", (object)fovSpeed, "delay", (object)1f, "from", (object)fovFrom, "to", (object)fovTo, "easetype", (object)"easeInSine", "onupdate", (object)"OnUpdateFOV", "oncomplete", (object)"OnCompleteFOV" }));
+		iTween.ValueTo(base.gameObject, iTween.Hash(new object[]{ "time", fovSpeed, "delay", 1f, "from", fovFrom, "to", fovTo, "easetype", "easeInSine", "onupdate", "OnUpdateFOV", "oncomplete", "OnCompleteFOV" }));
 	}
 
 	public virtual IEnumerator changePlayMode()
@@ -111,12 +111,12 @@ public class PlayerControls : MonoBehaviour
 			// The aim swing may have restarted during the wait; mode 1 turns the hand by clicks.
 			iTween.Stop(base.gameObject, "RotateAdd");
 			iTween.RotateTo(cameraPivotObj.gameObject, new Hash {
-				{ "y", (object)180 },
-				{ "time", (object)tweenTime },
-				{ "delay", (object)0f },
-				{ "space", (object)"self" },
-				{ "easetype", (object)"elastic" },
-				{ "looptype", (object)"none" }
+				{ "y", 180 },
+				{ "time", tweenTime },
+				{ "delay", 0f },
+				{ "space", "self" },
+				{ "easetype", "elastic" },
+				{ "looptype", "none" }
 			});
 			fovFrom = 48;
 			fovTo = 100;
@@ -129,12 +129,12 @@ public class PlayerControls : MonoBehaviour
 		else if (playMode == 1)
 		{
 			iTween.RotateTo(cameraPivotObj.gameObject, new Hash {
-				{ "y", (object)0 },
-				{ "time", (object)tweenTime },
-				{ "delay", (object)0f },
-				{ "space", (object)"self" },
-				{ "easetype", (object)"elastic" },
-				{ "looptype", (object)"none" }
+				{ "y", 0 },
+				{ "time", tweenTime },
+				{ "delay", 0f },
+				{ "space", "self" },
+				{ "easetype", "elastic" },
+				{ "looptype", "none" }
 			});
 			fovFrom = 100;
 			fovTo = 48;
@@ -196,7 +196,7 @@ public class PlayerControls : MonoBehaviour
 
 	public virtual void TweenToTimeSpeed(float fromVal, float toVal, float timeVal)
 	{
-		iTween.ValueTo(base.gameObject, iTween.Hash(new object[]{ "time", (object)timeVal, "delay", (object)0f, "from", (object)fromVal, "to", (object)toVal, "easetype", (object)"linear", "onupdate", (object)"OnUpdateTimescale", "oncomplete", (object)"OnCompleteTimescale" }));
+		iTween.ValueTo(base.gameObject, iTween.Hash(new object[]{ "time", timeVal, "delay", 0f, "from", fromVal, "to", toVal, "easetype", "linear", "onupdate", "OnUpdateTimescale", "oncomplete", "OnCompleteTimescale" }));
 	}
 
 	public virtual void OnUpdateTimescale(float newVal)
@@ -368,12 +368,12 @@ public class PlayerControls : MonoBehaviour
 	public virtual void Tween1()
 	{
 		iTween.RotateAdd(base.gameObject, new Hash {
-			{ "y", (object)RotY },
-			{ "time", (object)tweenTime },
-			{ "delay", (object)0f },
-			{ "space", (object)"self" },
-			{ "easetype", (object)myEaseType },
-			{ "looptype", (object)"pingPong" }
+			{ "y", RotY },
+			{ "time", tweenTime },
+			{ "delay", 0f },
+			{ "space", "self" },
+			{ "easetype", myEaseType },
+			{ "looptype", "pingPong" }
 		});
 	}
 
@@ -381,12 +381,12 @@ public class PlayerControls : MonoBehaviour
 	{
 		// Uses RotY for the x axis too, so both swings share one amplitude.
 		iTween.RotateAdd(base.gameObject, new Hash {
-			{ "x", (object)RotY },
-			{ "time", (object)tweenTime },
-			{ "delay", (object)0f },
-			{ "space", (object)"self" },
-			{ "easetype", (object)myEaseType },
-			{ "looptype", (object)"pingPong" }
+			{ "x", RotY },
+			{ "time", tweenTime },
+			{ "delay", 0f },
+			{ "space", "self" },
+			{ "easetype", myEaseType },
+			{ "looptype", "pingPong" }
 		});
 	}
 
@@ -397,26 +397,26 @@ public class PlayerControls : MonoBehaviour
 	public virtual void TweenToTween1()
 	{
 		iTween.RotateAdd(base.gameObject, new Hash {
-			{ "y", (object)(-RotY * 0.5f) },
-			{ "time", (object)(tweenTime * 0.05f) },
-			{ "delay", (object)0f },
-			{ "space", (object)"self" },
-			{ "easetype", (object)myEaseType },
-			{ "looptype", (object)"none" },
-			{ "oncomplete", (object)"OnComplete" }
+			{ "y", -RotY * 0.5f },
+			{ "time", tweenTime * 0.05f },
+			{ "delay", 0f },
+			{ "space", "self" },
+			{ "easetype", myEaseType },
+			{ "looptype", "none" },
+			{ "oncomplete", "OnComplete" }
 		});
 	}
 
 	public virtual void TweenToTween2()
 	{
 		iTween.RotateAdd(base.gameObject, new Hash {
-			{ "x", (object)(-RotY * 0.5f) },
-			{ "time", (object)(tweenTime * 0.05f) },
-			{ "delay", (object)0f },
-			{ "space", (object)"self" },
-			{ "easetype", (object)myEaseType },
-			{ "looptype", (object)"none" },
-			{ "oncomplete", (object)"OnComplete" }
+			{ "x", -RotY * 0.5f },
+			{ "time", tweenTime * 0.05f },
+			{ "delay", 0f },
+			{ "space", "self" },
+			{ "easetype", myEaseType },
+			{ "looptype", "none" },
+			{ "oncomplete", "OnComplete" }
 		});
 	}
 
@@ -430,34 +430,34 @@ public class PlayerControls : MonoBehaviour
 		if (RotX != 0)
 		{
 			iTween.RotateAdd(base.gameObject, new Hash {
-				{ "x", (object)RotX },
-				{ "time", (object)tweenTime },
-				{ "delay", (object)0f },
-				{ "space", (object)"self" },
-				{ "easetype", (object)myEaseType },
-				{ "looptype", (object)"pingPong" }
+				{ "x", RotX },
+				{ "time", tweenTime },
+				{ "delay", 0f },
+				{ "space", "self" },
+				{ "easetype", myEaseType },
+				{ "looptype", "pingPong" }
 			});
 		}
 		if (RotY != 0)
 		{
 			iTween.RotateAdd(base.gameObject, new Hash {
-				{ "y", (object)RotY },
-				{ "time", (object)tweenTime },
-				{ "delay", (object)0f },
-				{ "space", (object)"self" },
-				{ "easetype", (object)myEaseType },
-				{ "looptype", (object)"pingPong" }
+				{ "y", RotY },
+				{ "time", tweenTime },
+				{ "delay", 0f },
+				{ "space", "self" },
+				{ "easetype", myEaseType },
+				{ "looptype", "pingPong" }
 			});
 		}
 		if (RotZ != 0)
 		{
 			iTween.RotateAdd(base.gameObject, new Hash {
-				{ "z", (object)RotZ },
-				{ "time", (object)tweenTime },
-				{ "delay", (object)0f },
-				{ "space", (object)"self" },
-				{ "easetype", (object)myEaseType },
-				{ "looptype", (object)"pingPong" }
+				{ "z", RotZ },
+				{ "time", tweenTime },
+				{ "delay", 0f },
+				{ "space", "self" },
+				{ "easetype", myEaseType },
+				{ "looptype", "pingPong" }
 			});
 		}
 	}
