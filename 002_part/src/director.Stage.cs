@@ -88,7 +88,7 @@ public partial class director : MonoBehaviour {
 
 
 		
-	public new virtual IEnumerator Start () {
+	public virtual IEnumerator Start () {
 		canControl = true;
 		// This records the bar's on-screen position before moving it off screen by offPos.x. Later
 		// tweens use startPos as the point to return to.
@@ -107,7 +107,7 @@ public partial class director : MonoBehaviour {
 	}
 	
 	//--------------------------------------
-	public new virtual void Update () {
+	public virtual void Update () {
 		// Update copies the statics into the instance fields, not the other way round, so
 		// enemyCountMax and enemiesNeeded set in the Inspector are overwritten every frame.
 		repelMode = STATICrepelMode; //bad practice, basically updating the static variable with the normal variable, over complicated
@@ -189,7 +189,7 @@ public partial class director : MonoBehaviour {
 	}
 	
 	//--------------------------------------
-	public new virtual void QuotaCompleteChecker() {
+	public virtual void QuotaCompleteChecker() {
 		// Cleared when a stage completes and set again by NextStage after its first 2-second wait,
 		// so the quota check cannot start a second NextStage while one is still running.
 		if(!canEndStage) return; //enough time has passed to trigger again
@@ -233,7 +233,7 @@ public partial class director : MonoBehaviour {
 	}
 	
 	//manage the current powerup, powerupType 1 is freeze right now:
-	public new virtual void ManageActivePowerups () {
+	public virtual void ManageActivePowerups () {
 		// powerupIsActive is set by the ActivatePowerup methods and cleared by EndCurrentPowerup, so
 		// the else branch below fires its tween once when the timer reaches zero.
 		if(!powerupIsActive) return;
@@ -290,7 +290,7 @@ public partial class director : MonoBehaviour {
 	}
 
 	//starts the powerup
-	public new virtual IEnumerator LaunchPowerup () {
+	public virtual IEnumerator LaunchPowerup () {
 		//randomly pick a powerup
 		yield return new WaitForSeconds(powerupDelay);
 		// Random.Range with int arguments leaves out the upper bound. Only powerups[0] to
@@ -299,7 +299,7 @@ public partial class director : MonoBehaviour {
 	}
 
 	//powerup 01 launches:
-	public new virtual void ActivatePowerup01 () {
+	public virtual void ActivatePowerup01 () {
 		//don't allow two powerups to be active
 		EndCurrentPowerup(); 
 		
@@ -324,7 +324,7 @@ public partial class director : MonoBehaviour {
 	}
 	
 	//repel mode powerup
-	public new virtual void ActivatePowerup03 () {
+	public virtual void ActivatePowerup03 () {
 		//don't allow two powerups to be active
 		EndCurrentPowerup(); 
 		
