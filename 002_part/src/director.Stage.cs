@@ -93,10 +93,9 @@ public partial class director : MonoBehaviour {
 		// This records the bar's on-screen position before moving it off screen by offPos.x. Later
 		// tweens use startPos as the point to return to.
 		startPos = powerupHUDContainer.position;
-		Vector3 tempVec = powerupHUDContainer.position;
-		var tempFloat = startPos.x + offPos.x;
-		tempVec.x = tempFloat;
-		powerupHUDContainer.position = tempVec;
+		Vector3 hudPosition = powerupHUDContainer.position;
+		hudPosition.x = startPos.x + offPos.x;
+		powerupHUDContainer.position = hudPosition;
 		// The teleporter cylinder starts hidden; ActivatePowerup04 shows it.
 		powerupTeleporterCylinder.gameObject.SetActive(false);
 		
@@ -295,7 +294,7 @@ public partial class director : MonoBehaviour {
 		yield return new WaitForSeconds(powerupDelay);
 		// Random.Range with int arguments leaves out the upper bound. Only powerups[0] to
 		// powerups[3] can spawn, x falls in -6..5, and z falls in -3..2.
-		var powerupOBJ = Instantiate(powerups[Random.Range(0, 4)], new Vector3(Random.Range(-6, 6), 6.0f, Random.Range(-3, 3)), Quaternion.Euler (0, 0, 0));
+		Instantiate(powerups[Random.Range(0, 4)], new Vector3(Random.Range(-6, 6), 6.0f, Random.Range(-3, 3)), Quaternion.Euler (0, 0, 0));
 	}
 
 	//powerup 01 launches:
@@ -353,8 +352,7 @@ public partial class director : MonoBehaviour {
 			//Place it at the player's position in the world not the Player objects position:
 			var textOBJ = Instantiate(textPopup, new Vector3(player.transform.position.x, player.transform.position.y+0, player.transform.position.z-1), Quaternion.Euler (0, 0, 0)) as Transform;
 			(textOBJ.gameObject.GetComponent(typeof(TextMesh))as TextMesh).text = myString;
-			Component[] textMeshes = null;
-			textMeshes = textOBJ.gameObject.GetComponentsInChildren(typeof(TextMesh));
+			Component[] textMeshes = textOBJ.gameObject.GetComponentsInChildren(typeof(TextMesh));
 			
 			foreach (Component myText in textMeshes) {
 			(myText.GetComponent(typeof(TextMesh)) as TextMesh).text = myString;
@@ -368,8 +366,7 @@ public partial class director : MonoBehaviour {
 		// Layer 9 is set on the root and on every child TextMesh. GetComponentsInChildren also
 		// returns the root, so the loop below covers it again.
 		textOBJ.gameObject.layer = 9; //ux state machine
-		Component[] textMeshes = null;
-		textMeshes = textOBJ.gameObject.GetComponentsInChildren(typeof(TextMesh));
+		Component[] textMeshes = textOBJ.gameObject.GetComponentsInChildren(typeof(TextMesh));
 		
 		foreach (Component myText in textMeshes) {
 			(myText.GetComponent(typeof(TextMesh)) as TextMesh).text = myString;
@@ -432,8 +429,7 @@ public partial class director : MonoBehaviour {
 			// from the play area.
 			Transform gameoverOBJ = Instantiate(txtPopupGameover, new Vector3(myPos.x+500,myPos.y+2,myPos.z+0), Quaternion.identity) as Transform;
 			(gameoverOBJ.gameObject.GetComponent(typeof(TextMesh))as TextMesh).text = myString;
-			Component[] textMeshes = null;
-			textMeshes = gameoverOBJ.gameObject.GetComponentsInChildren(typeof(TextMesh));
+			Component[] textMeshes = gameoverOBJ.gameObject.GetComponentsInChildren(typeof(TextMesh));
 			
 			foreach (Component myText in textMeshes) {
 			(myText.GetComponent(typeof(TextMesh)) as TextMesh).text = (gameoverOBJ.gameObject.GetComponent(typeof(TextMesh))as TextMesh).text;
@@ -481,8 +477,7 @@ public partial class director : MonoBehaviour {
 	public virtual void GameOverText () {
 		Transform gameoverOBJ = Instantiate(txtPopupGameover, new Vector3(500,2,0), Quaternion.identity) as Transform;
 		(gameoverOBJ.gameObject.GetComponent(typeof(TextMesh))as TextMesh).text = gameoverMessage;
-		Component[] textMeshes = null;
-		textMeshes = gameoverOBJ.gameObject.GetComponentsInChildren(typeof(TextMesh));
+		Component[] textMeshes = gameoverOBJ.gameObject.GetComponentsInChildren(typeof(TextMesh));
 		
 		foreach (Component myText in textMeshes) {
 		(myText.GetComponent(typeof(TextMesh)) as TextMesh).text = (gameoverOBJ.gameObject.GetComponent(typeof(TextMesh))as TextMesh).text;
