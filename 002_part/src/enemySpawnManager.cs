@@ -1,19 +1,9 @@
-using UC=UnityEngine.Component;
-using UGO=UnityEngine.GameObject;
-using UMB=UnityEngine.MonoBehaviour;
-using UObj=UnityEngine.Object;
-using UTF=UnityEngine.Transform;
-
-using ST = System.Text;
-
-// < include >
 using System;
 using System.Timers;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Debug = UnityEngine.Debug;
 using Random = UnityEngine.Random;
-// </ include >
 
 [System.Serializable]
 public class enemySpawnManager : MonoBehaviour
@@ -21,12 +11,12 @@ public class enemySpawnManager : MonoBehaviour
 	/// <summary>
 	/// Indexes 0 to 5 are always drawn, so at least six spawn points must be assigned.
 	/// </summary>
-	public UTF[] spawnPoints;
+	public Transform[] spawnPoints;
 	/// <summary>
 	/// Indexes 0 to 5 map to red, green, blue, purple, orange and white, so six prefabs are needed
 	/// in that order.
 	/// </summary>
-	public UTF[] enemyToSpawn;
+	public Transform[] enemyToSpawn;
 	public int enemyCount;
 	public int enemyCountMax = 6;
 	public int redsCount;

@@ -1,22 +1,12 @@
-using UC=UnityEngine.Component;
-using UGO=UnityEngine.GameObject;
-using UMB=UnityEngine.MonoBehaviour;
-using UObj=UnityEngine.Object;
-using UTF=UnityEngine.Transform;
-
-using ST = System.Text;
-
-// < include >
 using System;
 using System.Timers;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Debug = UnityEngine.Debug;
 using Random = UnityEngine.Random;
-// </ include >
 
 [System.Serializable]
-public class getDataFrom : UMB
+public class getDataFrom : MonoBehaviour
 {
 	/// <summary>
 	/// The static to show, named as Class.STATICfield.
