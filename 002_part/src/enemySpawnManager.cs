@@ -108,14 +108,14 @@ public class enemySpawnManager : MonoBehaviour
 		{
 			// The other 60 percent picks any colour at random, even one that has already met its
 			// target.
-			var xne = Random.Range(0,6);
-			Object.Instantiate(enemyToSpawn[xne],spawnPoints[Random.Range(0,6)].transform.position,Quaternion.Euler(270,0,0));
-			if(xne == 0)STATICredsCount++;
-			else if(xne == 1)STATICgreensCount++;
-			else if(xne == 2)STATICbluesCount++;
-			else if(xne == 3)STATICpurplesCount++;
-			else if(xne == 4)STATICorangesCount++;
-			else if(xne == 5)STATICwhitesCount++;
+			var colour = Random.Range(0,6);
+			Object.Instantiate(enemyToSpawn[colour],spawnPoints[Random.Range(0,6)].transform.position,Quaternion.Euler(270,0,0));
+			if(colour == 0)STATICredsCount++;
+			else if(colour == 1)STATICgreensCount++;
+			else if(colour == 2)STATICbluesCount++;
+			else if(colour == 3)STATICpurplesCount++;
+			else if(colour == 4)STATICorangesCount++;
+			else if(colour == 5)STATICwhitesCount++;
 		}
 	}
 
