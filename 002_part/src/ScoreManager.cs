@@ -271,7 +271,7 @@ public class ScoreManager : MonoBehaviour {
 		
 		STATICpointsToShow = "" + tmp;
 
-		((TextMesh)((Transform)scoreObject).GetComponent(typeof(TextMesh))).text = "\n" + tmp;
+		((TextMesh)scoreObject.GetComponent(typeof(TextMesh))).text = "\n" + tmp;
 		
 		
 		
@@ -301,7 +301,7 @@ public class ScoreManager : MonoBehaviour {
 		// catches up. The save then runs once, on the first frame it is false.
 		if(highscore < pointsTotal){
 			highscore = pointsToShow;
-			((TextMesh)((Transform)highscoreObject).GetComponent(typeof(TextMesh))).text = ((TextMesh)((Transform)scoreObject).GetComponent(typeof(TextMesh))).text;
+			((TextMesh)highscoreObject.GetComponent(typeof(TextMesh))).text = ((TextMesh)scoreObject.GetComponent(typeof(TextMesh))).text;
 			canSaveNewHighScore = true;
 		}
 		else if(canSaveNewHighScore){
@@ -331,7 +331,7 @@ public class ScoreManager : MonoBehaviour {
 			if(!player)
 				player = GameObject.FindGameObjectWithTag("Player");
 			if(player)
-				((player.transform) as Transform).SendMessage("OnTimeOut", SendMessageOptions.DontRequireReceiver);
+				player.transform.SendMessage("OnTimeOut", SendMessageOptions.DontRequireReceiver);
 		}
 
 		// The bonus is paid out starting 2 seconds after the stage ends.
@@ -379,7 +379,7 @@ public class ScoreManager : MonoBehaviour {
 		}
 		else if(chainCheckerState == 2){
 			if(STATICpointsChainTotal > chaintotalAwardsPowerupAt)
-				((directorObj) as Transform).gameObject.SendMessage("LaunchPowerup", SendMessageOptions.DontRequireReceiver);
+				directorObj.gameObject.SendMessage("LaunchPowerup", SendMessageOptions.DontRequireReceiver);
 			
 			// The popup shows for every chain, including a single rescue, whether or not a powerup
 			// launched.
@@ -396,11 +396,11 @@ public class ScoreManager : MonoBehaviour {
 		yield return new WaitForSeconds(textPopupDelay);
 
 		Transform textOBJ= (Transform)Instantiate(textPopup, new Vector3(player.transform.position.x, player.transform.position.y + 0 , player.transform.position.z - 1), Quaternion.Euler (90, 0, 0));
-		((TextMesh)(((Component)((Transform)textOBJ).gameObject.GetComponent(typeof(TextMesh))) as TextMesh)).text = myString;
-		var textMeshes = ((GameObject)((Transform)textOBJ).gameObject).GetComponentsInChildren(typeof(TextMesh));
+		((TextMesh)textOBJ.gameObject.GetComponent(typeof(TextMesh))).text = myString;
+		var textMeshes = textOBJ.gameObject.GetComponentsInChildren(typeof(TextMesh));
 
 		for (int i = 0, j = textMeshes.Length; i < j; i++) {
-			((TextMesh)((textMeshes[i]).GetComponent(typeof(TextMesh))) as TextMesh).text = myString;
+			((TextMesh)textMeshes[i].GetComponent(typeof(TextMesh))).text = myString;
 		}
 
 
@@ -413,11 +413,11 @@ public class ScoreManager : MonoBehaviour {
 		// and after it ends. With fontChangeAt 16, values below 16 (shown as 1600) use the second
 		// font.
 		if(timebonus<fontChangeAt){
-			((TextMesh)((Transform)timebonusObject).GetComponent(typeof(TextMesh))).font = bonusFont[1];
+			((TextMesh)timebonusObject.GetComponent(typeof(TextMesh))).font = bonusFont[1];
 			timebonusObject.renderer.material = bonusFontMaterial[1];
 		}
 		else{
-			((TextMesh)((Transform)timebonusObject).GetComponent(typeof(TextMesh))).font = bonusFont[0];
+			((TextMesh)timebonusObject.GetComponent(typeof(TextMesh))).font = bonusFont[0];
 			timebonusObject.renderer.material = bonusFontMaterial[0];
 		}
 		
@@ -444,7 +444,7 @@ public class ScoreManager : MonoBehaviour {
 		
 		timebonusToShow = timebonus;
 		
-		((TextMesh)((Transform)timebonusObject).GetComponent(typeof(TextMesh))).text = "\n" + (timebonusToShow*100);
+		((TextMesh)timebonusObject.GetComponent(typeof(TextMesh))).text = "\n" + (timebonusToShow*100);
 	}
 	
 	
@@ -472,7 +472,7 @@ public class ScoreManager : MonoBehaviour {
 		else
 			timebonusToShow = 0;
 		
-		((TextMesh)((Transform)timebonusObject).GetComponent(typeof(TextMesh))).text = "\n" + (timebonusToShow*100);
+		((TextMesh)timebonusObject.GetComponent(typeof(TextMesh))).text = "\n" + (timebonusToShow*100);
 	}
 	
 	
@@ -502,7 +502,7 @@ public class ScoreManager : MonoBehaviour {
 		PlayerPrefsStaticRead();
 		
 		string tmp = zeroPad(highscore, digitCount);
-		((TextMesh)((Transform)highscoreObject).GetComponent(typeof(TextMesh))).text = "\n" + tmp;
+		((TextMesh)highscoreObject.GetComponent(typeof(TextMesh))).text = "\n" + tmp;
 	}
 	
 	
