@@ -264,14 +264,14 @@ public class ScoreManager : MonoBehaviour {
 			pointsToShow = pointsTotal;
 		
 		
-		string tmp = zeroPad(pointsToShow, digitCount);
+		string paddedPoints = zeroPad(pointsToShow, digitCount);
 
 
 
 		
-		STATICpointsToShow = "" + tmp;
+		STATICpointsToShow = "" + paddedPoints;
 
-		((TextMesh)scoreObject.GetComponent(typeof(TextMesh))).text = "\n" + tmp;
+		((TextMesh)scoreObject.GetComponent(typeof(TextMesh))).text = "\n" + paddedPoints;
 		
 		
 		
@@ -290,9 +290,7 @@ public class ScoreManager : MonoBehaviour {
 			pointsSavedToShow = pointsSavedTotal;
 		
 		
-		string tmp2 = zeroPad(pointsSavedToShow, 3);
-		
-		STATICpointsSavedToShow = "" + tmp2;
+		STATICpointsSavedToShow = "" + zeroPad(pointsSavedToShow, 3);
 
 
 		
@@ -501,8 +499,8 @@ public class ScoreManager : MonoBehaviour {
 		PlayerPrefsRead();
 		PlayerPrefsStaticRead();
 		
-		string tmp = zeroPad(highscore, digitCount);
-		((TextMesh)highscoreObject.GetComponent(typeof(TextMesh))).text = "\n" + tmp;
+		string paddedHighscore = zeroPad(highscore, digitCount);
+		((TextMesh)highscoreObject.GetComponent(typeof(TextMesh))).text = "\n" + paddedHighscore;
 	}
 	
 	
