@@ -43,13 +43,13 @@ public class powerupCollect : MonoBehaviour
 	}
 	//Spawns the particle effects at the pickup, plays the pickup sound and removes the pickup
 	public virtual  void  Collected (){
-       Transform go ;
+       Transform particle ;
         foreach(Transform child in myParticles)
         {
-          go = (Transform)Instantiate(child, new Vector3(transform.position.x,transform.position.y + 0,transform.position.z)
+          particle = (Transform)Instantiate(child, new Vector3(transform.position.x,transform.position.y + 0,transform.position.z)
                         , Quaternion.Euler(90,0,0));
-           if(!go.particleSystem.isPlaying)
-           	 go.particleSystem.Play();
+           if(!particle.particleSystem.isPlaying)
+           	 particle.particleSystem.Play();
         }
         
         // Only the first clip plays, and an empty array plays nothing.

@@ -27,13 +27,13 @@ public partial class powerupDrop : MonoBehaviour
         {
             
             {
-                foreach(Transform i in landingParticles)
+                foreach(Transform landingParticle in landingParticles)
                 {
                     Transform particle;
 						
 						// Each prefab spawns at the drop's own position, turned 90 degrees about
 						// x.
-						particle = (Transform) Instantiate(i, new Vector3(transform.position.x,transform.position.y+0,transform.position.z),Quaternion.Euler(90,0,0));
+						particle = (Transform) Instantiate(landingParticle, new Vector3(transform.position.x,transform.position.y+0,transform.position.z),Quaternion.Euler(90,0,0));
 					if(particle.particleSystem.isPlaying == false)
 	                       particle.particleSystem.Play();
                  }

@@ -106,9 +106,9 @@ public partial class teleportCollider : MonoBehaviour
 			other.SendMessage("Respawn", SendMessageOptions.DontRequireReceiver);
 		
 			Transform particle;
-			foreach(Transform s in teleportParticles)
+			foreach(Transform teleportParticle in teleportParticles)
 			{
-				particle = (Transform) Instantiate(s, new Vector3(other.transform.position.x,other.transform.position.y+0,other.transform.position.z),Quaternion.Euler(90,0,0));
+				particle = (Transform) Instantiate(teleportParticle, new Vector3(other.transform.position.x,other.transform.position.y+0,other.transform.position.z),Quaternion.Euler(90,0,0));
 				if(particle.particleSystem.isPlaying == false)
 				particle.particleSystem.Play();
 			}
