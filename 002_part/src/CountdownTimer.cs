@@ -89,8 +89,7 @@ public class CountdownTimer : MonoBehaviour{
 			if (displaySeconds < 0) { displaySeconds = 0; } //不要再UI里显示-
 			if (displayMinutes < 0) {displayMinutes = 0;}
 			
-			var displayStr = string.Format("{0:0}:{1:00}", displayMinutes, displaySeconds);
-			STATICTimeLeft = displayStr;
+			STATICTimeLeft = string.Format("{0:0}:{1:00}", displayMinutes, displaySeconds);
 			
 			// A tick plays once per displayed second. sounds[0] plays from 10 down to 5 and
 			// sounds[1] from 4 down, so two clips are needed.
