@@ -132,10 +132,9 @@ public partial class teleportCollider : MonoBehaviour
 			scoreOBJ = (Transform) Instantiate(this.scorePopup, new Vector3(other.transform.position.x,other.transform.position.y+0,other.transform.position.z),Quaternion.Euler(90,0,0));
 			if(bonusPoints>0)	((TextMesh)scoreOBJ.gameObject.GetComponent(typeof(TextMesh))).text = string.Empty + (pointsToAward) + " +" + string.Empty + (bonusPoints) + "!";
 			else ((TextMesh)scoreOBJ.gameObject.GetComponent(typeof(TextMesh))).text = string.Empty + (pointsToAward);
-					Component[] textMeshes = null;
 						// This also returns the root's own TextMesh, which gets the same text
 						// again.
-						textMeshes = scoreOBJ.gameObject.GetComponentsInChildren(typeof(TextMesh));
+						Component[] textMeshes = scoreOBJ.gameObject.GetComponentsInChildren(typeof(TextMesh));
 					foreach(Component mesh in textMeshes) if(bonusPoints>0)	((TextMesh)mesh.GetComponent(typeof(TextMesh))).text =	string.Empty + (pointsToAward) + " +" + string.Empty + (bonusPoints) + "!";
 					else ((TextMesh)mesh.GetComponent(typeof(TextMesh))).text =	string.Empty + (pointsToAward) ;
 			// The cooldown restarts only when points were actually awarded.
