@@ -88,15 +88,14 @@ public partial class director : MonoBehaviour {
 
 
 		
-	public new virtual IEnumerator Start () {
+	public virtual IEnumerator Start () {
 		canControl = true;
 		// This records the bar's on-screen position before moving it off screen by offPos.x. Later
 		// tweens use startPos as the point to return to.
 		startPos = powerupHUDContainer.position;
-		Vector3 tempVec = powerupHUDContainer.position;
-		var tempFloat = startPos.x + offPos.x;
-		tempVec.x = tempFloat;
-		powerupHUDContainer.position = tempVec;
+		Vector3 hudPosition = powerupHUDContainer.position;
+		hudPosition.x = startPos.x + offPos.x;
+		powerupHUDContainer.position = hudPosition;
 		// The teleporter cylinder starts hidden; ActivatePowerup04 shows it.
 		powerupTeleporterCylinder.gameObject.SetActive(false);
 		
@@ -107,7 +106,7 @@ public partial class director : MonoBehaviour {
 	}
 	
 	//--------------------------------------
-	public new virtual void Update () {
+	public virtual void Update () {
 		// Update copies the statics into the instance fields, not the other way round, so
 		// enemyCountMax and enemiesNeeded set in the Inspector are overwritten every frame.
 		repelMode = STATICrepelMode; //bad practice, basically updating the static variable with the normal variable, over complicated
@@ -189,7 +188,7 @@ public partial class director : MonoBehaviour {
 	}
 	
 	//--------------------------------------
-	public new virtual void QuotaCompleteChecker() {
+	public virtual void QuotaCompleteChecker() {
 		// Cleared when a stage completes and set again by NextStage after its first 2-second wait,
 		// so the quota check cannot start a second NextStage while one is still running.
 		if(!canEndStage) return; //enough time has passed to trigger again
@@ -233,7 +232,7 @@ public partial class director : MonoBehaviour {
 	}
 	
 	//manage the current powerup, powerupType 1 is freeze right now:
-	public new virtual void ManageActivePowerups () {
+	public virtual void ManageActivePowerups () {
 		// powerupIsActive is set by the ActivatePowerup methods and cleared by EndCurrentPowerup, so
 		// the else branch below fires its tween once when the timer reaches zero.
 		if(!powerupIsActive) return;
@@ -290,16 +289,16 @@ public partial class director : MonoBehaviour {
 	}
 
 	//starts the powerup
-	public new virtual IEnumerator LaunchPowerup () {
+	public virtual IEnumerator LaunchPowerup () {
 		//randomly pick a powerup
 		yield return new WaitForSeconds(powerupDelay);
 		// Random.Range with int arguments leaves out the upper bound. Only powerups[0] to
 		// powerups[3] can spawn, x falls in -6..5, and z falls in -3..2.
-		var powerupOBJ = Instantiate(powerups[Random.Range(0, 4)], new Vector3(Random.Range(-6, 6), 6.0f, Random.Range(-3, 3)), Quaternion.Euler (0, 0, 0));
+		Instantiate(powerups[Random.Range(0, 4)], new Vector3(Random.Range(-6, 6), 6.0f, Random.Range(-3, 3)), Quaternion.Euler (0, 0, 0));
 	}
 
 	//powerup 01 launches:
-	public new virtual void ActivatePowerup01 () {
+	public virtual void ActivatePowerup01 () {
 		//don't allow two powerups to be active
 		EndCurrentPowerup(); 
 		
@@ -324,7 +323,7 @@ public partial class director : MonoBehaviour {
 	}
 	
 	//repel mode powerup
-	public new virtual void ActivatePowerup03 () {
+	public virtual void ActivatePowerup03 () {
 		//don't allow two powerups to be active
 		EndCurrentPowerup(); 
 		
@@ -353,8 +352,7 @@ public partial class director : MonoBehaviour {
 			//Place it at the player's position in the world not the Player objects position:
 			var textOBJ = Instantiate(textPopup, new Vector3(player.transform.position.x, player.transform.position.y+0, player.transform.position.z-1), Quaternion.Euler (0, 0, 0)) as Transform;
 			(textOBJ.gameObject.GetComponent(typeof(TextMesh))as TextMesh).text = myString;
-			Component[] textMeshes = null;
-			textMeshes = textOBJ.gameObject.GetComponentsInChildren(typeof(TextMesh));
+			Component[] textMeshes = textOBJ.gameObject.GetComponentsInChildren(typeof(TextMesh));
 			
 			foreach (Component myText in textMeshes) {
 			(myText.GetComponent(typeof(TextMesh)) as TextMesh).text = myString;
@@ -368,8 +366,7 @@ public partial class director : MonoBehaviour {
 		// Layer 9 is set on the root and on every child TextMesh. GetComponentsInChildren also
 		// returns the root, so the loop below covers it again.
 		textOBJ.gameObject.layer = 9; //ux state machine
-		Component[] textMeshes = null;
-		textMeshes = textOBJ.gameObject.GetComponentsInChildren(typeof(TextMesh));
+		Component[] textMeshes = textOBJ.gameObject.GetComponentsInChildren(typeof(TextMesh));
 		
 		foreach (Component myText in textMeshes) {
 			(myText.GetComponent(typeof(TextMesh)) as TextMesh).text = myString;
@@ -432,8 +429,7 @@ public partial class director : MonoBehaviour {
 			// from the play area.
 			Transform gameoverOBJ = Instantiate(txtPopupGameover, new Vector3(myPos.x+500,myPos.y+2,myPos.z+0), Quaternion.identity) as Transform;
 			(gameoverOBJ.gameObject.GetComponent(typeof(TextMesh))as TextMesh).text = myString;
-			Component[] textMeshes = null;
-			textMeshes = gameoverOBJ.gameObject.GetComponentsInChildren(typeof(TextMesh));
+			Component[] textMeshes = gameoverOBJ.gameObject.GetComponentsInChildren(typeof(TextMesh));
 			
 			foreach (Component myText in textMeshes) {
 			(myText.GetComponent(typeof(TextMesh)) as TextMesh).text = (gameoverOBJ.gameObject.GetComponent(typeof(TextMesh))as TextMesh).text;
@@ -481,8 +477,7 @@ public partial class director : MonoBehaviour {
 	public virtual void GameOverText () {
 		Transform gameoverOBJ = Instantiate(txtPopupGameover, new Vector3(500,2,0), Quaternion.identity) as Transform;
 		(gameoverOBJ.gameObject.GetComponent(typeof(TextMesh))as TextMesh).text = gameoverMessage;
-		Component[] textMeshes = null;
-		textMeshes = gameoverOBJ.gameObject.GetComponentsInChildren(typeof(TextMesh));
+		Component[] textMeshes = gameoverOBJ.gameObject.GetComponentsInChildren(typeof(TextMesh));
 		
 		foreach (Component myText in textMeshes) {
 		(myText.GetComponent(typeof(TextMesh)) as TextMesh).text = (gameoverOBJ.gameObject.GetComponent(typeof(TextMesh))as TextMesh).text;

@@ -1,19 +1,9 @@
-using UC=UnityEngine.Component;
-using UGO=UnityEngine.GameObject;
-using UMB=UnityEngine.MonoBehaviour;
-using UObj=UnityEngine.Object;
-using UTF=UnityEngine.Transform;
-
-using ST = System.Text;
-
-// < include >
 using System;
 using System.Timers;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Debug = UnityEngine.Debug;
 using Random = UnityEngine.Random;
-// </ include >
 
 [System.Serializable]
 public class enemySpawnManager : MonoBehaviour
@@ -21,12 +11,12 @@ public class enemySpawnManager : MonoBehaviour
 	/// <summary>
 	/// Indexes 0 to 5 are always drawn, so at least six spawn points must be assigned.
 	/// </summary>
-	public UTF[] spawnPoints;
+	public Transform[] spawnPoints;
 	/// <summary>
 	/// Indexes 0 to 5 map to red, green, blue, purple, orange and white, so six prefabs are needed
 	/// in that order.
 	/// </summary>
-	public UTF[] enemyToSpawn;
+	public Transform[] enemyToSpawn;
 	public int enemyCount;
 	public int enemyCountMax = 6;
 	public int redsCount;
@@ -118,14 +108,14 @@ public class enemySpawnManager : MonoBehaviour
 		{
 			// The other 60 percent picks any colour at random, even one that has already met its
 			// target.
-			var xne = Random.Range(0,6);
-			Object.Instantiate(enemyToSpawn[xne],spawnPoints[Random.Range(0,6)].transform.position,Quaternion.Euler(270,0,0));
-			if(xne == 0)STATICredsCount++;
-			else if(xne == 1)STATICgreensCount++;
-			else if(xne == 2)STATICbluesCount++;
-			else if(xne == 3)STATICpurplesCount++;
-			else if(xne == 4)STATICorangesCount++;
-			else if(xne == 5)STATICwhitesCount++;
+			var colour = Random.Range(0,6);
+			Object.Instantiate(enemyToSpawn[colour],spawnPoints[Random.Range(0,6)].transform.position,Quaternion.Euler(270,0,0));
+			if(colour == 0)STATICredsCount++;
+			else if(colour == 1)STATICgreensCount++;
+			else if(colour == 2)STATICbluesCount++;
+			else if(colour == 3)STATICpurplesCount++;
+			else if(colour == 4)STATICorangesCount++;
+			else if(colour == 5)STATICwhitesCount++;
 		}
 	}
 
