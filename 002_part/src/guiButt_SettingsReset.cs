@@ -17,10 +17,10 @@ public class guiButt_SettingsReset : MonoBehaviour {
 	public float buttDelay = 1;
 	public AudioClip[] sounds = new AudioClip[0];
 	public GameObject GameCenterManagerObj;
-	public new virtual void Awake() {
+	public virtual void Awake() {
 		STATICcanOpenOptionsLayer = canOpenOptionsLayer;
 	}
-	public new virtual void Start() {
+	public virtual void Start() {
 		buttCam = GameObject.Find("GUI Cam");
 		buttParent = transform.parent.gameObject;
 		if (!Application.isEditor) {
@@ -29,7 +29,7 @@ public class guiButt_SettingsReset : MonoBehaviour {
 			GameCenterManagerObj = GameObject.FindWithTag("GameCenterManagerObj");
 		}
 	}
-	public new virtual void Update() {
+	public virtual void Update() {
 		STATICcanOpenOptionsLayer = canOpenOptionsLayer;
 		if (buttDelay <= 0) {
 			// While the flag is false the close coroutine is started again every frame until it
@@ -62,14 +62,14 @@ public class guiButt_SettingsReset : MonoBehaviour {
 			buttDelay -= 1 * Time.deltaTime;
 		}
 	}
-	public new virtual void OnMouseDown() {
+	public virtual void OnMouseDown() {
 		if (Application.isEditor) {
 			// Mouse clicks only count in the editor; devices go through the touch raycast in
 			// Update.
 			ButtonPressed();
 		}
 	}
-	public new virtual void ButtonPressed() {
+	public virtual void ButtonPressed() {
 		bool maxOptionsScreenState = true;
 		gameObject.SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
 		// Throws if the sounds array is empty.
@@ -113,6 +113,6 @@ public class guiButt_SettingsReset : MonoBehaviour {
 	}
 	public virtual void PlayerPrefsRead() {
 	}
-	public new virtual void Main() {
+	public virtual void Main() {
 	}
 }

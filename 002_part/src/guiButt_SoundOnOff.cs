@@ -15,17 +15,17 @@ public class guiButt_SoundOnOff : MonoBehaviour {
 	public float buttDelay = 0.5f;
 	private float INITbuttDelay = 0.5f;
 	public AudioClip[] sounds = new AudioClip[0];
-	public new virtual void Awake() {
+	public virtual void Awake() {
 		use = this;
 		STATICcanMuteSounds = canMuteSounds;
 		INITbuttDelay = buttDelay;
 	}
-	public new virtual void Start() {
+	public virtual void Start() {
 		buttCam = GameObject.Find("GUI Cam");
 		buttParent = transform.parent.gameObject;
 		MuteCheck();
 	}
-	public new virtual void Update() {
+	public virtual void Update() {
 		STATICcanMuteSounds = canMuteSounds;
 		int i = Input.touchCount;
 		// No press delay here, so each began touch on the tag starts its own toggle coroutine.
@@ -46,7 +46,7 @@ public class guiButt_SoundOnOff : MonoBehaviour {
 			}
 		}
 	}
-	public new virtual void OnMouseDown() {
+	public virtual void OnMouseDown() {
 		if (Application.isEditor) {
 			StartCoroutine(ButtonPressed());
 		}
@@ -106,6 +106,6 @@ public class guiButt_SoundOnOff : MonoBehaviour {
 		PlayerPrefs.SetInt("_MasterMusicVolume", 1);
 		canMuteSounds = true;
 	}
-	public new virtual void Main() {
+	public virtual void Main() {
 	}
 }

@@ -14,14 +14,14 @@ public class guiButt_TwitterOpen : MonoBehaviour {
 	public static bool STATICcanOpenOptionsLayer;
 	public float buttDelay = 1;
 	public AudioClip[] sounds = new AudioClip[0];
-	public new virtual void Awake() {
+	public virtual void Awake() {
 		STATICcanOpenOptionsLayer = canOpenOptionsLayer;
 	}
-	public new virtual void Start() {
+	public virtual void Start() {
 		buttCam = GameObject.Find("GUI Cam");
 		buttParent = transform.parent.gameObject;
 	}
-	public new virtual void Update() {
+	public virtual void Update() {
 		STATICcanOpenOptionsLayer = canOpenOptionsLayer;
 		if (buttDelay <= 0) {
 			int i = Input.touchCount;
@@ -49,12 +49,12 @@ public class guiButt_TwitterOpen : MonoBehaviour {
 			buttDelay -= 1 * Time.deltaTime;
 		}
 	}
-	public new virtual void OnMouseDown() {
+	public virtual void OnMouseDown() {
 		if (Application.isEditor) {
 			ButtonPressed();
 		}
 	}
-	public new virtual void ButtonPressed() {
+	public virtual void ButtonPressed() {
 		bool maxOptionsScreenState = true;
 		gameObject.SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
 		AudioSource.PlayClipAtPoint(sounds[0], Camera.main.transform.position, 0.25f);
@@ -74,6 +74,6 @@ public class guiButt_TwitterOpen : MonoBehaviour {
 	public virtual void CloseOptionsLayer() {
 		canOpenOptionsLayer = true;
 	}
-	public new virtual void Main() {
+	public virtual void Main() {
 	}
 }
