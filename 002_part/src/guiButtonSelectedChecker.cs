@@ -8,7 +8,7 @@ public class guiButtonSelectedChecker : MonoBehaviour {
 	public static int static_buttIdActivated = 50;
 	public Texture[] graphics = new Texture[2];
 	public AudioClip[] sounds = new AudioClip[0];
-	public new virtual void Start() {
+	public virtual void Start() {
 		if (!initialLoader_logic.static_isGameStick && !initialLoader_logic.static_isOUYA) {
 			Destroy(this);
 		} else {
@@ -16,7 +16,7 @@ public class guiButtonSelectedChecker : MonoBehaviour {
 			((thisIsActive)gameObject.GetComponent(typeof(thisIsActive))).enabled = false;
 		}
 	}
-	public new virtual void Update() {
+	public virtual void Update() {
 		// Selection index is zero-based while buttId is one-based, so buttId 1 matches index 0.
 		static_buttIdActivated = gameplayDirector.static_wantedGuiButton + 1;
 		if (static_buttIdActivated != buttId) {
@@ -29,6 +29,6 @@ public class guiButtonSelectedChecker : MonoBehaviour {
 			myBoolIsTrue = true;
 		}
 	}
-	public new virtual void Main() {
+	public virtual void Main() {
 	}
 }
