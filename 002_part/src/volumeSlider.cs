@@ -4,7 +4,7 @@ public class volumeSlider : MonoBehaviour {
 	public float sliderValue = 0.5f;
 	public float sliderWidth = 25;
 	public GameObject sliderThumb;
-	public new virtual void Start() {
+	public virtual void Start() {
 		bool hasPrefsInt = true;
 		if (PlayerPrefs.HasKey("_VolumeSliderVal") == hasPrefsInt) {
 			sliderValue = PlayerPrefs.GetFloat("_VolumeSliderVal");
@@ -13,7 +13,7 @@ public class volumeSlider : MonoBehaviour {
 			PlayerPrefs.SetFloat("_VolumeSliderVal", sliderValue);
 		}
 	}
-	public new virtual void Update() {
+	public virtual void Update() {
 		float tempVal = sliderValue;
 		var onVolumePage = guiPagesManager.use.mainmenuPage == 1;
 		if (onVolumePage) {
@@ -41,6 +41,6 @@ public class volumeSlider : MonoBehaviour {
 			PlayerPrefs.SetFloat("_VolumeSliderVal", sliderValue);
 		}
 	}
-	public new virtual void Main() {
+	public virtual void Main() {
 	}
 }
