@@ -44,7 +44,7 @@ public class guiButt_SettingsReset : MonoBehaviour {
 						if (touchBegan) {
 							Ray ray = buttCam.camera.ScreenPointToRay(Input.GetTouch(touchIndex).position);
 							RaycastHit hit = new RaycastHit();
-							var hitSomething = Physics.Raycast(ray, out hit, (float) 1000);
+							var hitSomething = Physics.Raycast(ray, out hit, 1000);
 							if (hitSomething) {
 								var hitButton = hit.collider.gameObject.CompareTag(buttTag);
 								if (hitButton) {
@@ -80,7 +80,7 @@ public class guiButt_SettingsReset : MonoBehaviour {
 	}
 	public virtual IEnumerator OpenOptionsLayer() {
 		yield return new WaitForSeconds(0.25f);
-		iTween.MoveTo(buttCam, new Hashtable(){{"x", 100}, {"time", 1f}, {"delay", (float)0}, {"easetype", "spring"}, {"looptype", "none"}});
+		iTween.MoveTo(buttCam, new Hashtable(){{"x", 100}, {"time", 1f}, {"delay", 0f}, {"easetype", "spring"}, {"looptype", "none"}});
 		// Wipes before the score manager is flagged, so it sees already-cleared prefs.
 		PlayerPrefsDeleteAll();
 		FallingBird_ScoreManager.static_ResetPlayerPrefs = true;

@@ -35,7 +35,7 @@ public class guiButt_SoundOnOff : MonoBehaviour {
 				if (touchBegan) {
 					Ray ray = buttCam.camera.ScreenPointToRay(Input.GetTouch(touchIndex).position);
 					RaycastHit hit = new RaycastHit();
-					var hitSomething = Physics.Raycast(ray, out hit, (float) 1000);
+					var hitSomething = Physics.Raycast(ray, out hit, 1000);
 					if (hitSomething) {
 						var hitButton = hit.collider.gameObject.CompareTag("GuiButtSounds");
 						if (hitButton) {
@@ -86,14 +86,14 @@ public class guiButt_SoundOnOff : MonoBehaviour {
 	/// </summary>
 	public virtual void TempMute() {
 		AudioListener.pause = true;
-		AudioListener.volume = (float) 0;
+		AudioListener.volume = 0;
 		VolumeManager.MasterMusicVolume = 0;
 	}
 	public virtual void MuteSounds() {
 		// graphic needs at least two textures: index 0 for on, 1 for muted.
 		renderer.material.mainTexture = graphic[1];
 		AudioListener.pause = true;
-		AudioListener.volume = (float) 0;
+		AudioListener.volume = 0;
 		VolumeManager.MasterMusicVolume = 0;
 		PlayerPrefs.SetInt("_MasterMusicVolume", 0);
 		canMuteSounds = false;

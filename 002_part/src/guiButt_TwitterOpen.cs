@@ -31,7 +31,7 @@ public class guiButt_TwitterOpen : MonoBehaviour {
 					if (touchBegan) {
 						Ray ray = buttCam.camera.ScreenPointToRay(Input.GetTouch(touchIndex).position);
 						RaycastHit hit = new RaycastHit();
-						var hitSomething = Physics.Raycast(ray, out hit, (float) 1000);
+						var hitSomething = Physics.Raycast(ray, out hit, 1000);
 						if (hitSomething) {
 							var hitButton = hit.collider.gameObject.CompareTag(buttTag);
 							if (hitButton) {
