@@ -92,12 +92,10 @@ public class guiButt_DevSiteOpen : MonoBehaviour
     {
         while (true)
         {
-            bool didInvoke = true;
             this.gameObject.SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
             // Needs at least one clip in sounds, or this index throws.
             AudioSource.PlayClipAtPoint(sounds[0], Camera.main.transform.position, 0.25f);
-            // didInvoke is always true, so this just tests canOpenOptionsLayer.
-            if (canOpenOptionsLayer == didInvoke)
+            if (canOpenOptionsLayer)
             {
                 StartCoroutine(OpenOptionsLayer());
                 break;

@@ -91,11 +91,10 @@ public class guiButt_FacebookOpen : MonoBehaviour
     {
         while (true)
         {
-            bool didInvoke = true;
             this.gameObject.SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
             // sounds must not be empty, or this index throws.
             AudioSource.PlayClipAtPoint(sounds[0], Camera.main.transform.position, 0.25f);
-            if (canOpenOptionsLayer == didInvoke)
+            if (canOpenOptionsLayer)
             {
                 StartCoroutine(OpenOptionsLayer());
                 break;

@@ -97,11 +97,10 @@ public class guiButt_OpenSocialMediaSite : MonoBehaviour
     /// </summary>
     public virtual void ButtonPressed()
     {
-        bool didInvoke = true;
         this.gameObject.SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
         // Needs at least one clip in sounds.
         AudioSource.PlayClipAtPoint(sounds[0], Camera.main.transform.position, 0.25f);
-        if (canOpenOptionsLayer == didInvoke) StartCoroutine(OpenOptionsLayer());
+        if (canOpenOptionsLayer) StartCoroutine(OpenOptionsLayer());
     }
 
     public virtual IEnumerator OpenOptionsLayer()

@@ -31,10 +31,9 @@ public class guiButt_OptionsOpenClose : MonoBehaviour
         // Runs once per call: the flag is true or false, so one branch always breaks.
         while (true)
         {
-            bool didInvoke = true;
             // Volume is 0.25 scaled by both GameDirectorScript volumes; e.g. 0.8 and 0.5 give 0.1.
             AudioSource.PlayClipAtPoint(sounds[0], Camera.main.transform.position, ((0.25f * GameDirectorScript.sfxVolume) * GameDirectorScript.MasterMusicVolume));
-            if (canOpenOptionsLayer == didInvoke)
+            if (canOpenOptionsLayer)
             {
                 // Rotating to z 0 is the unfolded pose; closing turns to z 180.
                 iTween.RotateTo(buttParent, new Hash {

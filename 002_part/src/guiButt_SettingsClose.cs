@@ -122,13 +122,12 @@ public class guiButt_SettingsClose : MonoBehaviour
     {
         while (true)
         {
-            bool didInvoke = true;
             // Acts only on page 1, so it cannot fire while on the main or credits page.
             if (guiPagesManager.use.mainmenuPage != 1) return;
             this.gameObject.SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
             // sounds needs at least one clip.
             AudioSource.PlayClipAtPoint(sounds[0], Camera.main.transform.position, 0.25f);
-            if (canOpenOptionsLayer == didInvoke) StartCoroutine(OpenOptionsLayer());
+            if (canOpenOptionsLayer) StartCoroutine(OpenOptionsLayer());
             break;
         }
     }

@@ -122,13 +122,12 @@ public class guiButt_SettingsOpen : MonoBehaviour
     {
         while (true)
         {
-            bool didInvoke = true;
             // Acts only on page 0; any later page returns before the sound plays.
             if (guiPagesManager.use.mainmenuPage > 0) return;
             this.gameObject.SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
             // Needs at least one clip in sounds.
             AudioSource.PlayClipAtPoint(sounds[0], Camera.main.transform.position, 0.25f);
-            if (canOpenOptionsLayer == didInvoke) StartCoroutine(OpenOptionsLayer());
+            if (canOpenOptionsLayer) StartCoroutine(OpenOptionsLayer());
             break;
         }
     }

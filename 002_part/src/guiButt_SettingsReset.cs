@@ -70,11 +70,10 @@ public class guiButt_SettingsReset : MonoBehaviour {
 		}
 	}
 	public virtual void ButtonPressed() {
-		bool maxOptionsScreenState = true;
 		gameObject.SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
 		// Throws if the sounds array is empty.
 		AudioSource.PlayClipAtPoint(sounds[0], Camera.main.transform.position, 0.25f);
-		if (canOpenOptionsLayer == maxOptionsScreenState) {
+		if (canOpenOptionsLayer) {
 			StartCoroutine(OpenOptionsLayer());
 		}
 	}

@@ -52,14 +52,13 @@ public class guiButt_SoundOnOff : MonoBehaviour {
 		}
 	}
 	public virtual IEnumerator ButtonPressed() {
-		bool maxOptionsScreenState = true;
 		gameObject.SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
 		// Click volume scales with the game's sfx and master volumes, so a muted game plays it
 		// silently.
 		AudioSource.PlayClipAtPoint(sounds[0], Camera.main.transform.position, 0.25f * (1f * GameDirectorScript.sfxVolume) * GameDirectorScript.MasterMusicVolume);
 		// canMuteSounds true means sound is on, so a press mutes; the wait lets the click play
 		// before the listener pauses.
-		if (canMuteSounds == maxOptionsScreenState) {
+		if (canMuteSounds) {
 			yield return new WaitForSeconds(0.25f);
 			MuteSounds();
 		} else if (!canMuteSounds) {
@@ -68,8 +67,7 @@ public class guiButt_SoundOnOff : MonoBehaviour {
 		}
 	}
 	public virtual void MuteCheck() {
-		bool hasPrefsInt = true;
-		if (PlayerPrefs.HasKey("_MasterMusicVolume") == hasPrefsInt) {
+		if (PlayerPrefs.HasKey("_MasterMusicVolume")) {
 			// Any saved value other than 1 counts as muted; a missing key means sound on.
 			if (PlayerPrefs.GetInt("_MasterMusicVolume") == 1) {
 				UnMuteSounds();

@@ -55,12 +55,11 @@ public class guiButt_TwitterOpen : MonoBehaviour {
 		}
 	}
 	public virtual void ButtonPressed() {
-		bool maxOptionsScreenState = true;
 		gameObject.SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
 		AudioSource.PlayClipAtPoint(sounds[0], Camera.main.transform.position, 0.25f);
 		// After a page opens the flag is false, so the next press only re-enables the button
 		// instead of opening it again.
-		if (canOpenOptionsLayer == maxOptionsScreenState) {
+		if (canOpenOptionsLayer) {
 			StartCoroutine(OpenOptionsLayer());
 		} else if (!canOpenOptionsLayer) {
 			CloseOptionsLayer();
