@@ -84,16 +84,16 @@ public class guiButt_CreditsClose : MonoBehaviour
 		// preventing double closes.
 		if (buttDelay > 0) buttDelay -= 1f * Time.deltaTime;
 		else {
-			int i = Input.touchCount;
-			if (i >= 1) {
-				for (int ii = 0; ii < Input.touchCount; ++ii) {
-					if (Input.GetTouch(ii).phase == TouchPhase.Began) {
+			int touches = Input.touchCount;
+			if (touches >= 1) {
+				for (int i = 0; i < Input.touchCount; ++i) {
+					if (Input.GetTouch(i).phase == TouchPhase.Began) {
 
 						Ray _ray;
 						RaycastHit _hit;
 
 						// Assumes a GUI Cam exists; if Find returned null this throws.
-						_ray = buttCam.camera.ScreenPointToRay(Input.GetTouch(ii).position);
+						_ray = buttCam.camera.ScreenPointToRay(Input.GetTouch(i).position);
 						_hit = new RaycastHit();
 	
 						if (Physics.Raycast(_ray, out _hit, 1000f)) { 

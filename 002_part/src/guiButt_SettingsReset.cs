@@ -37,8 +37,8 @@ public class guiButt_SettingsReset : MonoBehaviour {
 			if (!canOpenOptionsLayer) {
 				StartCoroutine(CloseOptionsLayer());
 			} else {
-				int i = Input.touchCount;
-				if (i >= 1) {
+				int touches = Input.touchCount;
+				if (touches >= 1) {
 					for (int touchIndex = 0; touchIndex < Input.touchCount; ++touchIndex) {
 						var touchBegan = Input.GetTouch(touchIndex).phase == TouchPhase.Began;
 						if (touchBegan) {

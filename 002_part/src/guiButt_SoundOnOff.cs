@@ -27,9 +27,9 @@ public class guiButt_SoundOnOff : MonoBehaviour {
 	}
 	public virtual void Update() {
 		STATICcanMuteSounds = canMuteSounds;
-		int i = Input.touchCount;
+		int touches = Input.touchCount;
 		// No press delay here, so each began touch on the tag starts its own toggle coroutine.
-		if (i >= 1) {
+		if (touches >= 1) {
 			for (int touchIndex = 0; touchIndex < Input.touchCount; ++touchIndex) {
 				var touchBegan = Input.GetTouch(touchIndex).phase == TouchPhase.Began;
 				if (touchBegan) {

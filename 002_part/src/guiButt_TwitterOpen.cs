@@ -24,8 +24,8 @@ public class guiButt_TwitterOpen : MonoBehaviour {
 	public virtual void Update() {
 		STATICcanOpenOptionsLayer = canOpenOptionsLayer;
 		if (buttDelay <= 0) {
-			int i = Input.touchCount;
-			if (i >= 1) {
+			int touches = Input.touchCount;
+			if (touches >= 1) {
 				for (int touchIndex = 0; touchIndex < Input.touchCount; ++touchIndex) {
 					var touchBegan = Input.GetTouch(touchIndex).phase == TouchPhase.Began;
 					if (touchBegan) {
