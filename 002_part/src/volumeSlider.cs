@@ -5,8 +5,7 @@ public class volumeSlider : MonoBehaviour {
 	public float sliderWidth = 25;
 	public GameObject sliderThumb;
 	public virtual void Start() {
-		bool hasPrefsInt = true;
-		if (PlayerPrefs.HasKey("_VolumeSliderVal") == hasPrefsInt) {
+		if (PlayerPrefs.HasKey("_VolumeSliderVal")) {
 			sliderValue = PlayerPrefs.GetFloat("_VolumeSliderVal");
 		} else {
 			sliderValue = AudioListener.volume;
@@ -32,8 +31,7 @@ public class volumeSlider : MonoBehaviour {
 		// Maps 0..1 to a centered offset: with width 25, 0.5 gives 0 and 1 gives 12.5.
 		float thumbX = ((sliderValue * sliderWidth) - (sliderWidth / 2));
 		Vector3 thumbPos = sliderThumb.transform.localPosition;
-		float newThumbX = thumbX;
-		thumbPos.x = newThumbX;
+		thumbPos.x = thumbX;
 		sliderThumb.transform.localPosition = thumbPos;
 		AudioListener.volume = sliderValue;
 		var valueChanged = tempVal != sliderValue;
