@@ -34,8 +34,7 @@ public class VolumeManager : MonoBehaviour
 
     public void playerprefs_CheckMuteSetting()
     {
-        bool hasIt = true;
-        if (PlayerPrefs.HasKey("_MasterMusicVolume") == hasIt)
+        if (PlayerPrefs.HasKey("_MasterMusicVolume"))
         {
             print("hasPPmute");
             PPVol = (PlayerPrefs.GetInt("_MasterMusicVolume") == 1);
