@@ -98,15 +98,13 @@ public class guiJoyButtLeverSwitch : MonoBehaviour {
 				// Each frame closes 10% of the remaining gap, e.g. 1.0 toward 0.8 gives 0.98, then
 				// 0.962. Both x and y take lerpVal.x, so the parent's x and y scale become equal.
 				lerpVal.x = Mathf.Lerp(lerpVal.x, lerpValMin,  0.1f);
-				float x = lerpVal.x;
 				Vector3 myVector = transform.parent.transform.localScale;
-				myVector.x = x;
+				myVector.x = lerpVal.x;
 				transform.parent.transform.localScale = myVector;
 				
 				
-				float y = lerpVal.x;
 				Vector3 myVectorY = transform.parent.transform.localScale;
-				myVectorY.y = y;
+				myVectorY.y = lerpVal.x;
 				transform.parent.transform.localScale = myVectorY;
 				
 				if(thisIsActiveBool)
@@ -126,15 +124,13 @@ public class guiJoyButtLeverSwitch : MonoBehaviour {
 		{
 				lerpVal.x = Mathf.Lerp(lerpVal.x, lerpValMax,  0.1f);
 
-				float x = lerpVal.x;
 				Vector3 myVector = transform.parent.transform.localScale;
-				myVector.x = x;
+				myVector.x = lerpVal.x;
 				transform.parent.transform.localScale = myVector;
 				
 				
-				float y = lerpVal.x;
 				Vector3 myVectorY = transform.parent.transform.localScale;
-				myVectorY.y = y;
+				myVectorY.y = lerpVal.x;
 				transform.parent.transform.localScale = myVectorY;
 				
 				if(!thisIsActiveBool)

@@ -130,14 +130,12 @@ public class guiJoyButtRepeater : MonoBehaviour {
 			// The rest size is the scale captured in DelayedStart. The pressed size is 25% larger,
 			// e.g. 1.0 grows toward 1.25.
 			lerpVal.x = Mathf.Lerp(lerpVal.x, init_lerpVal.x,  0.1f);
-			float x = lerpVal.x;
 			Vector3 myVector = transform.parent.transform.localScale;
-			myVector.x = x;
+			myVector.x = lerpVal.x;
 			transform.parent.transform.localScale = myVector;
 			
-			float y = lerpVal.x;
 			Vector3 myVectorY = transform.parent.transform.localScale;
-			myVectorY.y = y;
+			myVectorY.y = lerpVal.x;
 			transform.parent.transform.localScale = myVectorY;
 			
 			if(thisIsActiveBool)
@@ -160,15 +158,13 @@ public class guiJoyButtRepeater : MonoBehaviour {
 		else if(visState == 2)
 		{
 			lerpVal.x = Mathf.Lerp(lerpVal.x, init_lerpVal.x+init_lerpVal.x * 0.25f,  0.1f);
-			float x = lerpVal.x;
 			Vector3 myVector = transform.parent.transform.localScale;
 			
-			myVector.x = x;
+			myVector.x = lerpVal.x;
 			transform.parent.transform.localScale = myVector;
 			
-			float y = lerpVal.x;
 			Vector3 myVectorY = transform.parent.transform.localScale;
-			myVectorY.y = y;
+			myVectorY.y = lerpVal.x;
 			transform.parent.transform.localScale = myVectorY;
 			
 			if(!thisIsActiveBool)
