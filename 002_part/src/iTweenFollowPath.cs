@@ -45,9 +45,9 @@ public class iTweenFollowPath : MonoBehaviour {
 				((TrailRenderer)this.gameObject.GetComponent(typeof(TrailRenderer))).enabled = true;
 		// Each loop gives the parent a random yaw from 0 to 359 degrees, so the same path is flown
 		// in a new direction. This needs a parent transform.
-		int rotAA = Random.Range(0, 360);
+		int parentYaw = Random.Range(0, 360);
 		Vector3 parentAngles = transform.parent.transform.localEulerAngles;
-		parentAngles.y = rotAA;
+		parentAngles.y = parentYaw;
 		transform.parent.transform.localEulerAngles = parentAngles;
 	}
 	
