@@ -38,8 +38,8 @@ public class iTweenMoveOnOffConsoleOnly : MonoBehaviour
 		else //if the game is for piccolo, logic out any keep scripts
 		{
 			//turn off piccolo tags
-			iTweenMoveOnOffManual test = (iTweenMoveOnOffManual)gameObject.GetComponent(typeof(iTweenMoveOnOffManual));
-			Destroy(test);
+			iTweenMoveOnOffManual manualMover = (iTweenMoveOnOffManual)gameObject.GetComponent(typeof(iTweenMoveOnOffManual));
+			Destroy(manualMover);
 		}
 	}
 	
