@@ -48,8 +48,6 @@ public class accessDeniedScaleOnOff : MonoBehaviour
 	
 	public virtual void  TweenOn (){
 		
-		GameObject _go = gameObject;
-		
 		Hashtable _h = new Hashtable();
 		_h.Add("scale", iTweenOriginalScale);
 		_h.Add("time", iTweenOnTime);
@@ -61,12 +59,10 @@ public class accessDeniedScaleOnOff : MonoBehaviour
 		// breaks the chain.
 		_h.Add("oncomplete", "halfComplete");
 		
-		iTween.ScaleTo(_go, _h);
+		iTween.ScaleTo(gameObject, _h);
 	}
 	
 	public virtual void  TweenOff (){
-		GameObject _go = gameObject;
-		
 		Hashtable _h = new Hashtable();
 		_h.Add("scale", iTweenZeroScale);
 		_h.Add("time", iTweenOffTime);
@@ -76,7 +72,7 @@ public class accessDeniedScaleOnOff : MonoBehaviour
 		_h.Add("looptype", "none");
 		_h.Add("oncomplete", "Complete");
 		
-		iTween.ScaleTo(_go, _h);
+		iTween.ScaleTo(gameObject, _h);
 	}
 	
 	public virtual void  reset (){
