@@ -17,10 +17,10 @@ public class guiButt_SettingsReset : MonoBehaviour {
 	public float buttDelay = 1;
 	public AudioClip[] sounds = new AudioClip[0];
 	public GameObject GameCenterManagerObj;
-	public new virtual void Awake() {
+	public virtual void Awake() {
 		STATICcanOpenOptionsLayer = canOpenOptionsLayer;
 	}
-	public new virtual void Start() {
+	public virtual void Start() {
 		buttCam = GameObject.Find("GUI Cam");
 		buttParent = transform.parent.gameObject;
 		if (!Application.isEditor) {
@@ -29,7 +29,7 @@ public class guiButt_SettingsReset : MonoBehaviour {
 			GameCenterManagerObj = GameObject.FindWithTag("GameCenterManagerObj");
 		}
 	}
-	public new virtual void Update() {
+	public virtual void Update() {
 		STATICcanOpenOptionsLayer = canOpenOptionsLayer;
 		if (buttDelay <= 0) {
 			// While the flag is false the close coroutine is started again every frame until it
@@ -37,14 +37,14 @@ public class guiButt_SettingsReset : MonoBehaviour {
 			if (!canOpenOptionsLayer) {
 				StartCoroutine(CloseOptionsLayer());
 			} else {
-				int i = Input.touchCount;
-				if (i >= 1) {
+				int touches = Input.touchCount;
+				if (touches >= 1) {
 					for (int touchIndex = 0; touchIndex < Input.touchCount; ++touchIndex) {
 						var touchBegan = Input.GetTouch(touchIndex).phase == TouchPhase.Began;
 						if (touchBegan) {
 							Ray ray = buttCam.camera.ScreenPointToRay(Input.GetTouch(touchIndex).position);
 							RaycastHit hit = new RaycastHit();
-							var hitSomething = Physics.Raycast(ray, out hit, (float) 1000);
+							var hitSomething = Physics.Raycast(ray, out hit, 1000);
 							if (hitSomething) {
 								var hitButton = hit.collider.gameObject.CompareTag(buttTag);
 								if (hitButton) {
@@ -62,25 +62,24 @@ public class guiButt_SettingsReset : MonoBehaviour {
 			buttDelay -= 1 * Time.deltaTime;
 		}
 	}
-	public new virtual void OnMouseDown() {
+	public virtual void OnMouseDown() {
 		if (Application.isEditor) {
 			// Mouse clicks only count in the editor; devices go through the touch raycast in
 			// Update.
 			ButtonPressed();
 		}
 	}
-	public new virtual void ButtonPressed() {
-		bool maxOptionsScreenState = true;
+	public virtual void ButtonPressed() {
 		gameObject.SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
 		// Throws if the sounds array is empty.
 		AudioSource.PlayClipAtPoint(sounds[0], Camera.main.transform.position, 0.25f);
-		if (canOpenOptionsLayer == maxOptionsScreenState) {
+		if (canOpenOptionsLayer) {
 			StartCoroutine(OpenOptionsLayer());
 		}
 	}
 	public virtual IEnumerator OpenOptionsLayer() {
 		yield return new WaitForSeconds(0.25f);
-		iTween.MoveTo(buttCam, new Hashtable(){{"x", 100}, {"time", 1f}, {"delay", (float)0}, {"easetype", "spring"}, {"looptype", "none"}});
+		iTween.MoveTo(buttCam, new Hashtable(){{"x", 100}, {"time", 1f}, {"delay", 0f}, {"easetype", "spring"}, {"looptype", "none"}});
 		// Wipes before the score manager is flagged, so it sees already-cleared prefs.
 		PlayerPrefsDeleteAll();
 		FallingBird_ScoreManager.static_ResetPlayerPrefs = true;
@@ -113,6 +112,6 @@ public class guiButt_SettingsReset : MonoBehaviour {
 	}
 	public virtual void PlayerPrefsRead() {
 	}
-	public new virtual void Main() {
+	public virtual void Main() {
 	}
 }

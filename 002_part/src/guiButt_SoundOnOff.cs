@@ -15,27 +15,27 @@ public class guiButt_SoundOnOff : MonoBehaviour {
 	public float buttDelay = 0.5f;
 	private float INITbuttDelay = 0.5f;
 	public AudioClip[] sounds = new AudioClip[0];
-	public new virtual void Awake() {
+	public virtual void Awake() {
 		use = this;
 		STATICcanMuteSounds = canMuteSounds;
 		INITbuttDelay = buttDelay;
 	}
-	public new virtual void Start() {
+	public virtual void Start() {
 		buttCam = GameObject.Find("GUI Cam");
 		buttParent = transform.parent.gameObject;
 		MuteCheck();
 	}
-	public new virtual void Update() {
+	public virtual void Update() {
 		STATICcanMuteSounds = canMuteSounds;
-		int i = Input.touchCount;
+		int touches = Input.touchCount;
 		// No press delay here, so each began touch on the tag starts its own toggle coroutine.
-		if (i >= 1) {
+		if (touches >= 1) {
 			for (int touchIndex = 0; touchIndex < Input.touchCount; ++touchIndex) {
 				var touchBegan = Input.GetTouch(touchIndex).phase == TouchPhase.Began;
 				if (touchBegan) {
 					Ray ray = buttCam.camera.ScreenPointToRay(Input.GetTouch(touchIndex).position);
 					RaycastHit hit = new RaycastHit();
-					var hitSomething = Physics.Raycast(ray, out hit, (float) 1000);
+					var hitSomething = Physics.Raycast(ray, out hit, 1000);
 					if (hitSomething) {
 						var hitButton = hit.collider.gameObject.CompareTag("GuiButtSounds");
 						if (hitButton) {
@@ -46,20 +46,19 @@ public class guiButt_SoundOnOff : MonoBehaviour {
 			}
 		}
 	}
-	public new virtual void OnMouseDown() {
+	public virtual void OnMouseDown() {
 		if (Application.isEditor) {
 			StartCoroutine(ButtonPressed());
 		}
 	}
 	public virtual IEnumerator ButtonPressed() {
-		bool maxOptionsScreenState = true;
 		gameObject.SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
 		// Click volume scales with the game's sfx and master volumes, so a muted game plays it
 		// silently.
 		AudioSource.PlayClipAtPoint(sounds[0], Camera.main.transform.position, 0.25f * (1f * GameDirectorScript.sfxVolume) * GameDirectorScript.MasterMusicVolume);
 		// canMuteSounds true means sound is on, so a press mutes; the wait lets the click play
 		// before the listener pauses.
-		if (canMuteSounds == maxOptionsScreenState) {
+		if (canMuteSounds) {
 			yield return new WaitForSeconds(0.25f);
 			MuteSounds();
 		} else if (!canMuteSounds) {
@@ -68,8 +67,7 @@ public class guiButt_SoundOnOff : MonoBehaviour {
 		}
 	}
 	public virtual void MuteCheck() {
-		bool hasPrefsInt = true;
-		if (PlayerPrefs.HasKey("_MasterMusicVolume") == hasPrefsInt) {
+		if (PlayerPrefs.HasKey("_MasterMusicVolume")) {
 			// Any saved value other than 1 counts as muted; a missing key means sound on.
 			if (PlayerPrefs.GetInt("_MasterMusicVolume") == 1) {
 				UnMuteSounds();
@@ -86,14 +84,14 @@ public class guiButt_SoundOnOff : MonoBehaviour {
 	/// </summary>
 	public virtual void TempMute() {
 		AudioListener.pause = true;
-		AudioListener.volume = (float) 0;
+		AudioListener.volume = 0;
 		VolumeManager.MasterMusicVolume = 0;
 	}
 	public virtual void MuteSounds() {
 		// graphic needs at least two textures: index 0 for on, 1 for muted.
 		renderer.material.mainTexture = graphic[1];
 		AudioListener.pause = true;
-		AudioListener.volume = (float) 0;
+		AudioListener.volume = 0;
 		VolumeManager.MasterMusicVolume = 0;
 		PlayerPrefs.SetInt("_MasterMusicVolume", 0);
 		canMuteSounds = false;
@@ -106,6 +104,6 @@ public class guiButt_SoundOnOff : MonoBehaviour {
 		PlayerPrefs.SetInt("_MasterMusicVolume", 1);
 		canMuteSounds = true;
 	}
-	public new virtual void Main() {
+	public virtual void Main() {
 	}
 }

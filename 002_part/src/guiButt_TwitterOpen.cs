@@ -14,24 +14,24 @@ public class guiButt_TwitterOpen : MonoBehaviour {
 	public static bool STATICcanOpenOptionsLayer;
 	public float buttDelay = 1;
 	public AudioClip[] sounds = new AudioClip[0];
-	public new virtual void Awake() {
+	public virtual void Awake() {
 		STATICcanOpenOptionsLayer = canOpenOptionsLayer;
 	}
-	public new virtual void Start() {
+	public virtual void Start() {
 		buttCam = GameObject.Find("GUI Cam");
 		buttParent = transform.parent.gameObject;
 	}
-	public new virtual void Update() {
+	public virtual void Update() {
 		STATICcanOpenOptionsLayer = canOpenOptionsLayer;
 		if (buttDelay <= 0) {
-			int i = Input.touchCount;
-			if (i >= 1) {
+			int touches = Input.touchCount;
+			if (touches >= 1) {
 				for (int touchIndex = 0; touchIndex < Input.touchCount; ++touchIndex) {
 					var touchBegan = Input.GetTouch(touchIndex).phase == TouchPhase.Began;
 					if (touchBegan) {
 						Ray ray = buttCam.camera.ScreenPointToRay(Input.GetTouch(touchIndex).position);
 						RaycastHit hit = new RaycastHit();
-						var hitSomething = Physics.Raycast(ray, out hit, (float) 1000);
+						var hitSomething = Physics.Raycast(ray, out hit, 1000);
 						if (hitSomething) {
 							var hitButton = hit.collider.gameObject.CompareTag(buttTag);
 							if (hitButton) {
@@ -49,18 +49,17 @@ public class guiButt_TwitterOpen : MonoBehaviour {
 			buttDelay -= 1 * Time.deltaTime;
 		}
 	}
-	public new virtual void OnMouseDown() {
+	public virtual void OnMouseDown() {
 		if (Application.isEditor) {
 			ButtonPressed();
 		}
 	}
-	public new virtual void ButtonPressed() {
-		bool maxOptionsScreenState = true;
+	public virtual void ButtonPressed() {
 		gameObject.SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
 		AudioSource.PlayClipAtPoint(sounds[0], Camera.main.transform.position, 0.25f);
 		// After a page opens the flag is false, so the next press only re-enables the button
 		// instead of opening it again.
-		if (canOpenOptionsLayer == maxOptionsScreenState) {
+		if (canOpenOptionsLayer) {
 			StartCoroutine(OpenOptionsLayer());
 		} else if (!canOpenOptionsLayer) {
 			CloseOptionsLayer();
@@ -74,6 +73,6 @@ public class guiButt_TwitterOpen : MonoBehaviour {
 	public virtual void CloseOptionsLayer() {
 		canOpenOptionsLayer = true;
 	}
-	public new virtual void Main() {
+	public virtual void Main() {
 	}
 }

@@ -4,16 +4,15 @@ public class volumeSlider : MonoBehaviour {
 	public float sliderValue = 0.5f;
 	public float sliderWidth = 25;
 	public GameObject sliderThumb;
-	public new virtual void Start() {
-		bool hasPrefsInt = true;
-		if (PlayerPrefs.HasKey("_VolumeSliderVal") == hasPrefsInt) {
+	public virtual void Start() {
+		if (PlayerPrefs.HasKey("_VolumeSliderVal")) {
 			sliderValue = PlayerPrefs.GetFloat("_VolumeSliderVal");
 		} else {
 			sliderValue = AudioListener.volume;
 			PlayerPrefs.SetFloat("_VolumeSliderVal", sliderValue);
 		}
 	}
-	public new virtual void Update() {
+	public virtual void Update() {
 		float tempVal = sliderValue;
 		var onVolumePage = guiPagesManager.use.mainmenuPage == 1;
 		if (onVolumePage) {
@@ -32,8 +31,7 @@ public class volumeSlider : MonoBehaviour {
 		// Maps 0..1 to a centered offset: with width 25, 0.5 gives 0 and 1 gives 12.5.
 		float thumbX = ((sliderValue * sliderWidth) - (sliderWidth / 2));
 		Vector3 thumbPos = sliderThumb.transform.localPosition;
-		float newThumbX = thumbX;
-		thumbPos.x = newThumbX;
+		thumbPos.x = thumbX;
 		sliderThumb.transform.localPosition = thumbPos;
 		AudioListener.volume = sliderValue;
 		var valueChanged = tempVal != sliderValue;
@@ -41,6 +39,6 @@ public class volumeSlider : MonoBehaviour {
 			PlayerPrefs.SetFloat("_VolumeSliderVal", sliderValue);
 		}
 	}
-	public new virtual void Main() {
+	public virtual void Main() {
 	}
 }
