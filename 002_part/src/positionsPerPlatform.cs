@@ -4,7 +4,7 @@ public class positionsPerPlatform : MonoBehaviour {
 	public Vector3 gamestick_Position;
 	public Vector3 iOS_Position;
 	public Vector3 android_Position;
-	public new virtual void Start() {
+	public virtual void Start() {
 		// Checks run in order, so if more than one platform flag is set the Android position wins,
 		// then iOS.
 		if (initialLoader_logic.static_isGameStick || initialLoader_logic.static_isOUYA) {
@@ -17,8 +17,8 @@ public class positionsPerPlatform : MonoBehaviour {
 			transform.localPosition = android_Position;
 		}
 	}
-	public new virtual void Update() {
+	public virtual void Update() {
 	}
-	public new virtual void Main() {
+	public virtual void Main() {
 	}
 }
