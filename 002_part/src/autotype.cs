@@ -18,13 +18,13 @@ public class autotype : MonoBehaviour
 
 	public virtual void Start()
 	{
-		if ((bool)guiText)
+		if (guiText)
 		{
 			sentence = guiText.text;
 			guiText.text = string.Empty;
 			StartCoroutine_Auto(TypeTextGUI());
 		}
-		if ((bool)(TextMesh)transform.GetComponent(typeof(TextMesh)))
+		if ((TextMesh)transform.GetComponent(typeof(TextMesh)))
 		{
 			sentence = ((TextMesh)transform.GetComponent(typeof(TextMesh))).text;
 			// The ding is timed to the whole typing, for example 10 letters at 0.2 seconds give 2
@@ -48,8 +48,8 @@ public class autotype : MonoBehaviour
 		int count = letters.Length;
 		while (index < count)
 		{
-			((TextMesh)transform.GetComponent(typeof(TextMesh))).text = RuntimeServices.op_Addition(((TextMesh)transform.GetComponent(typeof(TextMesh))).text, (object)letters[index]);
-			if ((bool)sound)
+			((TextMesh)transform.GetComponent(typeof(TextMesh))).text = RuntimeServices.op_Addition(((TextMesh)transform.GetComponent(typeof(TextMesh))).text, letters[index]);
+			if (sound)
 			{
 				// Each letter plays at a random pitch between 0.75 and 1.25; this needs an
 				// AudioSource on the same object.
@@ -68,8 +68,8 @@ public class autotype : MonoBehaviour
 		int count = letters.Length;
 		while (index < count)
 		{
-			guiText.text = RuntimeServices.op_Addition(guiText.text, (object)letters[index]);
-			if ((bool)sound)
+			guiText.text = RuntimeServices.op_Addition(guiText.text, letters[index]);
+			if (sound)
 			{
 				// PlayOneShot lets letter sounds overlap instead of restarting.
 				audio.PlayOneShot(sound);
