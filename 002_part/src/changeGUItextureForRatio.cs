@@ -16,33 +16,33 @@ public class changeGUItextureForRatio : MonoBehaviour
 		// is not empty.
 		if (initialLoader_logic.static_isGameStick) {
 
-			((GUITexture)((GUITexture)transform.GetComponent(typeof(GUITexture)))).guiTexture.texture = textureToUse[2];
+			((GUITexture)transform.GetComponent(typeof(GUITexture))).guiTexture.texture = textureToUse[2];
 
 			// set colour (use optional)
-			if (colourToUse.Length > 0) ((GUITexture)((GUITexture)transform.GetComponent(typeof(GUITexture)))).guiTexture.color = colourToUse[2];
+			if (colourToUse.Length > 0) ((GUITexture)transform.GetComponent(typeof(GUITexture))).guiTexture.color = colourToUse[2];
 		}else if (initialLoader_logic.static_isAndroid) {
 
-			((GUITexture)((GUITexture)transform.GetComponent(typeof(GUITexture)))).guiTexture.texture = textureToUse[2];
+			((GUITexture)transform.GetComponent(typeof(GUITexture))).guiTexture.texture = textureToUse[2];
 
 			// set colour (use optional)
-			if (colourToUse.Length > 0) ((GUITexture)((GUITexture)transform.GetComponent(typeof(GUITexture)))).guiTexture.color = colourToUse[2];
+			if (colourToUse.Length > 0) ((GUITexture)transform.GetComponent(typeof(GUITexture))).guiTexture.color = colourToUse[2];
 		}else if (ScreenManager.static_screenType == 2) {
 
-			((GUITexture)((GUITexture)transform.GetComponent(typeof(GUITexture)))).guiTexture.texture = textureToUse[0];
+			((GUITexture)transform.GetComponent(typeof(GUITexture))).guiTexture.texture = textureToUse[0];
 
 			// set colour (use optional)
-			if (colourToUse.Length > 0) ((GUITexture)((GUITexture)transform.GetComponent(typeof(GUITexture)))).guiTexture.color = colourToUse[0];
+			if (colourToUse.Length > 0) ((GUITexture)transform.GetComponent(typeof(GUITexture))).guiTexture.color = colourToUse[0];
 		}else if (ScreenManager.static_screenType == 3) {
 
-			((GUITexture)((GUITexture)transform.GetComponent(typeof(GUITexture)))).guiTexture.texture = textureToUse[1];
+			((GUITexture)transform.GetComponent(typeof(GUITexture))).guiTexture.texture = textureToUse[1];
 
 			// set colour (use optional)
-			if (colourToUse.Length > 0) ((GUITexture)((GUITexture)transform.GetComponent(typeof(GUITexture)))).guiTexture.color = colourToUse[1];
+			if (colourToUse.Length > 0) ((GUITexture)transform.GetComponent(typeof(GUITexture))).guiTexture.color = colourToUse[1];
 		} else {
-			((GUITexture)((GUITexture)transform.GetComponent(typeof(GUITexture)))).guiTexture.texture = textureToUse[1];
+			((GUITexture)transform.GetComponent(typeof(GUITexture))).guiTexture.texture = textureToUse[1];
 
 			// set colour (use optional)
-			if (colourToUse.Length > 0) ((GUITexture)((GUITexture)transform.GetComponent(typeof(GUITexture)))).guiTexture.color = colourToUse[1];
+			if (colourToUse.Length > 0) ((GUITexture)transform.GetComponent(typeof(GUITexture))).guiTexture.color = colourToUse[1];
 		}
 
 		// Drop the texture references and remove the component, since it only needs to run once.
