@@ -20,7 +20,7 @@ public class SoundPlayDelayed : MonoBehaviour {
 	void Start () {
 		mic = GameObject.Find("AudioListener");
 		if(!mic)
-			mic = ((Camera.main.gameObject) as GameObject);
+			mic = Camera.main.gameObject;
 		
 	}
 	
