@@ -19,7 +19,6 @@ public class UVanimDK : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
 		if (!renderer.enabled)
 		{
 			return;
@@ -43,17 +42,17 @@ public class UVanimDK : MonoBehaviour
 		// Keeps the offset within one texture repeat. A negative value stays negative, so -1.2
 		// becomes -0.2.
 		offset %= 1;
-		if (u == flag && v == flag)
+		if (u == true && v == true)
 		{
 			// renderer.material gives this object its own material copy, so other objects are left
 			// unchanged.
 			renderer.material.SetTextureOffset("_MainTex", new Vector2(offset, offset));
 		}
-		else if (u == flag)
+		else if (u == true)
 		{
 			renderer.material.SetTextureOffset("_MainTex", new Vector2(offset, 0));
 		}
-		else if (v == flag)
+		else if (v == true)
 		{
 			renderer.material.SetTextureOffset("_MainTex", new Vector2(0, offset));
 		}

@@ -21,7 +21,6 @@ public class UVanimTrunks : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
 		if (!renderer.enabled)
 		{
 			return;
@@ -44,16 +43,16 @@ public class UVanimTrunks : MonoBehaviour
 		}
 		// Keeps the offset within one texture repeat. A negative value stays negative.
 		offset %= 1;
-		if (u == flag && v == flag)
+		if (u == true && v == true)
 		{
 			// sharedMaterial changes every renderer that uses this material, not only this one.
 			renderer.sharedMaterial.SetTextureOffset("_MainTex", new Vector2(offset, offset));
 		}
-		else if (u == flag)
+		else if (u == true)
 		{
 			renderer.sharedMaterial.SetTextureOffset("_MainTex", new Vector2(offset, 0));
 		}
-		else if (v == flag)
+		else if (v == true)
 		{
 			renderer.sharedMaterial.SetTextureOffset("_MainTex", new Vector2(0, offset));
 		}
