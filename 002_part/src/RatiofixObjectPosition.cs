@@ -17,7 +17,7 @@ public class RatiofixObjectPosition : MonoBehaviour
 
 	public virtual void  Update (){
 		// Keep the previous value so repositioning happens only when orientation actually changes.
-		bool _isPort = myOrientationIsPortrait;
+		bool wasPortrait = myOrientationIsPortrait;
 
 		if (Application.isEditor)
 		{
@@ -40,7 +40,7 @@ public class RatiofixObjectPosition : MonoBehaviour
 
 
 		// Nothing is placed until the first change, so the starting layout comes from the scene.
-		if (_isPort != myOrientationIsPortrait) SwitchedOrientation();
+		if (wasPortrait != myOrientationIsPortrait) SwitchedOrientation();
 	}
 	
 	public virtual void  SwitchedOrientation (){

@@ -21,7 +21,7 @@ public class ratiofixCameraFOV : MonoBehaviour
         }
 		// The previous orientation is kept so the zoom is only reapplied when the orientation
 		// actually changes.
-		bool flag = myOrientationIsPortrait;
+		bool wasPortrait = myOrientationIsPortrait;
 		// In the editor there is no device orientation, so the window's shape decides it.
 		if (Application.isEditor)
         {
@@ -42,7 +42,7 @@ public class ratiofixCameraFOV : MonoBehaviour
         {
 			myOrientationIsPortrait = false;
 		}
-		if (flag != myOrientationIsPortrait)
+		if (wasPortrait != myOrientationIsPortrait)
         {
 			SwitchedOrientation();
 		}
