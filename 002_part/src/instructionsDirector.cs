@@ -37,9 +37,9 @@ public class instructionsDirector : UMB
 	public virtual void Start()
 	{
 		// Fixes the starting x at 50, so each slide ends at 50 plus the accumulated offset.
-		var tx = transform.position;
-		tx.x = 50;
-		transform.position = tx;
+		var position = transform.position;
+		position.x = 50;
+		transform.position = position;
 		startPos = transform.position;
 		myState = 1;
 	}
