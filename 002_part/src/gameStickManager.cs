@@ -82,10 +82,8 @@ public class gameStickManager : MonoBehaviour
 		// bg stuff
 
 		if (bgSky) {
-			float _x;
-            _x = 4f;
 			Vector3 _scale = bgSky.localScale;
-			_scale.x = _x;
+			_scale.x = 4f;
 			bgSky.localScale = _scale;
 		}
 
