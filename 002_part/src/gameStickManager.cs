@@ -133,9 +133,9 @@ public class gameStickManager : MonoBehaviour
 		UVanimTrunks _uv;
 		// Null entries are skipped, but a trunk without a UVanimTrunks component throws on the
 		// cast result.
-		foreach (var A in treetrunks) { if (A) {
+		foreach (var trunk in treetrunks) { if (trunk) {
 			
-			_uv = (UVanimTrunks) A.transform.GetComponent("UVanimTrunks");
+			_uv = (UVanimTrunks) trunk.transform.GetComponent("UVanimTrunks");
 			_uv.enabled = false;
 
 		} }
