@@ -1,11 +1,3 @@
-using UC=UnityEngine.Component;
-using UGO=UnityEngine.GameObject;
-using UMB=UnityEngine.MonoBehaviour;
-using UObj=UnityEngine.Object;
-using UTF=UnityEngine.Transform;
-
-using ST = System.Text;
-
 // < include >
 using System;
 using System.Timers;
@@ -18,15 +10,15 @@ using Random = UnityEngine.Random;
 // </ include >
 
 [System.Serializable]
-public class instructionsDirector : UMB
+public class instructionsDirector : MonoBehaviour
 {
-	public UTF[] instructionPanes;
+	public Transform[] instructionPanes;
 	public Vector3 startPos;
 	public int myState;
 	public float[] paneSlideDelay;
 	public float paneDelay = 6;
 	public float newX;
-	public UGO messagee;
+	public GameObject messagee;
 	public string message = "ButtonPressed";
 	public virtual void Awake()
 	{

@@ -1,11 +1,3 @@
-using UC=UnityEngine.Component;
-using UGO=UnityEngine.GameObject;
-using UMB=UnityEngine.MonoBehaviour;
-using UObj=UnityEngine.Object;
-using UTF=UnityEngine.Transform;
-
-using ST = System.Text;
-
 // < include >
 using System;
 using System.Timers;
@@ -16,7 +8,7 @@ using Random = UnityEngine.Random;
 // </ include >
 
 [System.Serializable]
-public class lineColor : UMB
+public class lineColor : MonoBehaviour
 {
 	public Material lineMaterial;
 	public virtual void Start()
