@@ -82,10 +82,8 @@ public class gameStickManager : MonoBehaviour
 		// bg stuff
 
 		if (bgSky) {
-			float _x;
-            _x = 4f;
 			Vector3 _scale = bgSky.localScale;
-			_scale.x = _x;
+			_scale.x = 4f;
 			bgSky.localScale = _scale;
 		}
 
@@ -135,9 +133,9 @@ public class gameStickManager : MonoBehaviour
 		UVanimTrunks _uv;
 		// Null entries are skipped, but a trunk without a UVanimTrunks component throws on the
 		// cast result.
-		foreach (var A in treetrunks) { if (A) {
+		foreach (var trunk in treetrunks) { if (trunk) {
 			
-			_uv = (UVanimTrunks) A.transform.GetComponent("UVanimTrunks");
+			_uv = (UVanimTrunks) trunk.transform.GetComponent("UVanimTrunks");
 			_uv.enabled = false;
 
 		} }
