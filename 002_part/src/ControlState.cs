@@ -1,11 +1,3 @@
-using UC=UnityEngine.Component;
-using UGO=UnityEngine.GameObject;
-using UMB=UnityEngine.MonoBehaviour;
-using UObj=UnityEngine.Object;
-using UTF=UnityEngine.Transform;
-
-using ST = System.Text;
-
 // < include >
 using System;
 using System.Timers;
