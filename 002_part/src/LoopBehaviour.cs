@@ -1,11 +1,9 @@
-// < include >
 using System;
 using System.Timers;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Debug = UnityEngine.Debug;
 using Random = UnityEngine.Random;
-// </ include >
 [System.Serializable]
 enum LoopBehaviour
 {

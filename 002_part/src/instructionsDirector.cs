@@ -1,4 +1,3 @@
-// < include >
 using System;
 using System.Timers;
 using System.Collections;
@@ -7,7 +6,6 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 using Debug = UnityEngine.Debug;
 using Random = UnityEngine.Random;
-// </ include >
 
 [System.Serializable]
 public class instructionsDirector : MonoBehaviour
