@@ -206,10 +206,9 @@ public class PlayerCharacter : MonoBehaviour {
 		if (gameplayDirector.static_ContinueWhereLeftOff) {
 			freezeControls = true;
 			transform.position = static_deathBranchPosition;
-			float val = static_deathBranchPosition.y + 4;
-			Vector3 temp_vector = transform.position;
-			temp_vector.y = val;
-			transform.position = temp_vector;
+			Vector3 respawnPos = transform.position;
+			respawnPos.y = static_deathBranchPosition.y + 4;
+			transform.position = respawnPos;
 			Time.timeScale = 0.5f;
 			gameplayDirector.use.returnTimeToNormalSpeed = true;
 		}
@@ -464,129 +463,81 @@ public class PlayerCharacter : MonoBehaviour {
 		// states alone.
 		int angle = Froggy_Angle_Int;
 		if (angle == (-5)) {
-			float[] array7 = new float[1];
-			array7[0] = 245;
-			float[] eulerAngles_z = array7;
-			Vector3 temp_vector48 = transform.eulerAngles;
-			float valor48 = eulerAngles_z[0];
-			temp_vector48.z = valor48;
-			Vector3 vector49 = transform.eulerAngles = temp_vector48;
+			Vector3 angles = transform.eulerAngles;
+			angles.z = 245;
+			transform.eulerAngles = angles;
 			myAnimState = 0;
 		}
 		else if (angle == (-4)) {
-			float[] array8 = new float[1];
-			array8[0] = 250;
-			float[] eulerAngles_z1 = array8;
-			Vector3 temp_vector49 = transform.eulerAngles;
-			float valor49 = eulerAngles_z1[0];
-			temp_vector49.z = valor49;
-			Vector3 vector50 = transform.eulerAngles = temp_vector49;
+			Vector3 angles = transform.eulerAngles;
+			angles.z = 250;
+			transform.eulerAngles = angles;
 			myAnimState = 1;
 		}
 		else if (angle == (-3)) {
-			float[] array9 = new float[1];
-			array9[0] = 255;
-			float[] eulerAngles_z2 = array9;
-			Vector3 temp_vector50 = transform.eulerAngles;
-			float valor50 = eulerAngles_z2[0];
-			temp_vector50.z = valor50;
-			Vector3 vector51 = transform.eulerAngles = temp_vector50;
+			Vector3 angles = transform.eulerAngles;
+			angles.z = 255;
+			transform.eulerAngles = angles;
 			myAnimState = 2;
 		}
 		else if (angle == (-2)) {
-			float[] array10 = new float[1];
-			array10[0] = 260;
-			float[] eulerAngles_z3 = array10;
-			Vector3 temp_vector51 = transform.eulerAngles;
-			float valor51 = eulerAngles_z3[0];
-			temp_vector51.z = valor51;
-			Vector3 vector52 = transform.eulerAngles = temp_vector51;
+			Vector3 angles = transform.eulerAngles;
+			angles.z = 260;
+			transform.eulerAngles = angles;
 			myAnimState = 3;
 		}
 		else if (angle == (-1)) {
-			float[] array11 = new float[1];
-			array11[0] = 265;
-			float[] eulerAngles_z4 = array11;
-			Vector3 temp_vector52 = transform.eulerAngles;
-			float valor52 = eulerAngles_z4[0];
-			temp_vector52.z = valor52;
-			Vector3 vector53 = transform.eulerAngles = temp_vector52;
+			Vector3 angles = transform.eulerAngles;
+			angles.z = 265;
+			transform.eulerAngles = angles;
 			if (myAnimState < 5) {
 				myAnimState = 4;
 			}
 		}
 		else if (angle == 0) {
-			float[] array12 = new float[1];
-			array12[0] = 270;
-			float[] eulerAngles_z5 = array12;
-			Vector3 temp_vector53 = transform.eulerAngles;
-			float valor53 = eulerAngles_z5[0];
-			temp_vector53.z = valor53;
-			Vector3 vector54 = transform.eulerAngles = temp_vector53;
+			Vector3 angles = transform.eulerAngles;
+			angles.z = 270;
+			transform.eulerAngles = angles;
 			if (myAnimState < 5) {
 				myAnimState = 5;
 			}
 		}
 		else if (angle == 1) {
-			float[] array13 = new float[1];
-			array13[0] = 275;
-			float[] eulerAngles_z6 = array13;
-			Vector3 temp_vector54 = transform.eulerAngles;
-			float valor54 = eulerAngles_z6[0];
-			temp_vector54.z = valor54;
-			Vector3 vector55 = transform.eulerAngles = temp_vector54;
+			Vector3 angles = transform.eulerAngles;
+			angles.z = 275;
+			transform.eulerAngles = angles;
 			if (myAnimState < 5) {
 				myAnimState = 4;
 			}
 		}
 		else if (angle == 2) {
-			float[] array14 = new float[1];
-			array14[0] = 280;
-			float[] eulerAngles_z7 = array14;
-			Vector3 temp_vector55 = transform.eulerAngles;
-			float valor55 = eulerAngles_z7[0];
-			temp_vector55.z = valor55;
-			Vector3 vector56 = transform.eulerAngles = temp_vector55;
+			Vector3 angles = transform.eulerAngles;
+			angles.z = 280;
+			transform.eulerAngles = angles;
 			myAnimState = 3;
 		}
 		else if (angle == 3) {
-			float[] array15 = new float[1];
-			array15[0] = 285;
-			float[] eulerAngles_z8 = array15;
-			Vector3 temp_vector56 = transform.eulerAngles;
-			float valor56 = eulerAngles_z8[0];
-			temp_vector56.z = valor56;
-			Vector3 vector57 = transform.eulerAngles = temp_vector56;
+			Vector3 angles = transform.eulerAngles;
+			angles.z = 285;
+			transform.eulerAngles = angles;
 			myAnimState = 2;
 		}
 		else if (angle == 4) {
-			float[] array16 = new float[1];
-			array16[0] = 290;
-			float[] eulerAngles_z9 = array16;
-			Vector3 temp_vector57 = transform.eulerAngles;
-			float valor57 = eulerAngles_z9[0];
-			temp_vector57.z = valor57;
-			Vector3 vector58 = transform.eulerAngles = temp_vector57;
+			Vector3 angles = transform.eulerAngles;
+			angles.z = 290;
+			transform.eulerAngles = angles;
 			myAnimState = 1;
 		}
 		else if (angle == 5) {
-			float[] array17 = new float[1];
-			array17[0] = 295;
-			float[] eulerAngles_z10 = array17;
-			Vector3 temp_vector58 = transform.eulerAngles;
-			float valor58 = eulerAngles_z10[0];
-			temp_vector58.z = valor58;
-			Vector3 vector59 = transform.eulerAngles = temp_vector58;
+			Vector3 angles = transform.eulerAngles;
+			angles.z = 295;
+			transform.eulerAngles = angles;
 			myAnimState = 0;
 		}
 		else {
-			float[] array18 = new float[1];
-			array18[0] = 270;
-			float[] eulerAngles_z11 = array18;
-			Vector3 temp_vector59 = transform.eulerAngles;
-			float valor59 = eulerAngles_z11[0];
-			temp_vector59.z = valor59;
-			Vector3 vector60 = transform.eulerAngles = temp_vector59;
+			Vector3 angles = transform.eulerAngles;
+			angles.z = 270;
+			transform.eulerAngles = angles;
 			myAnimState = 5;
 		}
 		// The sideways force magnitude comes from xSpeed indexed by how far the step is from
@@ -671,32 +622,24 @@ public class PlayerCharacter : MonoBehaviour {
 		// Both non-positive branches use -moveForce. Because moveForce is already negative for
 		// left steps, the X tilt comes out as |moveForce| × tilt on both sides of centre.
 		if (Froggy_Angle_Int > 0) {
-			float val57 = moveForce * tilt;
-			Vector3 temp_vector57 = transform.eulerAngles;
-			float x = val57;
-			temp_vector57.x = x;
-			Vector3 vector58 = transform.eulerAngles = temp_vector57;
+			Vector3 angles = transform.eulerAngles;
+			angles.x = moveForce * tilt;
+			transform.eulerAngles = angles;
 		}
 		else if (Froggy_Angle_Int < 0) {
-			float val58 = -moveForce * tilt;
-			Vector3 temp_vector58 = transform.eulerAngles;
-			float x1 = val58;
-			temp_vector58.x = x1;
-			Vector3 vector59 = transform.eulerAngles = temp_vector58;
+			Vector3 angles = transform.eulerAngles;
+			angles.x = -moveForce * tilt;
+			transform.eulerAngles = angles;
 		}
 		else {
-			float val59 = -moveForce * tilt;
-			Vector3 temp_vector59 = transform.eulerAngles;
-			float x2 = val59;
-			temp_vector59.x = x2;
-			Vector3 vector60 = transform.eulerAngles = temp_vector59;
+			Vector3 angles = transform.eulerAngles;
+			angles.x = -moveForce * tilt;
+			transform.eulerAngles = angles;
 		}
 		// Yaws the sprite against the horizontal velocity, which gives the rocking look.
-		float val60 = -transform.rigidbody.velocity.x * tilt;
-		Vector3 temp_vector60 = transform.eulerAngles;
-		float y = val60;
-		temp_vector60.y = y;
-		Vector3 vector61 = transform.eulerAngles = temp_vector60;
+		Vector3 rockAngles = transform.eulerAngles;
+		rockAngles.y = -transform.rigidbody.velocity.x * tilt;
+		transform.eulerAngles = rockAngles;
 		// Speed-up grows by 1 for every 50 units travelled, on top of the value carried over from
 		// the previous death. Once speedUp reaches speedUp_MAX it is clamped there and no longer
 		// recomputed.
@@ -707,11 +650,9 @@ public class PlayerCharacter : MonoBehaviour {
 			speedUp = speedUp_MAX;
 		}
 		// Locks the player to the z = 0 plane each frame.
-		float z = 0;
-		Vector3 temp_vector61 = transform.position;
-		float val61 = z;
-		temp_vector61.z = val61;
-		Vector3 vector62 = transform.position = temp_vector61;
+		Vector3 planePos = transform.position;
+		planePos.z = 0;
+		transform.position = planePos;
 		PlayerAudio();
 	}
 
@@ -811,11 +752,9 @@ public class PlayerCharacter : MonoBehaviour {
 			// With no input the delay is zeroed, so the next press turns on the very next step.
 			turningDelay = 0;
 		}
-		float z = 0;
-		Vector3 temp_vector = transform.position;
-		float val = z;
-		temp_vector.z = val;
-		Vector3 vector = transform.position = temp_vector;
+		Vector3 planePos = transform.position;
+		planePos.z = 0;
+		transform.position = planePos;
 		// The fall force rises smoothly toward its target but drops to a lower target at once.
 		if (!(moveYForce >= moveYForceTarget)) {
 			moveYForce = Mathf.Lerp(moveYForce, moveYForceTarget, fallAccelSpeedup * Time.deltaTime);
@@ -829,26 +768,20 @@ public class PlayerCharacter : MonoBehaviour {
 		// The downward acceleration grows linearly with both the fall target and speed-up. Because
 		// it ignores mass, it is unaffected by the mass change in KillMe.
 		myRigidbody.AddForce(Vector3.up * ((-moveYForce - speedUp) * 70) * 2 * Time.deltaTime, ForceMode.Acceleration);
-		float z1 = 0;
-		Vector3 temp_vector1 = transform.position;
-		float val1 = z1;
-		temp_vector1.z = val1;
-		Vector3 vector1 = transform.position = temp_vector1;
+		planePos = transform.position;
+		planePos.z = 0;
+		transform.position = planePos;
 		// Hard-clamps X to ±gameAreaWidth. The position is moved directly rather than by force, so
 		// the velocity at the wall is kept.
 		if (!(((Component) myRigidbody).gameObject.transform.position.x >= -gameAreaWidth)) {
-			float x = -gameAreaWidth;
-			Vector3 temp_vector2 = ((Component) myRigidbody).gameObject.transform.position;
-			float val2 = x;
-			temp_vector2.x = val2;
-			Vector3 vector2 = ((Component) myRigidbody).gameObject.transform.position = temp_vector2;
+			Vector3 clampedPos = ((Component) myRigidbody).gameObject.transform.position;
+			clampedPos.x = -gameAreaWidth;
+			((Component) myRigidbody).gameObject.transform.position = clampedPos;
 		}
 		if (!(((Component) myRigidbody).gameObject.transform.position.x <= gameAreaWidth)) {
-			float x1 = gameAreaWidth;
-			Vector3 temp_vector3 = ((Component) myRigidbody).gameObject.transform.position;
-			float val3 = x1;
-			temp_vector3.x = val3;
-			Vector3 vector3 = ((Component) myRigidbody).gameObject.transform.position = temp_vector3;
+			Vector3 clampedPos = ((Component) myRigidbody).gameObject.transform.position;
+			clampedPos.x = gameAreaWidth;
+			((Component) myRigidbody).gameObject.transform.position = clampedPos;
 		}
 		if (!canDie) {
 			speedStreaksObj.particleSystem.startSpeed = Mathf.Lerp(speedStreaksObj.particleSystem.startSpeed, 0, 8 * Time.deltaTime);
@@ -1026,21 +959,15 @@ public class PlayerCharacter : MonoBehaviour {
 				else {
 					if (obj_showtimer == null) {
 						obj_showtimer = (GameObject) Instantiate(HUDPlayerMessage, GUI_Distance.transform.position, Quaternion.identity);
-						float val10 = 0.02f;
-						Vector3 temp_vector10 = obj_showtimer.transform.localScale;
-						float x10 = val10;
-						temp_vector10.x = x10;
-						Vector3 vector11 = obj_showtimer.transform.localScale = temp_vector10;
-						float val11 = 0.02f;
-						Vector3 temp_vector11 = obj_showtimer.transform.localScale;
-						float y11 = val11;
-						temp_vector11.y = y11;
-						Vector3 vector12 = obj_showtimer.transform.localScale = temp_vector11;
-						float val12 = 0.02f;
-						Vector3 temp_vector12 = obj_showtimer.transform.localScale;
-						float z12 = val12;
-						temp_vector12.z = z12;
-						Vector3 vector13 = obj_showtimer.transform.localScale = temp_vector12;
+						Vector3 scale = obj_showtimer.transform.localScale;
+						scale.x = 0.02f;
+						obj_showtimer.transform.localScale = scale;
+						scale = obj_showtimer.transform.localScale;
+						scale.y = 0.02f;
+						obj_showtimer.transform.localScale = scale;
+						scale = obj_showtimer.transform.localScale;
+						scale.z = 0.02f;
+						obj_showtimer.transform.localScale = scale;
 					}
 					else {
 						obj_showtimer.transform.position = GUI_Distance.transform.position;
@@ -1060,21 +987,15 @@ public class PlayerCharacter : MonoBehaviour {
 				if (!(myBoostRecord_Result <= GameDirectorScript.myBoostRecord_PreviousResult)) {
 					if (int_myBoostRecord_Result > 0) {
 						obj = (GameObject) Instantiate(HUDPlayerMessage, GUI_Distance.transform.position, Quaternion.identity);
-						float val10 = 0.02f;
-						Vector3 temp_vector10 = obj.transform.localScale;
-						float x10 = val10;
-						temp_vector10.x = x10;
-						Vector3 vector11 = obj.transform.localScale = temp_vector10;
-						float val11 = 0.02f;
-						Vector3 temp_vector11 = obj.transform.localScale;
-						float y11 = val11;
-						temp_vector11.y = y11;
-						Vector3 vector12 = obj.transform.localScale = temp_vector11;
-						float val12 = 0.02f;
-						Vector3 temp_vector12 = obj.transform.localScale;
-						float z12 = val12;
-						temp_vector12.z = z12;
-						Vector3 vector13 = obj.transform.localScale = temp_vector12;
+						Vector3 scale = obj.transform.localScale;
+						scale.x = 0.02f;
+						obj.transform.localScale = scale;
+						scale = obj.transform.localScale;
+						scale.y = 0.02f;
+						obj.transform.localScale = scale;
+						scale = obj.transform.localScale;
+						scale.z = 0.02f;
+						obj.transform.localScale = scale;
 						obj.transform.position = GUI_Distance.transform.position;
 						obj.renderer.material.color = Color.green;
 						obj.SendMessage("SetText", ((("Boost: " + int_myBoostRecord_Result) + " seconds!")));
@@ -1088,21 +1009,15 @@ public class PlayerCharacter : MonoBehaviour {
 				else {
 					if (int_myBoostRecord_Result > 0) {
 						obj = (GameObject) Instantiate(HUDPlayerMessage, GUI_Distance.transform.position, Quaternion.identity);
-						float val13 = 0.02f;
-						Vector3 temp_vector13 = obj.transform.localScale;
-						float x13 = val13;
-						temp_vector13.x = x13;
-						Vector3 vector14 = obj.transform.localScale = temp_vector13;
-						float val14 = 0.02f;
-						Vector3 temp_vector14 = obj.transform.localScale;
-						float y14 = val14;
-						temp_vector14.y = y14;
-						Vector3 vector15 = obj.transform.localScale = temp_vector14;
-						float val15 = 0.02f;
-						Vector3 temp_vector15 = obj.transform.localScale;
-						float z15 = val15;
-						temp_vector15.z = z15;
-						Vector3 vector16 = obj.transform.localScale = temp_vector15;
+						Vector3 scale = obj.transform.localScale;
+						scale.x = 0.02f;
+						obj.transform.localScale = scale;
+						scale = obj.transform.localScale;
+						scale.y = 0.02f;
+						obj.transform.localScale = scale;
+						scale = obj.transform.localScale;
+						scale.z = 0.02f;
+						obj.transform.localScale = scale;
 						obj.transform.position = GUI_Distance.transform.position;
 						obj.renderer.material.color = Color.red;
 						obj.SendMessage("SetText", (((("Boost: " + int_myBoostRecord_Result) + " seconds"))));
@@ -1138,21 +1053,15 @@ public class PlayerCharacter : MonoBehaviour {
 			if (!(myBoostRecord_Result <= GameDirectorScript.myBoostRecord_PreviousResult)) {
 				if (int_myBoostRecord_Result > 0) {
 					obj = (GameObject) Instantiate(HUDPlayerMessage, GUI_Distance.transform.position, Quaternion.identity);
-					float val = 0.02f;
-					Vector3 temp_vector = obj.transform.localScale;
-					float x = val;
-					temp_vector.x = x;
-					Vector3 vector = obj.transform.localScale = temp_vector;
-					float val1 = 0.02f;
-					Vector3 temp_vector1 = obj.transform.localScale;
-					float y1 = val1;
-					temp_vector1.y = y1;
-					Vector3 vector1 = obj.transform.localScale = temp_vector1;
-					float val2 = 0.02f;
-					Vector3 temp_vector2 = obj.transform.localScale;
-					float z2 = val2;
-					temp_vector2.z = z2;
-					Vector3 vector2 = obj.transform.localScale = temp_vector2;
+					Vector3 scale = obj.transform.localScale;
+					scale.x = 0.02f;
+					obj.transform.localScale = scale;
+					scale = obj.transform.localScale;
+					scale.y = 0.02f;
+					obj.transform.localScale = scale;
+					scale = obj.transform.localScale;
+					scale.z = 0.02f;
+					obj.transform.localScale = scale;
 					obj.transform.position = GUI_Distance.transform.position;
 					obj.renderer.material.color = Color.green;
 					obj.SendMessage("SetText", ((("Boost: " + int_myBoostRecord_Result) + " seconds!")));
@@ -1166,21 +1075,15 @@ public class PlayerCharacter : MonoBehaviour {
 			else {
 				if (int_myBoostRecord_Result > 0) {
 					obj = (GameObject) Instantiate(HUDPlayerMessage, GUI_Distance.transform.position, Quaternion.identity);
-					float val3 = 0.02f;
-					Vector3 temp_vector3 = obj.transform.localScale;
-					float x3 = val3;
-					temp_vector3.x = x3;
-					Vector3 vector3 = obj.transform.localScale = temp_vector3;
-					float val4 = 0.02f;
-					Vector3 temp_vector4 = obj.transform.localScale;
-					float y4 = val4;
-					temp_vector4.y = y4;
-					Vector3 vector4 = obj.transform.localScale = temp_vector4;
-					float val5 = 0.02f;
-					Vector3 temp_vector5 = obj.transform.localScale;
-					float z5 = val5;
-					temp_vector5.z = z5;
-					Vector3 vector5 = obj.transform.localScale = temp_vector5;
+					Vector3 scale = obj.transform.localScale;
+					scale.x = 0.02f;
+					obj.transform.localScale = scale;
+					scale = obj.transform.localScale;
+					scale.y = 0.02f;
+					obj.transform.localScale = scale;
+					scale = obj.transform.localScale;
+					scale.z = 0.02f;
+					obj.transform.localScale = scale;
 					obj.transform.position = GUI_Distance.transform.position;
 					obj.renderer.material.color = Color.red;
 					obj.SendMessage("SetText", (((("Boost: " + int_myBoostRecord_Result) + " seconds"))));
