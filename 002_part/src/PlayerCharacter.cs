@@ -773,15 +773,15 @@ public class PlayerCharacter : MonoBehaviour {
 		transform.position = planePos;
 		// Hard-clamps X to ±gameAreaWidth. The position is moved directly rather than by force, so
 		// the velocity at the wall is kept.
-		if (!(((Component) myRigidbody).gameObject.transform.position.x >= -gameAreaWidth)) {
-			Vector3 clampedPos = ((Component) myRigidbody).gameObject.transform.position;
+		if (!(myRigidbody.gameObject.transform.position.x >= -gameAreaWidth)) {
+			Vector3 clampedPos = myRigidbody.gameObject.transform.position;
 			clampedPos.x = -gameAreaWidth;
-			((Component) myRigidbody).gameObject.transform.position = clampedPos;
+			myRigidbody.gameObject.transform.position = clampedPos;
 		}
-		if (!(((Component) myRigidbody).gameObject.transform.position.x <= gameAreaWidth)) {
-			Vector3 clampedPos = ((Component) myRigidbody).gameObject.transform.position;
+		if (!(myRigidbody.gameObject.transform.position.x <= gameAreaWidth)) {
+			Vector3 clampedPos = myRigidbody.gameObject.transform.position;
 			clampedPos.x = gameAreaWidth;
-			((Component) myRigidbody).gameObject.transform.position = clampedPos;
+			myRigidbody.gameObject.transform.position = clampedPos;
 		}
 		if (!canDie) {
 			speedStreaksObj.particleSystem.startSpeed = Mathf.Lerp(speedStreaksObj.particleSystem.startSpeed, 0, 8 * Time.deltaTime);
@@ -789,7 +789,7 @@ public class PlayerCharacter : MonoBehaviour {
 		else {
 			// Speed streaks appear only once the fall speed is above 8 and grow with it. After
 			// death they fade to zero instead.
-			speedStreaksObj.particleSystem.startSpeed = (Mathf.Abs(((Component) this).rigidbody.velocity.y / 2) -4);
+			speedStreaksObj.particleSystem.startSpeed = (Mathf.Abs(rigidbody.velocity.y / 2) -4);
 			if (!(speedStreaksObj.particleSystem.startSpeed >= 0)) {
 				speedStreaksObj.particleSystem.startSpeed = 0;
 			}
@@ -906,7 +906,7 @@ public class PlayerCharacter : MonoBehaviour {
 			particleSystems[3].transform.parent = null;
 		}
 		Invoke("FreeTheCamera", 0.8f);
-		Object.Destroy(((Component) this).gameObject, 3);
+		Object.Destroy(gameObject, 3);
 	}
 
 	public virtual void FreeTheCamera() {
