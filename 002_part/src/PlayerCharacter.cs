@@ -346,9 +346,8 @@ public class PlayerCharacter : MonoBehaviour {
 	/// so other scripts still see the raw presses after death.
 	/// </summary>
 	public virtual void UpdateControls() {
-		bool testSubject = true;
 		if (guiJoyButtA) {
-			if (((thisIsActive) guiJoyButtA.GetComponent(typeof(thisIsActive))).enabled == testSubject) {
+			if (((thisIsActive) guiJoyButtA.GetComponent(typeof(thisIsActive))).enabled == true) {
 				touchButt1 = true;
 			}
 			else {
@@ -356,7 +355,7 @@ public class PlayerCharacter : MonoBehaviour {
 			}
 		}
 		if (guiJoyButtB) {
-			if (((thisIsActive) guiJoyButtB.GetComponent(typeof(thisIsActive))).enabled == testSubject) {
+			if (((thisIsActive) guiJoyButtB.GetComponent(typeof(thisIsActive))).enabled == true) {
 				touchButt2 = true;
 			}
 			else {
@@ -856,7 +855,6 @@ public class PlayerCharacter : MonoBehaviour {
 		__iTween0.Add("oncomplete", "segmentComplete");
 		__iTween0.Add("oncompleteparams", "shake stopped.");
 		iTween.ShakePosition(objA, __iTween0);
-		GameObject objB = fgCamera;
 		Hashtable __iTween1 = new Hashtable();
 		__iTween1.Add("y", 0.5f);
 		__iTween1.Add("time", 0.4f);
@@ -869,7 +867,7 @@ public class PlayerCharacter : MonoBehaviour {
 		__iTween1.Add("onupdatetarget", fgCamera);
 		__iTween1.Add("oncomplete", "segmentComplete");
 		__iTween1.Add("oncompleteparams", "shake stopped.");
-		iTween.ShakePosition(objB, __iTween1);
+		iTween.ShakePosition(fgCamera, __iTween1);
 		AudioSource.PlayClipAtPoint(sounds[0], transform.position, 1);
 		Invoke("PlaySoundDeath3", 0.05f);
 		Invoke("PlaySoundDeath2", 0.25f);
