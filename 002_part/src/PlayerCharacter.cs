@@ -542,38 +542,38 @@ public class PlayerCharacter : MonoBehaviour {
 		// The sideways force magnitude comes from xSpeed indexed by how far the step is from
 		// centre, with the sign following the direction. xSpeed and ySpeed must therefore each
 		// hold at least 6 entries.
-		int mode = Froggy_Angle_Int;
-		if (mode == (-5)) {
+		int forceStep = Froggy_Angle_Int;
+		if (forceStep == (-5)) {
 			moveForce = -xSpeed[5];
 		}
-		else if (mode == (-4)) {
+		else if (forceStep == (-4)) {
 			moveForce = -xSpeed[4];
 		}
-		else if (mode == (-3)) {
+		else if (forceStep == (-3)) {
 			moveForce = -xSpeed[3];
 		}
-		else if (mode == (-2)) {
+		else if (forceStep == (-2)) {
 			moveForce = -xSpeed[2];
 		}
-		else if (mode == (-1)) {
+		else if (forceStep == (-1)) {
 			moveForce = -xSpeed[1];
 		}
-		else if (mode == 0) {
+		else if (forceStep == 0) {
 			moveForce = xSpeed[0];
 		}
-		else if (mode == 1) {
+		else if (forceStep == 1) {
 			moveForce = xSpeed[1];
 		}
-		else if (mode == 2) {
+		else if (forceStep == 2) {
 			moveForce = xSpeed[2];
 		}
-		else if (mode == 3) {
+		else if (forceStep == 3) {
 			moveForce = xSpeed[3];
 		}
-		else if (mode == 4) {
+		else if (forceStep == 4) {
 			moveForce = xSpeed[4];
 		}
-		else if (mode == 5) {
+		else if (forceStep == 5) {
 			moveForce = xSpeed[5];
 		}
 		else {
@@ -581,38 +581,38 @@ public class PlayerCharacter : MonoBehaviour {
 		}
 		// The fall target uses the same index regardless of direction, so steering either way by
 		// the same amount falls at the same rate.
-		int mode1 = Froggy_Angle_Int;
-		if (mode1 == (-5)) {
+		int fallStep = Froggy_Angle_Int;
+		if (fallStep == (-5)) {
 			moveYForceTarget = ySpeed[5];
 		}
-		else if (mode1 == (-4)) {
+		else if (fallStep == (-4)) {
 			moveYForceTarget = ySpeed[4];
 		}
-		else if (mode1 == (-3)) {
+		else if (fallStep == (-3)) {
 			moveYForceTarget = ySpeed[3];
 		}
-		else if (mode1 == (-2)) {
+		else if (fallStep == (-2)) {
 			moveYForceTarget = ySpeed[2];
 		}
-		else if (mode1 == (-1)) {
+		else if (fallStep == (-1)) {
 			moveYForceTarget = ySpeed[1];
 		}
-		else if (mode1 == 0) {
+		else if (fallStep == 0) {
 			moveYForceTarget = ySpeed[0];
 		}
-		else if (mode1 == 1) {
+		else if (fallStep == 1) {
 			moveYForceTarget = ySpeed[1];
 		}
-		else if (mode1 == 2) {
+		else if (fallStep == 2) {
 			moveYForceTarget = ySpeed[2];
 		}
-		else if (mode1 == 3) {
+		else if (fallStep == 3) {
 			moveYForceTarget = ySpeed[3];
 		}
-		else if (mode1 == 4) {
+		else if (fallStep == 4) {
 			moveYForceTarget = ySpeed[4];
 		}
-		else if (mode1 == 5) {
+		else if (fallStep == 5) {
 			moveYForceTarget = ySpeed[5];
 		}
 		else {
@@ -841,33 +841,33 @@ public class PlayerCharacter : MonoBehaviour {
 		StartCoroutine(gameplayDirector.use.PlayerDied());
 		Time.timeScale = 0.25f;
 		Time.fixedDeltaTime = 0.02f * Time.timeScale;
-		GameObject objA = Camera.main.gameObject;
-		Hashtable __iTween0 = new Hashtable();
-		__iTween0.Add("y", 1.5f);
-		__iTween0.Add("time", 0.4f);
-		__iTween0.Add("delay", 0f);
-		__iTween0.Add("onstart", "segmentStarted");
-		__iTween0.Add("onstartparams", "Shake started...");
-		__iTween0.Add("onstarttarget", Camera.main.gameObject);
-		__iTween0.Add("onupdate", "segmentUpdated");
-		__iTween0.Add("onupdateparams", "shake");
-		__iTween0.Add("onupdatetarget", Camera.main.gameObject);
-		__iTween0.Add("oncomplete", "segmentComplete");
-		__iTween0.Add("oncompleteparams", "shake stopped.");
-		iTween.ShakePosition(objA, __iTween0);
-		Hashtable __iTween1 = new Hashtable();
-		__iTween1.Add("y", 0.5f);
-		__iTween1.Add("time", 0.4f);
-		__iTween1.Add("delay", 0f);
-		__iTween1.Add("onstart", "segmentStarted");
-		__iTween1.Add("onstartparams", "Shake started...");
-		__iTween1.Add("onstarttarget", fgCamera);
-		__iTween1.Add("onupdate", "segmentUpdated");
-		__iTween1.Add("onupdateparams", "shake");
-		__iTween1.Add("onupdatetarget", fgCamera);
-		__iTween1.Add("oncomplete", "segmentComplete");
-		__iTween1.Add("oncompleteparams", "shake stopped.");
-		iTween.ShakePosition(fgCamera, __iTween1);
+		GameObject mainCamObj = Camera.main.gameObject;
+		Hashtable mainCamShake = new Hashtable();
+		mainCamShake.Add("y", 1.5f);
+		mainCamShake.Add("time", 0.4f);
+		mainCamShake.Add("delay", 0f);
+		mainCamShake.Add("onstart", "segmentStarted");
+		mainCamShake.Add("onstartparams", "Shake started...");
+		mainCamShake.Add("onstarttarget", Camera.main.gameObject);
+		mainCamShake.Add("onupdate", "segmentUpdated");
+		mainCamShake.Add("onupdateparams", "shake");
+		mainCamShake.Add("onupdatetarget", Camera.main.gameObject);
+		mainCamShake.Add("oncomplete", "segmentComplete");
+		mainCamShake.Add("oncompleteparams", "shake stopped.");
+		iTween.ShakePosition(mainCamObj, mainCamShake);
+		Hashtable fgCamShake = new Hashtable();
+		fgCamShake.Add("y", 0.5f);
+		fgCamShake.Add("time", 0.4f);
+		fgCamShake.Add("delay", 0f);
+		fgCamShake.Add("onstart", "segmentStarted");
+		fgCamShake.Add("onstartparams", "Shake started...");
+		fgCamShake.Add("onstarttarget", fgCamera);
+		fgCamShake.Add("onupdate", "segmentUpdated");
+		fgCamShake.Add("onupdateparams", "shake");
+		fgCamShake.Add("onupdatetarget", fgCamera);
+		fgCamShake.Add("oncomplete", "segmentComplete");
+		fgCamShake.Add("oncompleteparams", "shake stopped.");
+		iTween.ShakePosition(fgCamera, fgCamShake);
 		AudioSource.PlayClipAtPoint(sounds[0], transform.position, 1);
 		Invoke("PlaySoundDeath3", 0.05f);
 		Invoke("PlaySoundDeath2", 0.25f);
@@ -1108,20 +1108,20 @@ public class PlayerCharacter : MonoBehaviour {
 	public virtual IEnumerator OnDamage() {
 		Time.timeScale = 0.25f;
 		Time.fixedDeltaTime = 0.02f * Time.timeScale;
-		GameObject objA = Camera.main.gameObject;
-		Hashtable __iTween0 = new Hashtable();
-		__iTween0.Add("y", 0.5f);
-		__iTween0.Add("time", 0.2f);
-		__iTween0.Add("delay", 0f);
-		__iTween0.Add("onstart", "segmentStarted");
-		__iTween0.Add("onstartparams", "Shake started...");
-		__iTween0.Add("onstarttarget", Camera.main.gameObject);
-		__iTween0.Add("onupdate", "segmentUpdated");
-		__iTween0.Add("onupdateparams", "shake");
-		__iTween0.Add("onupdatetarget", Camera.main.gameObject);
-		__iTween0.Add("oncomplete", "segmentComplete");
-		__iTween0.Add("oncompleteparams", "shake stopped.");
-		iTween.ShakePosition(objA, __iTween0);
+		GameObject mainCamObj = Camera.main.gameObject;
+		Hashtable mainCamShake = new Hashtable();
+		mainCamShake.Add("y", 0.5f);
+		mainCamShake.Add("time", 0.2f);
+		mainCamShake.Add("delay", 0f);
+		mainCamShake.Add("onstart", "segmentStarted");
+		mainCamShake.Add("onstartparams", "Shake started...");
+		mainCamShake.Add("onstarttarget", Camera.main.gameObject);
+		mainCamShake.Add("onupdate", "segmentUpdated");
+		mainCamShake.Add("onupdateparams", "shake");
+		mainCamShake.Add("onupdatetarget", Camera.main.gameObject);
+		mainCamShake.Add("oncomplete", "segmentComplete");
+		mainCamShake.Add("oncompleteparams", "shake stopped.");
+		iTween.ShakePosition(mainCamObj, mainCamShake);
 		yield return StartCoroutine(myBoostRecorder_ForceEnd(1));
 		// Exact float equality means the special message shows only when the boost sits exactly at
 		// its maximum.
