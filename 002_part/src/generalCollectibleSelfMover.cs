@@ -11,7 +11,7 @@ public class generalCollectibleSelfMover : MonoBehaviour {
 	private float wave;
 	private float originalX;
 	private float pivotCompensation = -1.8f;
-	public new virtual void Awake() {
+	public virtual void Awake() {
 		originalX = transform.position.x;
 		// Shallow means y is at least -100; deeper objects get the full random phase range,
 		// shallow ones a tenth of it.
@@ -36,16 +36,16 @@ public class generalCollectibleSelfMover : MonoBehaviour {
 			wave += Time.deltaTime * waveSpeed;
 		}
 	}
-	public new virtual void Update() {
+	public virtual void Update() {
 	}
 	public virtual void OnDamage() {
 	}
-	public new virtual void OnTriggerEnter(Collider other) {
+	public virtual void OnTriggerEnter(Collider other) {
 		var hitPlayer = other.gameObject.CompareTag("Player");
 		if (hitPlayer) {
 			other.gameObject.SendMessage("OnDamage", ((System.Object)null));
 		}
 	}
-	public new virtual void Main() {
+	public virtual void Main() {
 	}
 }
