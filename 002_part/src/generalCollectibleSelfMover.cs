@@ -43,7 +43,7 @@ public class generalCollectibleSelfMover : MonoBehaviour {
 	public virtual void OnTriggerEnter(Collider other) {
 		var hitPlayer = other.gameObject.CompareTag("Player");
 		if (hitPlayer) {
-			other.gameObject.SendMessage("OnDamage", ((System.Object)null));
+			other.gameObject.SendMessage("OnDamage", null);
 		}
 	}
 	public virtual void Main() {
