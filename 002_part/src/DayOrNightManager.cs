@@ -90,12 +90,12 @@ public class DayOrNightManager : MonoBehaviour
     {
         // Shared index into both texture arrays, so each must have at least as many entries as
         // materialsToChangeTexture.
-        int num = 0;
+        int textureIndex = 0;
         if (isDayTime)
         {
             foreach (Material material in materialsToChangeTexture)
             {
-                material.mainTexture = texturesForDay[num++];
+                material.mainTexture = texturesForDay[textureIndex++];
             }
 
             for (int i = 0; i < objToSwapMaterial.Length; i++)
@@ -107,13 +107,13 @@ public class DayOrNightManager : MonoBehaviour
                 objToSwapMaterial[i].renderer.material.SetTextureOffset("_MainTex", textureOffset);
             }
 
-            foreach (GameObject gameObject in objToHideAtDay)
+            foreach (GameObject obj in objToHideAtDay)
             {
-                gameObject.SetActive(false);
+                obj.SetActive(false);
             }
-            foreach (GameObject gameObject2 in objToHideAtNight)
+            foreach (GameObject obj in objToHideAtNight)
             {
-                gameObject2.SetActive(true);
+                obj.SetActive(true);
             }
             // These materials are changed in place, so the change stays on the assets after the
             // scene ends.
@@ -124,21 +124,21 @@ public class DayOrNightManager : MonoBehaviour
         }
         else
         {
-            foreach (Material material2 in materialsToChangeTexture)
+            foreach (Material material in materialsToChangeTexture)
             {
-                material2.mainTexture = texturesForNight[num++];
+                material.mainTexture = texturesForNight[textureIndex++];
             }
             for (int i = 0; i < objToSwapMaterial.Length; i++)
             {
                 objToSwapMaterial[i].renderer.material = materialsToSwapToNight[i];
             }
-            foreach (GameObject gameObject in objToHideAtNight)
+            foreach (GameObject obj in objToHideAtNight)
             {
-                gameObject.SetActive(false);
+                obj.SetActive(false);
             }
-            foreach (GameObject gameObject2 in objToHideAtDay)
+            foreach (GameObject obj in objToHideAtDay)
             {
-                gameObject2.SetActive(true);
+                obj.SetActive(true);
             }
             for (int i = 0; i < materialsToOverwrite.Length; i++)
             {
