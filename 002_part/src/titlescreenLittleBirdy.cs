@@ -117,13 +117,12 @@ public class titlescreenLittleBirdy : MonoBehaviour
 	
 	public IEnumerator UpdateControls()
 	{
-		bool trueValue = true;
 		// touchButt mirrors guiButt by index: 0 start, 1 scores, 2 rate, 3 awards. A button counts
 		// as pressed while its thisIsActive component is enabled. touchButt must be at least as
 		// long as guiButt.
 		for(int i=0; i<guiButt.Length; i++)
 			if(guiButt[i])
-				if(((thisIsActive) guiButt[i].GetComponent(typeof(thisIsActive))).enabled == trueValue)
+				if(((thisIsActive) guiButt[i].GetComponent(typeof(thisIsActive))).enabled == true)
 					touchButt[i] = true;
 				else
 					touchButt[i] = false;
@@ -166,8 +165,7 @@ public class titlescreenLittleBirdy : MonoBehaviour
 				// Adds a Rigidbody on the first launch. Only X and Y rotation are frozen, so the
 				// body can still spin about Z.
 				if(!transform.parent.gameObject.rigidbody){
-					Rigidbody rb;
-					rb = (Rigidbody) transform.parent.gameObject.AddComponent("Rigidbody");
+					transform.parent.gameObject.AddComponent("Rigidbody");
 					transform.parent.rigidbody.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
 					transform.parent.rigidbody.AddForceAtPosition(direction, transform.position);
 					transform.parent.rigidbody.useGravity = true;
