@@ -216,9 +216,9 @@ public class branchesMover : MonoBehaviour
 		// rows already shown.
 		if(inactive == false)
 		{
-			foreach(Transform ta in branchObjs)
+			foreach(Transform part in branchObjs)
 			{
-				ta.gameObject.SetActive(false);
+				part.gameObject.SetActive(false);
 			}
 			inactive = true;
 		}
@@ -292,9 +292,9 @@ public class branchesMover : MonoBehaviour
 		// appears once the score passes 37.
 		if (inactive && branchNumber<(FallingBird_ScoreManager.STATICpointsTotal+3)) 
 		{
-			foreach (Transform ta in branchObjs) 
+			foreach (Transform part in branchObjs) 
 			{
-				ta.gameObject.SetActive (true);
+				part.gameObject.SetActive (true);
 			}
 			
 			inactive = false;
