@@ -14,13 +14,13 @@ public class pauseButton : MonoBehaviour {
 	public float posY_slideVal = -220;
 	public float posY_slideValTarget = -220;
 	public AudioClip[] sounds = new AudioClip[0];
-	public new virtual void Start() {
+	public virtual void Start() {
 		Vector3 startPos = transform.localPosition;
 		float startY = posY_slideValTarget;
 		startPos.y = startY;
 		transform.localPosition = startPos;
 	}
-	public new virtual void Update() {
+	public virtual void Update() {
 		// Real time is used because Time.deltaTime is zero while timeScale is 0, which would
 		// freeze the slide.
 		_timeAtCurrentFrame = Time.realtimeSinceStartup;
@@ -108,6 +108,6 @@ public class pauseButton : MonoBehaviour {
 		// Loads the scene one index before the current one in build order.
 		Application.LoadLevel(Application.loadedLevel - 1);
 	}
-	public new virtual void Main() {
+	public virtual void Main() {
 	}
 }
