@@ -16,8 +16,7 @@ public class pauseButton : MonoBehaviour {
 	public AudioClip[] sounds = new AudioClip[0];
 	public virtual void Start() {
 		Vector3 startPos = transform.localPosition;
-		float startY = posY_slideValTarget;
-		startPos.y = startY;
+		startPos.y = posY_slideValTarget;
 		transform.localPosition = startPos;
 	}
 	public virtual void Update() {
@@ -37,8 +36,7 @@ public class pauseButton : MonoBehaviour {
 		} else if (myState == 1) {
 			posY_slideVal = Mathf.Lerp(posY_slideVal, posY_slideValTarget, 4f * deltaTime);
 			Vector3 slidePos = transform.localPosition;
-			float slideY = posY_slideVal;
-			slidePos.y = slideY;
+			slidePos.y = posY_slideVal;
 			transform.localPosition = slidePos;
 			// Input is accepted only once the panel is within 2 units of its target of 0.
 			var canResume = posY_slideVal > -2;
@@ -65,8 +63,7 @@ public class pauseButton : MonoBehaviour {
 		} else if (myState == 2) {
 			posY_slideVal = Mathf.Lerp(posY_slideVal, posY_slideValTarget, 4f * deltaTime);
 			Vector3 slidePos = transform.localPosition;
-			float slideY = posY_slideVal;
-			slidePos.y = slideY;
+			slidePos.y = posY_slideVal;
 			transform.localPosition = slidePos;
 			var slideAboveLimit = posY_slideVal >= -200;
 			// Once the panel slides below -200, time and audio come back; the timeScale check
@@ -92,9 +89,9 @@ public class pauseButton : MonoBehaviour {
 		_savedTimeScale = Time.timeScale;
 		_savedAudioVolume = AudioListener.volume;
 		AudioListener.pause = true;
-		AudioListener.volume = (float) 0;
+		AudioListener.volume = 0;
 		pauseState = gameplayDirector.STATICgamePaused = true;
-		Time.timeScale = (float) 0;
+		Time.timeScale = 0;
 	}
 	public virtual void UnpauseGame() {
 		myState = 2;
