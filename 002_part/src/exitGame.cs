@@ -27,10 +27,8 @@ public class exitGame : MonoBehaviour
 	
 	public virtual void  Start (){
 
-		float _y;
-		_y = posY_slideValTarget;
 		Vector3 _pos = transform.localPosition;
-		_pos.y = _y;
+		_pos.y = posY_slideValTarget;
 		transform.localPosition = _pos;
 	}
 	
@@ -45,15 +43,13 @@ public class exitGame : MonoBehaviour
 			// States: 0 playing, 1 paused and sliding in, 2 sliding out before resuming.
 			if (Input.GetButtonDown("BackButton")) PauseGame();
 		} else {
-			float _y;
 			Vector3 _pos;
 
 			if (myState == 1) {
 
 				posY_slideVal = Mathf.Lerp(posY_slideVal, posY_slideValTarget, 4f * deltaTime);
-				_y = posY_slideVal;
 				_pos = transform.localPosition;
-				_pos.y = _y;
+				_pos.y = posY_slideVal;
 				transform.localPosition = _pos;
 
 				// The lerp only approaches 0, so input is accepted once the panel is within 2
@@ -66,9 +62,8 @@ public class exitGame : MonoBehaviour
 			} else if (myState == 2) {
 				
 				posY_slideVal = Mathf.Lerp(posY_slideVal, posY_slideValTarget, 4f * deltaTime);
-				_y = posY_slideVal;
 				_pos = transform.localPosition;
-				_pos.y = _y;
+				_pos.y = posY_slideVal;
 				transform.localPosition = _pos;
 				
 				// Resume only when the panel is nearly hidden and time is still slowed, so a
