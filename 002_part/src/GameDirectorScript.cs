@@ -89,13 +89,12 @@ public class GameDirectorScript : MonoBehaviour
 
     public void Start()
     {
-        bool hasIt = true;
         // Runs before DontDestroyOnLoad, so a copy arriving with a newly loaded scene removes
         // itself before it is kept alive.
         TestForDuplicates();
         Application.targetFrameRate = 42;
         // Any stored value other than 1 mutes music; a missing key means full volume.
-        if (PlayerPrefs.HasKey("_MasterMusicVolume") == hasIt)
+        if (PlayerPrefs.HasKey("_MasterMusicVolume"))
         {
             PPVol = (PlayerPrefs.GetInt("_MasterMusicVolume") == 1);
             if (PPVol) MasterMusicVolume = 1; else MasterMusicVolume = 0;
@@ -125,7 +124,6 @@ public class GameDirectorScript : MonoBehaviour
 
     public void FixedUpdate()
     {
-        bool IAmPaused = true;
         if (Application.loadedLevelName == "Gameplay StageClear" || Application.loadedLevelName == "Gameplay Endless")
         {
             transform.position = Camera.main.transform.position;
@@ -150,7 +148,7 @@ public class GameDirectorScript : MonoBehaviour
         // Music pitch follows timeScale, so when timeScale drops to 0 the music pitch drops to 0
         // as well.
         if (GetComponent<AudioSource>()) GetComponent<AudioSource>().pitch = Time.timeScale;
-        if (gamePaused == IAmPaused)
+        if (gamePaused)
         {
             // The cast truncates, so only a full-strength axis value of -1 or 1 counts as a move;
             // partial stick input reads as 0.
@@ -198,8 +196,7 @@ public class GameDirectorScript : MonoBehaviour
     /// </summary>
     public void OnGUI()
     {
-        bool IAmPaused = true;
-        if (gamePaused == IAmPaused)
+        if (gamePaused)
         {
             GUI.DrawTexture(new Rect(Screen.width / 2 - gamePausedBGTexture.width / 2, Screen.height / 2 - gamePausedBGTexture.height / 2, gamePausedBGTexture.width, gamePausedBGTexture.height), gamePausedBGTexture);
             GUI.Box(new Rect(0, 0, Screen.width, Screen.height), "Quit to Menu?", myHeadingStyle);
@@ -219,7 +216,7 @@ public class GameDirectorScript : MonoBehaviour
             if (GUI.Button(rectButton0, "No", myStyle)) answerNo();
             if (GUI.Button(rectButton1, "Yes", myStyle)) answerYes();
         }
-        if (gamePaused == IAmPaused)
+        if (gamePaused)
         {
             moveX = (int)Input.GetAxis("Horizontal");
             myTimer += 0.02f;
