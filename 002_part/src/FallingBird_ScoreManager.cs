@@ -185,7 +185,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 			PlayerPrefsCreateDefault();
 			ResetPlayerPrefs = false;
 			static_ResetPlayerPrefs = false;
-			if ((bool)GameCenterManagerObj)
+			if (GameCenterManagerObj)
 			{
 				GameCenterManagerObj.SendMessage("ResetAchievements", SendMessageOptions.DontRequireReceiver);
 			}
@@ -198,7 +198,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 		{
 			PlayerPrefsCreateDefault();
 		}
-		else if ((bool)reReadScores)
+		else if (reReadScores)
 		{
 			PlayerPrefsReadAll();
 			reReadScores = false;
@@ -254,7 +254,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 				((Component)scoreObject).SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
 			}
 			// myState leaves 0 at once, so these Invokes are scheduled only once per game over.
-			if ((bool)gameplayDirector.use.gameHasEnded)
+			if (gameplayDirector.use.gameHasEnded)
 			{
 				myState++;
 				myDelay = 1.25f;
@@ -404,12 +404,12 @@ public class FallingBird_ScoreManager : MonoBehaviour
 
 	public virtual void Update_Highscores()
 	{
-		if ((bool)reReadScores)
+		if (reReadScores)
 		{
 			PlayerPrefsReadAll();
 			reReadScores = false;
 		}
-		if ((bool)reCreateDefaultPlayerPrefs)
+		if (reCreateDefaultPlayerPrefs)
 		{
 			PlayerPrefsCreateDefault();
 			reCreateDefaultPlayerPrefs = false;
@@ -431,7 +431,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 		STATIChighscore = highscore;
 		// canCheckForMedal is cleared at the end, so the lifetime count, medal and score report
 		// happen once per game over.
-		if (gameplayDirector.static_playerHasDied && (bool)canCheckForMedal)
+		if (gameplayDirector.static_playerHasDied && canCheckForMedal)
 		{
 			// The lifetime count grows by this run's points. Its achievements (8 to 11) are
 			// checked independently, so several can fire at once.
@@ -445,28 +445,28 @@ public class FallingBird_ScoreManager : MonoBehaviour
 			{
 				if ((runningBranchesPassedCount > medalAwardValue[7] - 1) ? true : false)
 				{
-					if ((bool)GameCenterManagerObj)
+					if (GameCenterManagerObj)
 					{
 						GameCenterManagerObj.SendMessage("ReportAchievement", 8, SendMessageOptions.DontRequireReceiver);
 					}
 				}
 				if ((runningBranchesPassedCount > medalAwardValue[8] - 1) ? true : false)
 				{
-					if ((bool)GameCenterManagerObj)
+					if (GameCenterManagerObj)
 					{
 						GameCenterManagerObj.SendMessage("ReportAchievement", 9, SendMessageOptions.DontRequireReceiver);
 					}
 				}
 				if ((runningBranchesPassedCount > medalAwardValue[9] - 1) ? true : false)
 				{
-					if ((bool)GameCenterManagerObj)
+					if (GameCenterManagerObj)
 					{
 						GameCenterManagerObj.SendMessage("ReportAchievement", 10, SendMessageOptions.DontRequireReceiver);
 					}
 				}
 				if ((runningBranchesPassedCount > medalAwardValue[10] - 1) ? true : false)
 				{
-					if ((bool)GameCenterManagerObj)
+					if (GameCenterManagerObj)
 					{
 						GameCenterManagerObj.SendMessage("ReportAchievement", 11, SendMessageOptions.DontRequireReceiver);
 					}
@@ -481,31 +481,31 @@ public class FallingBird_ScoreManager : MonoBehaviour
 				medalParticlesObj.gameObject.SetActive(true);
 				medalObj.renderer.sharedMaterial.mainTexture = medalTexture[6];
 				PlayMedalWinSound();
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 7, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 6, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 5, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 4, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 3, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 2, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 1, SendMessageOptions.DontRequireReceiver);
 				}
@@ -516,27 +516,27 @@ public class FallingBird_ScoreManager : MonoBehaviour
 				medalParticlesObj.gameObject.SetActive(true);
 				medalObj.renderer.sharedMaterial.mainTexture = medalTexture[5];
 				PlayMedalWinSound();
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 6, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 5, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 4, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 3, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 2, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 1, SendMessageOptions.DontRequireReceiver);
 				}
@@ -547,23 +547,23 @@ public class FallingBird_ScoreManager : MonoBehaviour
 				medalParticlesObj.gameObject.SetActive(true);
 				medalObj.renderer.sharedMaterial.mainTexture = medalTexture[4];
 				PlayMedalWinSound();
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 5, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 4, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 3, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 2, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 1, SendMessageOptions.DontRequireReceiver);
 				}
@@ -574,19 +574,19 @@ public class FallingBird_ScoreManager : MonoBehaviour
 				medalParticlesObj.gameObject.SetActive(true);
 				medalObj.renderer.sharedMaterial.mainTexture = medalTexture[3];
 				PlayMedalWinSound();
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 4, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 3, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 2, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 1, SendMessageOptions.DontRequireReceiver);
 				}
@@ -597,15 +597,15 @@ public class FallingBird_ScoreManager : MonoBehaviour
 				medalParticlesObj.gameObject.SetActive(true);
 				medalObj.renderer.sharedMaterial.mainTexture = medalTexture[2];
 				PlayMedalWinSound();
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 3, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 2, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 1, SendMessageOptions.DontRequireReceiver);
 				}
@@ -616,11 +616,11 @@ public class FallingBird_ScoreManager : MonoBehaviour
 				medalParticlesObj.gameObject.SetActive(true);
 				medalObj.renderer.sharedMaterial.mainTexture = medalTexture[1];
 				PlayMedalWinSound();
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 2, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 1, SendMessageOptions.DontRequireReceiver);
 				}
@@ -631,7 +631,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 				medalParticlesObj.gameObject.SetActive(true);
 				medalObj.renderer.sharedMaterial.mainTexture = medalTexture[0];
 				PlayMedalWinSound();
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 1, SendMessageOptions.DontRequireReceiver);
 				}
@@ -720,7 +720,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 	public virtual void ReportScore()
 	{
 		MonoBehaviour.print(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ScoreManager requesting to send your score! (", STATIChighscore), ")"));
-		if ((bool)GameCenterManagerObj)
+		if (GameCenterManagerObj)
 		{
 			GameCenterManagerObj.SendMessage("ReportScore", STATIChighscore, SendMessageOptions.DontRequireReceiver);
 		}
