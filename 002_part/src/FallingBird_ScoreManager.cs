@@ -179,7 +179,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 			GameCenterManagerObj.SendMessage("GetPurchasedItems", SendMessageOptions.DontRequireReceiver);
 		}
 		menuMusicObj.SetActive(false);
-		if ((ResetPlayerPrefs || static_ResetPlayerPrefs) ? true : false)
+		if (ResetPlayerPrefs || static_ResetPlayerPrefs)
 		{
 			PlayerPrefsDeleteAll();
 			PlayerPrefsCreateDefault();
@@ -217,7 +217,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 	{
 		// State 0 is the running game. States 1 to 4 play the game-over sequence and advance one
 		// way only.
-		if ((myState == 0) ? true : false)
+		if (myState == 0)
 		{
 			int num = feathersCollected;
 			feathersCollected = static_feathersCollected;
@@ -265,7 +265,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 		else
 		{
 			// State 1 waits 1.25 s before the tally starts.
-			if ((myState == 1) ? true : false)
+			if (myState == 1)
 			{
 				if (myDelay > 0f)
 				{
@@ -289,7 +289,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 				newScore_pointsToShow = 0;
 				((Component)scoreObject).gameObject.SetActive(false);
 			}
-			else if ((myState == 2) ? true : false)
+			else if (myState == 2)
 			{
 				// The tally counts in tenths so Lerp has finer steps. For example, with
 				// pointsTotal 50 the target is 500, and the first 0.016 s frame moves 16% of the
@@ -312,7 +312,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 				((TextMesh)((Component)feathersCounter[1]).GetComponent(typeof(TextMesh))).text = feathersCollected.ToString();
 				((TextMesh)((Component)feathersCounter[2]).GetComponent(typeof(TextMesh))).text = runningBranchesPassedCount.ToString();
 			}
-			else if ((myState == 3) ? true : false)
+			else if (myState == 3)
 			{
 				if (myDelay > 0f)
 				{
@@ -323,7 +323,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 					myState++;
 				}
 			}
-			else if ((myState == 4) ? true : false)
+			else if (myState == 4)
 			{
 				// State 4 calls this every frame. The one-time work inside is guarded by
 				// canCheckForMedal.
@@ -423,7 +423,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 			highscoreNewBestTagObject.SetActive(true);
 			canSaveNewHighScore = true;
 		}
-		if ((highscore == pointsTotal && canSaveNewHighScore) ? true : false)
+		if (highscore == pointsTotal && canSaveNewHighScore)
 		{
 			PlayerPrefsStageEndSave();
 			canSaveNewHighScore = false;
@@ -443,28 +443,28 @@ public class FallingBird_ScoreManager : MonoBehaviour
 			}
 			if (initialLoader_logic.static_isGameStick)
 			{
-				if ((runningBranchesPassedCount > medalAwardValue[7] - 1) ? true : false)
+				if (runningBranchesPassedCount > medalAwardValue[7] - 1)
 				{
 					if (GameCenterManagerObj)
 					{
 						GameCenterManagerObj.SendMessage("ReportAchievement", 8, SendMessageOptions.DontRequireReceiver);
 					}
 				}
-				if ((runningBranchesPassedCount > medalAwardValue[8] - 1) ? true : false)
+				if (runningBranchesPassedCount > medalAwardValue[8] - 1)
 				{
 					if (GameCenterManagerObj)
 					{
 						GameCenterManagerObj.SendMessage("ReportAchievement", 9, SendMessageOptions.DontRequireReceiver);
 					}
 				}
-				if ((runningBranchesPassedCount > medalAwardValue[9] - 1) ? true : false)
+				if (runningBranchesPassedCount > medalAwardValue[9] - 1)
 				{
 					if (GameCenterManagerObj)
 					{
 						GameCenterManagerObj.SendMessage("ReportAchievement", 10, SendMessageOptions.DontRequireReceiver);
 					}
 				}
-				if ((runningBranchesPassedCount > medalAwardValue[10] - 1) ? true : false)
+				if (runningBranchesPassedCount > medalAwardValue[10] - 1)
 				{
 					if (GameCenterManagerObj)
 					{
@@ -475,7 +475,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 			// "> value - 1" means "at least value". Only the highest reached tier shows its medal,
 			// but every lower achievement id is reported as well. For example, 100 points against
 			// thresholds 10/30/50/100 shows medalTexture[3] and reports 4, 3, 2 and 1.
-			if ((pointsTotal > medalAwardValue[6] - 1) ? true : false)
+			if (pointsTotal > medalAwardValue[6] - 1)
 			{
 				medalObj.gameObject.SetActive(true);
 				medalParticlesObj.gameObject.SetActive(true);
@@ -510,7 +510,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 					GameCenterManagerObj.SendMessage("ReportAchievement", 1, SendMessageOptions.DontRequireReceiver);
 				}
 			}
-			else if ((pointsTotal > medalAwardValue[5] - 1) ? true : false)
+			else if (pointsTotal > medalAwardValue[5] - 1)
 			{
 				medalObj.gameObject.SetActive(true);
 				medalParticlesObj.gameObject.SetActive(true);
@@ -541,7 +541,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 					GameCenterManagerObj.SendMessage("ReportAchievement", 1, SendMessageOptions.DontRequireReceiver);
 				}
 			}
-			else if ((pointsTotal > medalAwardValue[4] - 1) ? true : false)
+			else if (pointsTotal > medalAwardValue[4] - 1)
 			{
 				medalObj.gameObject.SetActive(true);
 				medalParticlesObj.gameObject.SetActive(true);
@@ -568,7 +568,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 					GameCenterManagerObj.SendMessage("ReportAchievement", 1, SendMessageOptions.DontRequireReceiver);
 				}
 			}
-			else if ((pointsTotal > medalAwardValue[3] - 1) ? true : false)
+			else if (pointsTotal > medalAwardValue[3] - 1)
 			{
 				medalObj.gameObject.SetActive(true);
 				medalParticlesObj.gameObject.SetActive(true);
@@ -591,7 +591,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 					GameCenterManagerObj.SendMessage("ReportAchievement", 1, SendMessageOptions.DontRequireReceiver);
 				}
 			}
-			else if ((pointsTotal > medalAwardValue[2] - 1) ? true : false)
+			else if (pointsTotal > medalAwardValue[2] - 1)
 			{
 				medalObj.gameObject.SetActive(true);
 				medalParticlesObj.gameObject.SetActive(true);
@@ -610,7 +610,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 					GameCenterManagerObj.SendMessage("ReportAchievement", 1, SendMessageOptions.DontRequireReceiver);
 				}
 			}
-			else if ((pointsTotal > medalAwardValue[1] - 1) ? true : false)
+			else if (pointsTotal > medalAwardValue[1] - 1)
 			{
 				medalObj.gameObject.SetActive(true);
 				medalParticlesObj.gameObject.SetActive(true);
@@ -625,7 +625,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 					GameCenterManagerObj.SendMessage("ReportAchievement", 1, SendMessageOptions.DontRequireReceiver);
 				}
 			}
-			else if ((pointsTotal > medalAwardValue[0] - 1) ? true : false)
+			else if (pointsTotal > medalAwardValue[0] - 1)
 			{
 				medalObj.gameObject.SetActive(true);
 				medalParticlesObj.gameObject.SetActive(true);
