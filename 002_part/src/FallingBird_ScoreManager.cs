@@ -207,9 +207,9 @@ public class FallingBird_ScoreManager : MonoBehaviour
 		Transform[] array = feathersCounter;
 		foreach (Transform transform in array)
 		{
-			((TextMesh)((Component)transform).GetComponent(typeof(TextMesh))).text = feathersCollected.ToString();
+			((TextMesh)transform.GetComponent(typeof(TextMesh))).text = feathersCollected.ToString();
 		}
-		((TextMesh)((Component)scoreObject2).GetComponent(typeof(TextMesh))).text = "0";
+		((TextMesh)scoreObject2.GetComponent(typeof(TextMesh))).text = "0";
 		highscoreNewBestTagObject.SetActive(false);
 	}
 
@@ -228,8 +228,8 @@ public class FallingBird_ScoreManager : MonoBehaviour
 				// total changed.
 				if (num != feathersCollected)
 				{
-					((TextMesh)((Component)transform).GetComponent(typeof(TextMesh))).text = feathersCollected.ToString();
-					((Component)((Component)transform).transform.parent).SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
+					((TextMesh)transform.GetComponent(typeof(TextMesh))).text = feathersCollected.ToString();
+					transform.transform.parent.SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
 				}
 			}
 			int num2 = pointsTotal;
@@ -248,10 +248,10 @@ public class FallingBird_ScoreManager : MonoBehaviour
 			}
 			string text = zeroPad(pointsToShow, digitCount);
 			STATICpointsToShow = RuntimeServices.op_Addition(string.Empty, text);
-			((TextMesh)((Component)scoreObject).GetComponent(typeof(TextMesh))).text = STATICpointsToShow;
+			((TextMesh)scoreObject.GetComponent(typeof(TextMesh))).text = STATICpointsToShow;
 			if (num2 != pointsTotal)
 			{
-				((Component)scoreObject).SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
+				scoreObject.SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
 			}
 			// myState leaves 0 at once, so these Invokes are scheduled only once per game over.
 			if (gameplayDirector.use.gameHasEnded)
@@ -279,7 +279,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 					{
 						// The sounds array needs at least four clips, since index 3 is used here
 						// and indices 0 to 2 elsewhere.
-						AudioSource.PlayClipAtPoint(sounds[3], ((Component)this).transform.position, 1f);
+						AudioSource.PlayClipAtPoint(sounds[3], transform.position, 1f);
 					}
 				}
 				// These are reset on every frame of state 1, so the tally in state 2 always starts
@@ -287,7 +287,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 				float_pointsTotal = pointsTotal;
 				float_newScore_pointsToShow = 0f;
 				newScore_pointsToShow = 0;
-				((Component)scoreObject).gameObject.SetActive(false);
+				scoreObject.gameObject.SetActive(false);
 			}
 			else if (myState == 2)
 			{
@@ -307,10 +307,10 @@ public class FallingBird_ScoreManager : MonoBehaviour
 				// feathersCounter must hold at least three entries. Index 0 shows this run's gain,
 				// 1 the total, and 2 the running branch count.
 				string text2 = zeroPad(newScore_pointsToShow, digitCount);
-				((TextMesh)((Component)scoreObject2).GetComponent(typeof(TextMesh))).text = text2;
-				((TextMesh)((Component)feathersCounter[0]).GetComponent(typeof(TextMesh))).text = RuntimeServices.op_Addition("+", static_feathersCollectedNew.ToString());
-				((TextMesh)((Component)feathersCounter[1]).GetComponent(typeof(TextMesh))).text = feathersCollected.ToString();
-				((TextMesh)((Component)feathersCounter[2]).GetComponent(typeof(TextMesh))).text = runningBranchesPassedCount.ToString();
+				((TextMesh)scoreObject2.GetComponent(typeof(TextMesh))).text = text2;
+				((TextMesh)feathersCounter[0].GetComponent(typeof(TextMesh))).text = RuntimeServices.op_Addition("+", static_feathersCollectedNew.ToString());
+				((TextMesh)feathersCounter[1].GetComponent(typeof(TextMesh))).text = feathersCollected.ToString();
+				((TextMesh)feathersCounter[2].GetComponent(typeof(TextMesh))).text = runningBranchesPassedCount.ToString();
 			}
 			else if (myState == 3)
 			{
@@ -331,7 +331,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 				Update_Highscores();
 			}
 		}
-		((TextMesh)((Component)feathersCounter[2]).GetComponent(typeof(TextMesh))).text = runningBranchesPassedCount.ToString();
+		((TextMesh)feathersCounter[2].GetComponent(typeof(TextMesh))).text = runningBranchesPassedCount.ToString();
 	}
 
 	public static void STATICaddPoints(int points)
@@ -419,7 +419,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 		if (highscore < pointsTotal)
 		{
 			highscore = pointsTotal;
-			((TextMesh)((Component)highscoreObject).GetComponent(typeof(TextMesh))).text = ((TextMesh)((Component)scoreObject).GetComponent(typeof(TextMesh))).text;
+			((TextMesh)highscoreObject.GetComponent(typeof(TextMesh))).text = ((TextMesh)scoreObject.GetComponent(typeof(TextMesh))).text;
 			highscoreNewBestTagObject.SetActive(true);
 			canSaveNewHighScore = true;
 		}
@@ -652,7 +652,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 		// The drumroll plays only for scores of 10 or more.
 		if (pointsTotal > 9)
 		{
-			AudioSource.PlayClipAtPoint(sounds[0], ((Component)this).transform.position, 0.88f);
+			AudioSource.PlayClipAtPoint(sounds[0], transform.position, 0.88f);
 		}
 	}
 
@@ -663,8 +663,8 @@ public class FallingBird_ScoreManager : MonoBehaviour
 
 	public virtual void PlayMedalWinSound()
 	{
-		AudioSource.PlayClipAtPoint(sounds[1], ((Component)this).transform.position, 0.42f);
-		AudioSource.PlayClipAtPoint(sounds[2], ((Component)this).transform.position, 1f);
+		AudioSource.PlayClipAtPoint(sounds[1], transform.position, 0.42f);
+		AudioSource.PlayClipAtPoint(sounds[2], transform.position, 1f);
 	}
 
 	public virtual void PlayerPrefsReadAll()
@@ -672,7 +672,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 		PlayerPrefsRead();
 		PlayerPrefsStaticRead();
 		string text = zeroPad(highscore, digitCount);
-		((TextMesh)((Component)highscoreObject).GetComponent(typeof(TextMesh))).text = RuntimeServices.op_Addition(string.Empty, text);
+		((TextMesh)highscoreObject.GetComponent(typeof(TextMesh))).text = RuntimeServices.op_Addition(string.Empty, text);
 	}
 
 	/// <summary>
