@@ -204,10 +204,9 @@ public class FallingBird_ScoreManager : MonoBehaviour
 			reReadScores = false;
 		}
 		static_feathersCollected = feathersCollected;
-		Transform[] array = feathersCounter;
-		foreach (Transform transform in array)
+		foreach (Transform counter in feathersCounter)
 		{
-			((TextMesh)transform.GetComponent(typeof(TextMesh))).text = feathersCollected.ToString();
+			((TextMesh)counter.GetComponent(typeof(TextMesh))).text = feathersCollected.ToString();
 		}
 		((TextMesh)scoreObject2.GetComponent(typeof(TextMesh))).text = "0";
 		highscoreNewBestTagObject.SetActive(false);
@@ -219,20 +218,19 @@ public class FallingBird_ScoreManager : MonoBehaviour
 		// way only.
 		if (myState == 0)
 		{
-			int num = feathersCollected;
+			int previousFeathers = feathersCollected;
 			feathersCollected = static_feathersCollected;
-			Transform[] array = feathersCounter;
-			foreach (Transform transform in array)
+			foreach (Transform counter in feathersCounter)
 			{
 				// The counter text updates and "Fire" is sent only on frames where the feather
 				// total changed.
-				if (num != feathersCollected)
+				if (previousFeathers != feathersCollected)
 				{
-					((TextMesh)transform.GetComponent(typeof(TextMesh))).text = feathersCollected.ToString();
-					transform.transform.parent.SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
+					((TextMesh)counter.GetComponent(typeof(TextMesh))).text = feathersCollected.ToString();
+					counter.transform.parent.SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
 				}
 			}
-			int num2 = pointsTotal;
+			int previousPoints = pointsTotal;
 			pointsTotal = STATICpointsTotal;
 			pointsTotalStatic = STATICpointsTotal;
 			if (pointsToShow < pointsTotal)
@@ -249,7 +247,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 			string text = zeroPad(pointsToShow, digitCount);
 			STATICpointsToShow = RuntimeServices.op_Addition(string.Empty, text);
 			((TextMesh)scoreObject.GetComponent(typeof(TextMesh))).text = STATICpointsToShow;
-			if (num2 != pointsTotal)
+			if (previousPoints != pointsTotal)
 			{
 				scoreObject.SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
 			}
@@ -306,8 +304,8 @@ public class FallingBird_ScoreManager : MonoBehaviour
 				}
 				// feathersCounter must hold at least three entries. Index 0 shows this run's gain,
 				// 1 the total, and 2 the running branch count.
-				string text2 = zeroPad(newScore_pointsToShow, digitCount);
-				((TextMesh)scoreObject2.GetComponent(typeof(TextMesh))).text = text2;
+				string tallyText = zeroPad(newScore_pointsToShow, digitCount);
+				((TextMesh)scoreObject2.GetComponent(typeof(TextMesh))).text = tallyText;
 				((TextMesh)feathersCounter[0].GetComponent(typeof(TextMesh))).text = RuntimeServices.op_Addition("+", static_feathersCollectedNew.ToString());
 				((TextMesh)feathersCounter[1].GetComponent(typeof(TextMesh))).text = feathersCollected.ToString();
 				((TextMesh)feathersCounter[2].GetComponent(typeof(TextMesh))).text = runningBranchesPassedCount.ToString();
@@ -681,9 +679,9 @@ public class FallingBird_ScoreManager : MonoBehaviour
 	/// </summary>
 	public static void PlayerPrefsDeleteAll()
 	{
-		string @string = PlayerPrefs.GetString("playerUniqueId");
+		string playerUniqueId = PlayerPrefs.GetString("playerUniqueId");
 		PlayerPrefs.DeleteAll();
-		PlayerPrefs.SetString("playerUniqueId", @string);
+		PlayerPrefs.SetString("playerUniqueId", playerUniqueId);
 		PlayerPrefs.SetInt("FirstRun", 1);
 		reCreateDefaultPlayerPrefs = true;
 		reReadScores = true;
