@@ -179,13 +179,13 @@ public class FallingBird_ScoreManager : MonoBehaviour
 			GameCenterManagerObj.SendMessage("GetPurchasedItems", SendMessageOptions.DontRequireReceiver);
 		}
 		menuMusicObj.SetActive(false);
-		if ((ResetPlayerPrefs || static_ResetPlayerPrefs) ? true : false)
+		if (ResetPlayerPrefs || static_ResetPlayerPrefs)
 		{
 			PlayerPrefsDeleteAll();
 			PlayerPrefsCreateDefault();
 			ResetPlayerPrefs = false;
 			static_ResetPlayerPrefs = false;
-			if ((bool)GameCenterManagerObj)
+			if (GameCenterManagerObj)
 			{
 				GameCenterManagerObj.SendMessage("ResetAchievements", SendMessageOptions.DontRequireReceiver);
 			}
@@ -198,18 +198,17 @@ public class FallingBird_ScoreManager : MonoBehaviour
 		{
 			PlayerPrefsCreateDefault();
 		}
-		else if ((bool)reReadScores)
+		else if (reReadScores)
 		{
 			PlayerPrefsReadAll();
 			reReadScores = false;
 		}
 		static_feathersCollected = feathersCollected;
-		Transform[] array = feathersCounter;
-		foreach (Transform transform in array)
+		foreach (Transform counter in feathersCounter)
 		{
-			((TextMesh)((Component)transform).GetComponent(typeof(TextMesh))).text = feathersCollected.ToString();
+			((TextMesh)counter.GetComponent(typeof(TextMesh))).text = feathersCollected.ToString();
 		}
-		((TextMesh)((Component)scoreObject2).GetComponent(typeof(TextMesh))).text = "0";
+		((TextMesh)scoreObject2.GetComponent(typeof(TextMesh))).text = "0";
 		highscoreNewBestTagObject.SetActive(false);
 	}
 
@@ -217,22 +216,21 @@ public class FallingBird_ScoreManager : MonoBehaviour
 	{
 		// State 0 is the running game. States 1 to 4 play the game-over sequence and advance one
 		// way only.
-		if ((myState == 0) ? true : false)
+		if (myState == 0)
 		{
-			int num = feathersCollected;
+			int previousFeathers = feathersCollected;
 			feathersCollected = static_feathersCollected;
-			Transform[] array = feathersCounter;
-			foreach (Transform transform in array)
+			foreach (Transform counter in feathersCounter)
 			{
 				// The counter text updates and "Fire" is sent only on frames where the feather
 				// total changed.
-				if (num != feathersCollected)
+				if (previousFeathers != feathersCollected)
 				{
-					((TextMesh)((Component)transform).GetComponent(typeof(TextMesh))).text = feathersCollected.ToString();
-					((Component)((Component)transform).transform.parent).SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
+					((TextMesh)counter.GetComponent(typeof(TextMesh))).text = feathersCollected.ToString();
+					counter.transform.parent.SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
 				}
 			}
-			int num2 = pointsTotal;
+			int previousPoints = pointsTotal;
 			pointsTotal = STATICpointsTotal;
 			pointsTotalStatic = STATICpointsTotal;
 			if (pointsToShow < pointsTotal)
@@ -248,13 +246,13 @@ public class FallingBird_ScoreManager : MonoBehaviour
 			}
 			string text = zeroPad(pointsToShow, digitCount);
 			STATICpointsToShow = RuntimeServices.op_Addition(string.Empty, text);
-			((TextMesh)((Component)scoreObject).GetComponent(typeof(TextMesh))).text = STATICpointsToShow;
-			if (num2 != pointsTotal)
+			((TextMesh)scoreObject.GetComponent(typeof(TextMesh))).text = STATICpointsToShow;
+			if (previousPoints != pointsTotal)
 			{
-				((Component)scoreObject).SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
+				scoreObject.SendMessage("Fire", SendMessageOptions.DontRequireReceiver);
 			}
 			// myState leaves 0 at once, so these Invokes are scheduled only once per game over.
-			if ((bool)gameplayDirector.use.gameHasEnded)
+			if (gameplayDirector.use.gameHasEnded)
 			{
 				myState++;
 				myDelay = 1.25f;
@@ -265,7 +263,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 		else
 		{
 			// State 1 waits 1.25 s before the tally starts.
-			if ((myState == 1) ? true : false)
+			if (myState == 1)
 			{
 				if (myDelay > 0f)
 				{
@@ -279,7 +277,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 					{
 						// The sounds array needs at least four clips, since index 3 is used here
 						// and indices 0 to 2 elsewhere.
-						AudioSource.PlayClipAtPoint(sounds[3], ((Component)this).transform.position, 1f);
+						AudioSource.PlayClipAtPoint(sounds[3], transform.position, 1f);
 					}
 				}
 				// These are reset on every frame of state 1, so the tally in state 2 always starts
@@ -287,9 +285,9 @@ public class FallingBird_ScoreManager : MonoBehaviour
 				float_pointsTotal = pointsTotal;
 				float_newScore_pointsToShow = 0f;
 				newScore_pointsToShow = 0;
-				((Component)scoreObject).gameObject.SetActive(false);
+				scoreObject.gameObject.SetActive(false);
 			}
-			else if ((myState == 2) ? true : false)
+			else if (myState == 2)
 			{
 				// The tally counts in tenths so Lerp has finer steps. For example, with
 				// pointsTotal 50 the target is 500, and the first 0.016 s frame moves 16% of the
@@ -306,13 +304,13 @@ public class FallingBird_ScoreManager : MonoBehaviour
 				}
 				// feathersCounter must hold at least three entries. Index 0 shows this run's gain,
 				// 1 the total, and 2 the running branch count.
-				string text2 = zeroPad(newScore_pointsToShow, digitCount);
-				((TextMesh)((Component)scoreObject2).GetComponent(typeof(TextMesh))).text = text2;
-				((TextMesh)((Component)feathersCounter[0]).GetComponent(typeof(TextMesh))).text = RuntimeServices.op_Addition("+", static_feathersCollectedNew.ToString());
-				((TextMesh)((Component)feathersCounter[1]).GetComponent(typeof(TextMesh))).text = feathersCollected.ToString();
-				((TextMesh)((Component)feathersCounter[2]).GetComponent(typeof(TextMesh))).text = runningBranchesPassedCount.ToString();
+				string tallyText = zeroPad(newScore_pointsToShow, digitCount);
+				((TextMesh)scoreObject2.GetComponent(typeof(TextMesh))).text = tallyText;
+				((TextMesh)feathersCounter[0].GetComponent(typeof(TextMesh))).text = RuntimeServices.op_Addition("+", static_feathersCollectedNew.ToString());
+				((TextMesh)feathersCounter[1].GetComponent(typeof(TextMesh))).text = feathersCollected.ToString();
+				((TextMesh)feathersCounter[2].GetComponent(typeof(TextMesh))).text = runningBranchesPassedCount.ToString();
 			}
-			else if ((myState == 3) ? true : false)
+			else if (myState == 3)
 			{
 				if (myDelay > 0f)
 				{
@@ -323,7 +321,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 					myState++;
 				}
 			}
-			else if ((myState == 4) ? true : false)
+			else if (myState == 4)
 			{
 				// State 4 calls this every frame. The one-time work inside is guarded by
 				// canCheckForMedal.
@@ -331,7 +329,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 				Update_Highscores();
 			}
 		}
-		((TextMesh)((Component)feathersCounter[2]).GetComponent(typeof(TextMesh))).text = runningBranchesPassedCount.ToString();
+		((TextMesh)feathersCounter[2].GetComponent(typeof(TextMesh))).text = runningBranchesPassedCount.ToString();
 	}
 
 	public static void STATICaddPoints(int points)
@@ -404,12 +402,12 @@ public class FallingBird_ScoreManager : MonoBehaviour
 
 	public virtual void Update_Highscores()
 	{
-		if ((bool)reReadScores)
+		if (reReadScores)
 		{
 			PlayerPrefsReadAll();
 			reReadScores = false;
 		}
-		if ((bool)reCreateDefaultPlayerPrefs)
+		if (reCreateDefaultPlayerPrefs)
 		{
 			PlayerPrefsCreateDefault();
 			reCreateDefaultPlayerPrefs = false;
@@ -419,11 +417,11 @@ public class FallingBird_ScoreManager : MonoBehaviour
 		if (highscore < pointsTotal)
 		{
 			highscore = pointsTotal;
-			((TextMesh)((Component)highscoreObject).GetComponent(typeof(TextMesh))).text = ((TextMesh)((Component)scoreObject).GetComponent(typeof(TextMesh))).text;
+			((TextMesh)highscoreObject.GetComponent(typeof(TextMesh))).text = ((TextMesh)scoreObject.GetComponent(typeof(TextMesh))).text;
 			highscoreNewBestTagObject.SetActive(true);
 			canSaveNewHighScore = true;
 		}
-		if ((highscore == pointsTotal && canSaveNewHighScore) ? true : false)
+		if (highscore == pointsTotal && canSaveNewHighScore)
 		{
 			PlayerPrefsStageEndSave();
 			canSaveNewHighScore = false;
@@ -431,7 +429,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 		STATIChighscore = highscore;
 		// canCheckForMedal is cleared at the end, so the lifetime count, medal and score report
 		// happen once per game over.
-		if (gameplayDirector.static_playerHasDied && (bool)canCheckForMedal)
+		if (gameplayDirector.static_playerHasDied && canCheckForMedal)
 		{
 			// The lifetime count grows by this run's points. Its achievements (8 to 11) are
 			// checked independently, so several can fire at once.
@@ -443,30 +441,30 @@ public class FallingBird_ScoreManager : MonoBehaviour
 			}
 			if (initialLoader_logic.static_isGameStick)
 			{
-				if ((runningBranchesPassedCount > medalAwardValue[7] - 1) ? true : false)
+				if (runningBranchesPassedCount > medalAwardValue[7] - 1)
 				{
-					if ((bool)GameCenterManagerObj)
+					if (GameCenterManagerObj)
 					{
 						GameCenterManagerObj.SendMessage("ReportAchievement", 8, SendMessageOptions.DontRequireReceiver);
 					}
 				}
-				if ((runningBranchesPassedCount > medalAwardValue[8] - 1) ? true : false)
+				if (runningBranchesPassedCount > medalAwardValue[8] - 1)
 				{
-					if ((bool)GameCenterManagerObj)
+					if (GameCenterManagerObj)
 					{
 						GameCenterManagerObj.SendMessage("ReportAchievement", 9, SendMessageOptions.DontRequireReceiver);
 					}
 				}
-				if ((runningBranchesPassedCount > medalAwardValue[9] - 1) ? true : false)
+				if (runningBranchesPassedCount > medalAwardValue[9] - 1)
 				{
-					if ((bool)GameCenterManagerObj)
+					if (GameCenterManagerObj)
 					{
 						GameCenterManagerObj.SendMessage("ReportAchievement", 10, SendMessageOptions.DontRequireReceiver);
 					}
 				}
-				if ((runningBranchesPassedCount > medalAwardValue[10] - 1) ? true : false)
+				if (runningBranchesPassedCount > medalAwardValue[10] - 1)
 				{
-					if ((bool)GameCenterManagerObj)
+					if (GameCenterManagerObj)
 					{
 						GameCenterManagerObj.SendMessage("ReportAchievement", 11, SendMessageOptions.DontRequireReceiver);
 					}
@@ -475,163 +473,163 @@ public class FallingBird_ScoreManager : MonoBehaviour
 			// "> value - 1" means "at least value". Only the highest reached tier shows its medal,
 			// but every lower achievement id is reported as well. For example, 100 points against
 			// thresholds 10/30/50/100 shows medalTexture[3] and reports 4, 3, 2 and 1.
-			if ((pointsTotal > medalAwardValue[6] - 1) ? true : false)
+			if (pointsTotal > medalAwardValue[6] - 1)
 			{
 				medalObj.gameObject.SetActive(true);
 				medalParticlesObj.gameObject.SetActive(true);
 				medalObj.renderer.sharedMaterial.mainTexture = medalTexture[6];
 				PlayMedalWinSound();
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 7, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 6, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 5, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 4, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 3, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 2, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 1, SendMessageOptions.DontRequireReceiver);
 				}
 			}
-			else if ((pointsTotal > medalAwardValue[5] - 1) ? true : false)
+			else if (pointsTotal > medalAwardValue[5] - 1)
 			{
 				medalObj.gameObject.SetActive(true);
 				medalParticlesObj.gameObject.SetActive(true);
 				medalObj.renderer.sharedMaterial.mainTexture = medalTexture[5];
 				PlayMedalWinSound();
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 6, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 5, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 4, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 3, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 2, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 1, SendMessageOptions.DontRequireReceiver);
 				}
 			}
-			else if ((pointsTotal > medalAwardValue[4] - 1) ? true : false)
+			else if (pointsTotal > medalAwardValue[4] - 1)
 			{
 				medalObj.gameObject.SetActive(true);
 				medalParticlesObj.gameObject.SetActive(true);
 				medalObj.renderer.sharedMaterial.mainTexture = medalTexture[4];
 				PlayMedalWinSound();
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 5, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 4, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 3, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 2, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 1, SendMessageOptions.DontRequireReceiver);
 				}
 			}
-			else if ((pointsTotal > medalAwardValue[3] - 1) ? true : false)
+			else if (pointsTotal > medalAwardValue[3] - 1)
 			{
 				medalObj.gameObject.SetActive(true);
 				medalParticlesObj.gameObject.SetActive(true);
 				medalObj.renderer.sharedMaterial.mainTexture = medalTexture[3];
 				PlayMedalWinSound();
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 4, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 3, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 2, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 1, SendMessageOptions.DontRequireReceiver);
 				}
 			}
-			else if ((pointsTotal > medalAwardValue[2] - 1) ? true : false)
+			else if (pointsTotal > medalAwardValue[2] - 1)
 			{
 				medalObj.gameObject.SetActive(true);
 				medalParticlesObj.gameObject.SetActive(true);
 				medalObj.renderer.sharedMaterial.mainTexture = medalTexture[2];
 				PlayMedalWinSound();
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 3, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 2, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 1, SendMessageOptions.DontRequireReceiver);
 				}
 			}
-			else if ((pointsTotal > medalAwardValue[1] - 1) ? true : false)
+			else if (pointsTotal > medalAwardValue[1] - 1)
 			{
 				medalObj.gameObject.SetActive(true);
 				medalParticlesObj.gameObject.SetActive(true);
 				medalObj.renderer.sharedMaterial.mainTexture = medalTexture[1];
 				PlayMedalWinSound();
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 2, SendMessageOptions.DontRequireReceiver);
 				}
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 1, SendMessageOptions.DontRequireReceiver);
 				}
 			}
-			else if ((pointsTotal > medalAwardValue[0] - 1) ? true : false)
+			else if (pointsTotal > medalAwardValue[0] - 1)
 			{
 				medalObj.gameObject.SetActive(true);
 				medalParticlesObj.gameObject.SetActive(true);
 				medalObj.renderer.sharedMaterial.mainTexture = medalTexture[0];
 				PlayMedalWinSound();
-				if ((bool)GameCenterManagerObj)
+				if (GameCenterManagerObj)
 				{
 					GameCenterManagerObj.SendMessage("ReportAchievement", 1, SendMessageOptions.DontRequireReceiver);
 				}
@@ -652,7 +650,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 		// The drumroll plays only for scores of 10 or more.
 		if (pointsTotal > 9)
 		{
-			AudioSource.PlayClipAtPoint(sounds[0], ((Component)this).transform.position, 0.88f);
+			AudioSource.PlayClipAtPoint(sounds[0], transform.position, 0.88f);
 		}
 	}
 
@@ -663,8 +661,8 @@ public class FallingBird_ScoreManager : MonoBehaviour
 
 	public virtual void PlayMedalWinSound()
 	{
-		AudioSource.PlayClipAtPoint(sounds[1], ((Component)this).transform.position, 0.42f);
-		AudioSource.PlayClipAtPoint(sounds[2], ((Component)this).transform.position, 1f);
+		AudioSource.PlayClipAtPoint(sounds[1], transform.position, 0.42f);
+		AudioSource.PlayClipAtPoint(sounds[2], transform.position, 1f);
 	}
 
 	public virtual void PlayerPrefsReadAll()
@@ -672,7 +670,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 		PlayerPrefsRead();
 		PlayerPrefsStaticRead();
 		string text = zeroPad(highscore, digitCount);
-		((TextMesh)((Component)highscoreObject).GetComponent(typeof(TextMesh))).text = RuntimeServices.op_Addition(string.Empty, text);
+		((TextMesh)highscoreObject.GetComponent(typeof(TextMesh))).text = RuntimeServices.op_Addition(string.Empty, text);
 	}
 
 	/// <summary>
@@ -681,9 +679,9 @@ public class FallingBird_ScoreManager : MonoBehaviour
 	/// </summary>
 	public static void PlayerPrefsDeleteAll()
 	{
-		string @string = PlayerPrefs.GetString("playerUniqueId");
+		string playerUniqueId = PlayerPrefs.GetString("playerUniqueId");
 		PlayerPrefs.DeleteAll();
-		PlayerPrefs.SetString("playerUniqueId", @string);
+		PlayerPrefs.SetString("playerUniqueId", playerUniqueId);
 		PlayerPrefs.SetInt("FirstRun", 1);
 		reCreateDefaultPlayerPrefs = true;
 		reReadScores = true;
@@ -720,7 +718,7 @@ public class FallingBird_ScoreManager : MonoBehaviour
 	public virtual void ReportScore()
 	{
 		MonoBehaviour.print(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ScoreManager requesting to send your score! (", STATIChighscore), ")"));
-		if ((bool)GameCenterManagerObj)
+		if (GameCenterManagerObj)
 		{
 			GameCenterManagerObj.SendMessage("ReportScore", STATIChighscore, SendMessageOptions.DontRequireReceiver);
 		}

@@ -14,13 +14,12 @@ public class pauseButton : MonoBehaviour {
 	public float posY_slideVal = -220;
 	public float posY_slideValTarget = -220;
 	public AudioClip[] sounds = new AudioClip[0];
-	public new virtual void Start() {
+	public virtual void Start() {
 		Vector3 startPos = transform.localPosition;
-		float startY = posY_slideValTarget;
-		startPos.y = startY;
+		startPos.y = posY_slideValTarget;
 		transform.localPosition = startPos;
 	}
-	public new virtual void Update() {
+	public virtual void Update() {
 		// Real time is used because Time.deltaTime is zero while timeScale is 0, which would
 		// freeze the slide.
 		_timeAtCurrentFrame = Time.realtimeSinceStartup;
@@ -37,8 +36,7 @@ public class pauseButton : MonoBehaviour {
 		} else if (myState == 1) {
 			posY_slideVal = Mathf.Lerp(posY_slideVal, posY_slideValTarget, 4f * deltaTime);
 			Vector3 slidePos = transform.localPosition;
-			float slideY = posY_slideVal;
-			slidePos.y = slideY;
+			slidePos.y = posY_slideVal;
 			transform.localPosition = slidePos;
 			// Input is accepted only once the panel is within 2 units of its target of 0.
 			var canResume = posY_slideVal > -2;
@@ -65,8 +63,7 @@ public class pauseButton : MonoBehaviour {
 		} else if (myState == 2) {
 			posY_slideVal = Mathf.Lerp(posY_slideVal, posY_slideValTarget, 4f * deltaTime);
 			Vector3 slidePos = transform.localPosition;
-			float slideY = posY_slideVal;
-			slidePos.y = slideY;
+			slidePos.y = posY_slideVal;
 			transform.localPosition = slidePos;
 			var slideAboveLimit = posY_slideVal >= -200;
 			// Once the panel slides below -200, time and audio come back; the timeScale check
@@ -92,9 +89,9 @@ public class pauseButton : MonoBehaviour {
 		_savedTimeScale = Time.timeScale;
 		_savedAudioVolume = AudioListener.volume;
 		AudioListener.pause = true;
-		AudioListener.volume = (float) 0;
+		AudioListener.volume = 0;
 		pauseState = gameplayDirector.STATICgamePaused = true;
-		Time.timeScale = (float) 0;
+		Time.timeScale = 0;
 	}
 	public virtual void UnpauseGame() {
 		myState = 2;
@@ -108,6 +105,6 @@ public class pauseButton : MonoBehaviour {
 		// Loads the scene one index before the current one in build order.
 		Application.LoadLevel(Application.loadedLevel - 1);
 	}
-	public new virtual void Main() {
+	public virtual void Main() {
 	}
 }
