@@ -1,7 +1,7 @@
 using UnityEngine;
 
     [System.Serializable]
-public partial class powerupDrop : MonoBehaviour
+public class powerupDrop : MonoBehaviour
 {
     GameObject player;
 	public bool isGrounded = false;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 		
 [System.Serializable]
-public partial class setRendererMaterialTintColor : MonoBehaviour
+public class setRendererMaterialTintColor : MonoBehaviour
 {
 	public Color newColor1 = Color.white;
 	

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 [System.Serializable]
-public partial class teleportCollider : MonoBehaviour
+public class teleportCollider : MonoBehaviour
 {
 		public Transform scorePopup;
 		public float popupDelay = 0.2f;
