@@ -84,15 +84,13 @@ public class EveryplayManager : MonoBehaviour
 	
 	public virtual IEnumerator UpdateControls(){
 		
-		bool isActive = true;
-	
 		// A button counts as touched while its thisIsActive component is enabled. touchButt must
 		// be at least as long as guiButt, and empty slots keep their last value.
 		for (int i = 0; i < guiButt.Length; i++)
 		{
 			if (guiButt[i])
 			{
-				if (guiButt[i].GetComponent< thisIsActive >().enabled == isActive)
+				if (guiButt[i].GetComponent< thisIsActive >().enabled)
 				{
 					touchButt[i] = true;
 				}

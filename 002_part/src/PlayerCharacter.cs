@@ -347,7 +347,7 @@ public class PlayerCharacter : MonoBehaviour {
 	/// </summary>
 	public virtual void UpdateControls() {
 		if (guiJoyButtA) {
-			if (((thisIsActive) guiJoyButtA.GetComponent(typeof(thisIsActive))).enabled == true) {
+			if (((thisIsActive) guiJoyButtA.GetComponent(typeof(thisIsActive))).enabled) {
 				touchButt1 = true;
 			}
 			else {
@@ -355,7 +355,7 @@ public class PlayerCharacter : MonoBehaviour {
 			}
 		}
 		if (guiJoyButtB) {
-			if (((thisIsActive) guiJoyButtB.GetComponent(typeof(thisIsActive))).enabled == true) {
+			if (((thisIsActive) guiJoyButtB.GetComponent(typeof(thisIsActive))).enabled) {
 				touchButt2 = true;
 			}
 			else {

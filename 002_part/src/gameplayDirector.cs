@@ -554,8 +554,6 @@ public class gameplayDirector : MonoBehaviour
 	
 	public IEnumerator 				UpdateControls	()
 	{
-		bool	inputIsActive	=true;
-		
 		for (int i = 0; i < guiButt.Length; i++)
 				{
 				if (guiButt[i] != null)
@@ -563,7 +561,7 @@ public class gameplayDirector : MonoBehaviour
 						// Each frame, a button counts as pressed whenever its thisIsActive
 						// component is enabled. The flag is rebuilt from the button objects every
 						// frame, so clearing it by hand only lasts until the next frame.
-						if (((thisIsActive)guiButt[i].GetComponent(typeof(thisIsActive))).enabled == inputIsActive)
+						if (((thisIsActive)guiButt[i].GetComponent(typeof(thisIsActive))).enabled)
 							touchButt[i] = true;
 						else
 							touchButt[i] = false;
