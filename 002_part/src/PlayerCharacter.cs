@@ -197,7 +197,7 @@ public class PlayerCharacter : MonoBehaviour {
 		theMainCamera = Camera.main.gameObject;
 		guiJoyButtA = GameObject.FindWithTag("GuiButtA");
 		guiJoyButtB = GameObject.FindWithTag("GuiButtB");
-		myCollider = (BoxCollider) base.gameObject.GetComponent(typeof(BoxCollider));
+		myCollider = (BoxCollider) gameObject.GetComponent(typeof(BoxCollider));
 		myRigidbody = transform.rigidbody;
 		// When continuing after a death, the player respawns 4 units above the stored rock
 		// position, with controls frozen and time at half speed. Update releases the freeze once
@@ -1135,6 +1135,6 @@ public class PlayerCharacter : MonoBehaviour {
 		Instantiate(prefabExplosion, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
 		Instantiate(prefabExplosion, new Vector3(transform.position.x, transform.position.y - 0.1f, transform.position.z), Quaternion.identity);
 		Instantiate(prefabToSpawn, transform.position, transform.rotation);
-		Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 }

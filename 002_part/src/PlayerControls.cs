@@ -97,7 +97,7 @@ public class PlayerControls : MonoBehaviour
 
 	public virtual void cameraFOVChange()
 	{
-		iTween.ValueTo(base.gameObject, iTween.Hash(new object[]{ "time", fovSpeed, "delay", 1f, "from", fovFrom, "to", fovTo, "easetype", "easeInSine", "onupdate", "OnUpdateFOV", "oncomplete", "OnCompleteFOV" }));
+		iTween.ValueTo(gameObject, iTween.Hash(new object[]{ "time", fovSpeed, "delay", 1f, "from", fovFrom, "to", fovTo, "easetype", "easeInSine", "onupdate", "OnUpdateFOV", "oncomplete", "OnCompleteFOV" }));
 	}
 
 	public virtual IEnumerator changePlayMode()
@@ -109,7 +109,7 @@ public class PlayerControls : MonoBehaviour
 		if (playMode == 0)
 		{
 			// The aim swing may have restarted during the wait; mode 1 turns the hand by clicks.
-			iTween.Stop(base.gameObject, "RotateAdd");
+			iTween.Stop(gameObject, "RotateAdd");
 			iTween.RotateTo(cameraPivotObj.gameObject, new Hash {
 				{ "y", 180 },
 				{ "time", tweenTime },
@@ -196,7 +196,7 @@ public class PlayerControls : MonoBehaviour
 
 	public virtual void TweenToTimeSpeed(float fromVal, float toVal, float timeVal)
 	{
-		iTween.ValueTo(base.gameObject, iTween.Hash(new object[]{ "time", timeVal, "delay", 0f, "from", fromVal, "to", toVal, "easetype", "linear", "onupdate", "OnUpdateTimescale", "oncomplete", "OnCompleteTimescale" }));
+		iTween.ValueTo(gameObject, iTween.Hash(new object[]{ "time", timeVal, "delay", 0f, "from", fromVal, "to", toVal, "easetype", "linear", "onupdate", "OnUpdateTimescale", "oncomplete", "OnCompleteTimescale" }));
 	}
 
 	public virtual void OnUpdateTimescale(float newVal)
@@ -239,7 +239,7 @@ public class PlayerControls : MonoBehaviour
 		// zeroes the local rotation before aiming restarts at state 0.
 		if (myState == -1)
 		{
-			iTween.Stop(base.gameObject, "RotateAdd");
+			iTween.Stop(gameObject, "RotateAdd");
 			Vector3 angles = transform.localEulerAngles;
 			angles.x = 0f;
 			transform.localEulerAngles = angles;
@@ -276,7 +276,7 @@ public class PlayerControls : MonoBehaviour
 			// delay because myDelay is reset to zero.
 			if (Input.GetButtonDown("Fire1"))
 			{
-				iTween.Stop(base.gameObject, "RotateAdd");
+				iTween.Stop(gameObject, "RotateAdd");
 				myState++;
 				myDelay = 0f;
 			}
@@ -342,7 +342,7 @@ public class PlayerControls : MonoBehaviour
 			{
 				UnityEngine.Object.Destroy(drumRollObj.gameObject);
 			}
-			iTween.Stop(base.gameObject, "RotateAdd");
+			iTween.Stop(gameObject, "RotateAdd");
 			ThrowKnife();
 			canThrowKnife = false;
 			// State 8 waits aimDelay[1] seconds before resetting; aimDelay needs at least two
@@ -367,7 +367,7 @@ public class PlayerControls : MonoBehaviour
 
 	public virtual void Tween1()
 	{
-		iTween.RotateAdd(base.gameObject, new Hash {
+		iTween.RotateAdd(gameObject, new Hash {
 			{ "y", RotY },
 			{ "time", tweenTime },
 			{ "delay", 0f },
@@ -380,7 +380,7 @@ public class PlayerControls : MonoBehaviour
 	public virtual void Tween2()
 	{
 		// Uses RotY for the x axis too, so both swings share one amplitude.
-		iTween.RotateAdd(base.gameObject, new Hash {
+		iTween.RotateAdd(gameObject, new Hash {
 			{ "x", RotY },
 			{ "time", tweenTime },
 			{ "delay", 0f },
@@ -396,7 +396,7 @@ public class PlayerControls : MonoBehaviour
 	/// </summary>
 	public virtual void TweenToTween1()
 	{
-		iTween.RotateAdd(base.gameObject, new Hash {
+		iTween.RotateAdd(gameObject, new Hash {
 			{ "y", -RotY * 0.5f },
 			{ "time", tweenTime * 0.05f },
 			{ "delay", 0f },
@@ -409,7 +409,7 @@ public class PlayerControls : MonoBehaviour
 
 	public virtual void TweenToTween2()
 	{
-		iTween.RotateAdd(base.gameObject, new Hash {
+		iTween.RotateAdd(gameObject, new Hash {
 			{ "x", -RotY * 0.5f },
 			{ "time", tweenTime * 0.05f },
 			{ "delay", 0f },
@@ -429,7 +429,7 @@ public class PlayerControls : MonoBehaviour
 	{
 		if (RotX != 0)
 		{
-			iTween.RotateAdd(base.gameObject, new Hash {
+			iTween.RotateAdd(gameObject, new Hash {
 				{ "x", RotX },
 				{ "time", tweenTime },
 				{ "delay", 0f },
@@ -440,7 +440,7 @@ public class PlayerControls : MonoBehaviour
 		}
 		if (RotY != 0)
 		{
-			iTween.RotateAdd(base.gameObject, new Hash {
+			iTween.RotateAdd(gameObject, new Hash {
 				{ "y", RotY },
 				{ "time", tweenTime },
 				{ "delay", 0f },
@@ -451,7 +451,7 @@ public class PlayerControls : MonoBehaviour
 		}
 		if (RotZ != 0)
 		{
-			iTween.RotateAdd(base.gameObject, new Hash {
+			iTween.RotateAdd(gameObject, new Hash {
 				{ "z", RotZ },
 				{ "time", tweenTime },
 				{ "delay", 0f },
@@ -497,7 +497,7 @@ public class PlayerControls : MonoBehaviour
 		{
 			if (Input.GetButtonUp("Fire1"))
 			{
-				iTween.Stop(base.gameObject, "RotateAdd");
+				iTween.Stop(gameObject, "RotateAdd");
 				myState++;
 				myDelay = aimDelay[0];
 			}
@@ -523,7 +523,7 @@ public class PlayerControls : MonoBehaviour
 		{
 			if (Input.GetButtonUp("Fire1"))
 			{
-				iTween.Stop(base.gameObject, "RotateAdd");
+				iTween.Stop(gameObject, "RotateAdd");
 				ThrowKnife();
 				myState++;
 				myDelay = aimDelay[1];
