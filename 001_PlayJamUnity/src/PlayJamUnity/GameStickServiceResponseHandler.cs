@@ -405,8 +405,8 @@ namespace PlayJamUnity
 			switch(obj.type){
 			case JSONObject.Type.OBJECT:
 				for(int i = 0; i < obj.list.Count; i++){
-					string key = (string)obj.keys[i];
-					JSONObject j = (JSONObject)obj.list[i];
+					string key = obj.keys[i];
+					JSONObject j = obj.list[i];
 					if (key == "userPlayTag")
 					{
 						Debug.Log(j);
@@ -541,8 +541,8 @@ namespace PlayJamUnity
 			switch(obj.type){
 				case JSONObject.Type.OBJECT:
 				for(int i = 0; i < obj.list.Count; i++){
-					string key = (string)obj.keys[i];
-					JSONObject j = (JSONObject)obj.list[i];
+					string key = obj.keys[i];
+					JSONObject j = obj.list[i];
 					if(key == "id")
 					{
 						Debug.Log(j);
